@@ -1,0 +1,21 @@
+/// <summary>
+/// Keeps the GameObject that carries this component alive across scene loads by registering it in
+/// Awake, before any later scene change.
+/// </summary>
+[System.Serializable]
+public class DontDestroyOnLoad : UnityEngine.MonoBehaviour {
+    public UnityEngine.GameObject ObjectToControl;
+    
+    public DontDestroyOnLoad() {
+    }
+    
+    public virtual new void Awake() {
+        UnityEngine.Object.DontDestroyOnLoad(((UnityEngine.Component)this.transform).gameObject);
+    }
+    
+    public virtual new void OnLevelWasLoaded(int level) {
+    }
+    
+    public virtual new void Main() {
+    }
+}

@@ -1,0 +1,14 @@
+/*
+ * Declares a serializable record holding a point, a matrix and a time.
+ */
+using UnityEngine;
+
+[System.Serializable]
+public class ExtrudedTrailSection: object {
+
+	public Vector3 point;
+
+	public Matrix4x4 matrix;
+
+	public float time;
+}

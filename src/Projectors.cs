@@ -1,0 +1,24 @@
+/*
+ * Spawns the prefab at this object's pose whenever a counter, advanced each frame by
+ * Controls.SimSpeed, passes 20.
+ */
+using UnityEngine;
+
+[System.Serializable]
+public class Projectors : MonoBehaviour
+{
+    public GameObject prefab;
+    public Controls Controls;
+    private float c;
+
+    public virtual void Update()
+    {
+        if (c > 20)
+        {
+            Instantiate(prefab, transform.position, transform.rotation);
+            c = 0;
+        }
+
+        c += 1 * Controls.SimSpeed;
+    }
+}
