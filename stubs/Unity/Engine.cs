@@ -106,7 +106,7 @@ namespace UnityEngine
         }
         static GameObject Copy(GameObject g, Dictionary<object, object> map)
         {
-            var n = new GameObject(g.name) { tag = g.tag, layer = g.layer, active = g.active };
+            var n = new GameObject(g.name) { tag = g.tag, layer = g.layer, isActive = g.isActive };
             map[g] = n; map[g.transform] = n.transform;
             n.transform.localPosition = g.transform.localPosition;
             n.transform.localRotation = g.transform.localRotation;

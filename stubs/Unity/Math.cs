@@ -73,7 +73,7 @@ namespace UnityEngine
             Vector3 d = b - a; float m = d.magnitude;
             return m <= step || m == 0 ? b : a + d / m * step;
         }
-        internal N.Vector3 N => new N.Vector3(x, y, z);
+        internal N.Vector3 Num => new N.Vector3(x, y, z);
         internal static Vector3 From(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
         public override bool Equals(object o) => o is Vector3 v && v == this;
         public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2;
@@ -85,17 +85,17 @@ namespace UnityEngine
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
-        internal N.Quaternion N => new N.Quaternion(x, y, z, w);
+        internal N.Quaternion Num => new N.Quaternion(x, y, z, w);
         internal static Quaternion From(N.Quaternion q) => new Quaternion(q.X, q.Y, q.Z, q.W);
-        public static Quaternion operator *(Quaternion a, Quaternion b) => From(a.N * b.N);
-        public static Vector3 operator *(Quaternion q, Vector3 v) => Vector3.From(N.Vector3.Transform(v.N, q.N));
-        public static Quaternion AngleAxis(float angle, Vector3 axis) => From(N.Quaternion.CreateFromAxisAngle(axis.normalized.N, angle * Mathf.Deg2Rad));
+        public static Quaternion operator *(Quaternion a, Quaternion b) => From(a.Num * b.Num);
+        public static Vector3 operator *(Quaternion q, Vector3 v) => Vector3.From(N.Vector3.Transform(v.Num, q.Num));
+        public static Quaternion AngleAxis(float angle, Vector3 axis) => From(N.Quaternion.CreateFromAxisAngle(axis.normalized.Num, angle * Mathf.Deg2Rad));
         // The engine turns about z, then x, then y.
         public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-        public static Quaternion Inverse(Quaternion q) => From(N.Quaternion.Inverse(q.N));
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => From(N.Quaternion.Normalize(N.Quaternion.Lerp(a.N, b.N, Mathf.Clamp01(t))));
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => From(N.Quaternion.Slerp(a.N, b.N, Mathf.Clamp01(t)));
+        public static Quaternion Inverse(Quaternion q) => From(N.Quaternion.Inverse(q.Num));
+        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => From(N.Quaternion.Normalize(N.Quaternion.Lerp(a.Num, b.Num, Mathf.Clamp01(t))));
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => From(N.Quaternion.Slerp(a.Num, b.Num, Mathf.Clamp01(t)));
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {
             Vector3 f = forward.normalized, r = Vector3.Cross(up, f).normalized;
@@ -130,13 +130,13 @@ namespace UnityEngine
         public static Matrix4x4 identity => new Matrix4x4 { m = N.Matrix4x4.Identity };
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4
         {
-            m = N.Matrix4x4.CreateScale(s.N) * N.Matrix4x4.CreateFromQuaternion(q.N) * N.Matrix4x4.CreateTranslation(pos.N)
+            m = N.Matrix4x4.CreateScale(s.Num) * N.Matrix4x4.CreateFromQuaternion(q.Num) * N.Matrix4x4.CreateTranslation(pos.Num)
         };
         public Matrix4x4 inverse { get { N.Matrix4x4.Invert(m, out var r); return new Matrix4x4 { m = r }; } }
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4 { m = b.m * a.m };
-        public Vector3 MultiplyPoint(Vector3 v) => Vector3.From(N.Vector3.Transform(v.N, m));
+        public Vector3 MultiplyPoint(Vector3 v) => Vector3.From(N.Vector3.Transform(v.Num, m));
         public Vector3 MultiplyPoint3x4(Vector3 v) => MultiplyPoint(v);
-        public Vector3 MultiplyVector(Vector3 v) => Vector3.From(N.Vector3.TransformNormal(v.N, m));
+        public Vector3 MultiplyVector(Vector3 v) => Vector3.From(N.Vector3.TransformNormal(v.Num, m));
     }
 
     public static class Mathf
@@ -185,7 +185,7 @@ namespace UnityEngine
     {
         public float x, y, width, height;
         public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
-        public float xMin => x; public float yMin => y; public float xMax => x + width; public float yMax => y + height;
+        public float xMin => x; public float yMin => y; public float xMax { get => x + width; set => width = value - x; } public float yMax { get => y + height; set => height = value - y; }
         public Vector2 center => new Vector2(x + width / 2, y + height / 2);
         public bool Contains(Vector2 p) => p.x >= x && p.x < xMax && p.y >= y && p.y < yMax;
         public bool Contains(Vector3 p) => Contains((Vector2)p);
@@ -218,6 +218,7 @@ namespace UnityEngine
     {
         public byte r, g, b, a;
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public static Color32 Lerp(Color32 x, Color32 y, float t) => Color.Lerp(new Color(x.r / 255f, x.g / 255f, x.b / 255f, x.a / 255f), new Color(y.r / 255f, y.g / 255f, y.b / 255f, y.a / 255f), t);
     }
 
     public static class Random

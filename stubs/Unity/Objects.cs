@@ -39,6 +39,12 @@ namespace UnityEngine
             t.position = position; t.rotation = rotation;
             return o;
         }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            Object o = Instantiate(original, position, rotation);
+            ((o as GameObject)?.transform ?? (o as Component)?.transform).SetParent(parent);
+            return o;
+        }
         public static Object Instantiate(Object original)
         {
             if (original is GameObject g) return Engine.Clone(g, null);
@@ -54,7 +60,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool active = true, keep, prefab;
+        internal bool isActive = true, keep, prefab;
         public string tag = "Untagged";
         public int layer;
         public Transform transform;
@@ -76,17 +82,18 @@ namespace UnityEngine
             finally { Engine.building--; }
         }
         public GameObject gameObject => this;
-        public bool activeSelf => active;
-        public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeSelf => isActive;
+        public bool activeInHierarchy => isActive && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool isStatic { get; set; }
         public void SetActive(bool value)
         {
-            if (active == value) return;
-            active = value;
+            if (isActive == value) return;
+            isActive = value;
             if (value && activeInHierarchy) Engine.WakeTree(this);
             if (!value) Engine.DisableTree(this);
         }
-        public bool active_ { get => active; set => SetActive(value); }
+        public bool active { get => isActive; set => SetActive(value); }
+        public void SetActiveRecursively(bool value) { foreach (Transform t in transform.Tree()) t.gameObject.SetActive(value); }
         public bool CompareTag(string t) => tag == t;
 
         public Component AddComponent(Type t)
