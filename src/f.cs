@@ -131,6 +131,8 @@ public class f : MonoBehaviour {
 		HeightDifference = (Screen.height-NewScreenHeight)/2;
 		
 		GUI.skin=Skin;
+		LineOne();
+		LineTwo();
 
 	   // The footer is drawn only for ENG or GER.
 	   if(PlayerPrefs.GetString("Language")!= string.Empty)

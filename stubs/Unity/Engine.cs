@@ -165,6 +165,7 @@ namespace UnityEngine
             foreach (var b in Live().ToList()) if (!b.started) { b.started = true; Invoke(b, "Start"); }
             foreach (var b in Live().ToList()) Invoke(b, "FixedUpdate");
             foreach (var b in Live().ToList()) if (b.started) Invoke(b, "Update");
+            WWW.WaitAll();
             foreach (var b in Live().ToList()) foreach (var c in b.routines.ToList()) c.Step();
             foreach (var b in Live().ToList()) Invoke(b, "LateUpdate");
             Mouse();

@@ -189,7 +189,11 @@ namespace UnityEngine
         {
             this.url = url;
             task = Run(form);
+            open.Add(task);
         }
+        static readonly List<Task> open = new List<Task>();
+        /// <summary>The frame loop lets each request end before the coroutines step, so a reply is seen on the next frame.</summary>
+        internal static void WaitAll() { Task.WhenAll(open.ToArray()).Wait(TimeSpan.FromSeconds(15)); open.Clear(); }
         async Task Run(WWWForm form)
         {
             try

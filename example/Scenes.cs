@@ -1,0 +1,168 @@
+// The scenes the scripts name, built in code with their inspector values (no scene files): what the
+// engine's editor would hold. Each URL points at the local stand-in server.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Scenes
+{
+    public static string Server = "http://localhost:8080";
+    /// <summary>Build order: level 0 is the licence scene.</summary>
+    public static readonly string[] Names = { "Licence", "ProductSelection", "SelectionTool", "SimulatorMasterScene", "Controls", "Training" };
+    static string DataPath(string file)
+    {
+        for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
+            if (File.Exists(Path.Combine(dir, "data", file))) return Path.Combine(dir, "data", file);
+        return Path.Combine("data", file);
+    }
+
+    static T Add<T>(string name, Action<T> set = null, Transform parent = null) where T : Component
+    {
+        var g = new GameObject(name);
+        if (parent != null) g.transform.SetParent(parent, false);
+        T c = g.AddComponent<T>();
+        set?.Invoke(c);
+        return c;
+    }
+    static GameObject Hidden(string name, params Type[] types) { var g = new GameObject(name, types); g.SetActive(false); return g; }
+    static GameObject Box(string name, Vector3 position, Vector3 size, params Type[] types)
+    {
+        var g = new GameObject(name, new[] { typeof(BoxCollider), typeof(MeshRenderer), typeof(MeshFilter) }.Concat(types).ToArray());
+        g.transform.position = position;
+        g.transform.localScale = size;
+        return g;
+    }
+    static Camera MainCamera(Vector3 position)
+    {
+        Camera c = Add<Camera>("Main Camera");
+        c.tag = "MainCamera";
+        c.transform.position = position;
+        return c;
+    }
+    static LoadScene Loader()
+    {
+        GameObject text = new GameObject("ProgressText", typeof(TextMesh)), level = new GameObject("LevelName", typeof(TextMesh));
+        LoadScene l = Add<LoadScene>("Loading", s => { s.ProgressText = text; s.LevelNameObject = level; });
+        l.gameObject.SetActive(false);
+        return l;
+    }
+
+    public static void Build(string name)
+    {
+        switch (name)
+        {
+            case "Licence":
+                Add<ProgramVersionControl>("VersionControl", v => v.URL = Server + "/version");
+                Add<Popups>("Popups");
+                Add<LicenseCheck>("LicenseCheck", l => { l.URL = Server + "/licence"; l.CreateHashedLicense = l.gameObject.AddComponent<CreateHashedLicense>(); });
+                break;
+            case "ProductSelection":
+                MainCamera(new Vector3(0, 0, -10));
+                LoadScene loader = Loader();
+                var tooltip = new GameObject("Tooltip", typeof(TextMesh));
+                Box("Product JM 100", new Vector3(0, 0, 0), Vector3.one, typeof(d)).GetComponent<d>().Set(x =>
+                {
+                    x.NormalColour = Color.white; x.HighlightColour = Color.red; x.TargetScene = "SimulatorMasterScene";
+                    x.ThisProduct = "DALRAVEX JM 100"; x.Tooltip = tooltip; x.LoadingObject = loader.gameObject;
+                });
+                var eng = Add<ShowOnLanguage>("English", s => { s.ThisLanguage = "ENG"; s.ObjectsToShow = new[] { new GameObject("Welcome") }; });
+                var ger = Add<ShowOnLanguage>("German", s => { s.ThisLanguage = "GER"; s.ObjectsToShow = new[] { new GameObject("Willkommen") }; });
+                Add<TopRightButtons>("TopRightButtons", t => t.CheckLanguage = new[] { eng, ger });
+                Add<WindowControls>("WindowControls", w => w.ControlGraphics = new GameObject("ControlGraphics"));
+                Add<Login>("Login");
+                Add<Release_Info>("ReleaseInfo");
+                Add<f>("Home", h =>
+                {
+                    h.selectionScene = new[] { "SelectionTool", "SimulatorMasterScene", "Controls", "Training", "Training", "Training" };
+                    h.selectionImages = h.selectionScene.Select((s, i) => new GUIContent("Button " + (i + 1) + " " + s)).ToArray();
+                    h.MonthWarningMessage = Hidden("MonthWarning"); h.MonthWarningMessageGER = Hidden("MonthWarningGER");
+                    h.VersionWarningMessage = Hidden("VersionWarning"); h.VersionWarningMessageGER = Hidden("VersionWarningGER");
+                    h.LogoutPopup = Hidden("LogoutPopup"); h.LogoutPopupGER = Hidden("LogoutPopupGER");
+                });
+                break;
+            case "SelectionTool":
+                var blank = Enumerable.Range(0, 8).Select(i => new Texture2D(400, 300) { name = "image" }).ToArray();
+                Add<LoadDatabase>("LoadDatabase", l =>
+                {
+                    l.ProductDatabase = new TextAsset(File.ReadAllText(DataPath("ProductDatabase.txt")));
+                    l.ProductDatabaseGER = new TextAsset(File.ReadAllText(DataPath("ProductDatabaseGER.txt")));
+                    l.ProductImages = l.ProductDimensions = l.ProductGraphs = l.ProductGraphsGER = blank;
+                    l.LoadingObject = Loader().gameObject;
+                    l.LoadScene = l.LoadingObject.GetComponent<LoadScene>();
+                });
+                break;
+            case "SimulatorMasterScene": Simulator(); break;
+            case "Controls": ControlsScene(); break;
+            case "Training":
+                Add<UpdateProgress>("Progress");
+                Add<MenuSelectableProgress>("Menu Entry", m => m.gameObject.AddComponent<UnityEngine.UI.Selectable>());
+                Add<StoreResults>("Results", s => { s.URL = Server + "/results"; s.NextScene = "ProductSelection"; s.LoadSceneOnClick = s.gameObject.AddComponent<LoadSceneOnClick>(); });
+                Add<LogoutSystem>("Logout", s =>
+                {
+                    s.ProgressURL = Server + "/progress";
+                    s.LogoutButton = new GameObject("LogoutButton"); s.ReturnedText = new GameObject("ReturnedText", typeof(UnityEngine.UI.Text));
+                    s.ContinueButton = Hidden("ContinueButton"); s.QuitButton = Hidden("QuitButton");
+                });
+                break;
+        }
+    }
+
+    static void Set<T>(this T c, Action<T> set) => set(c);
+
+    static void Simulator()
+    {
+        Camera cam = MainCamera(new Vector3(0, 2, -12));
+        GameObject tank = Box("Tank", Vector3.zero, new Vector3(4, 6, 4));
+        ProductSettings product = Add<ProductSettings>("ProductSettings", p =>
+        {
+            p.ProductName = "DALRAVEX JM 100"; p.MinPressure = 2; p.MaxPressure = 6; p.MinRPM = 1; p.MaxRPM = 10;
+            p.SpinSpeed = 120; p.CompleteCycle = 45; p.HToNRatio = 0.977778f; p.MaxThrowDiameter = 6;
+        });
+        GameObject washer = GameObject.Prefab("Washer", typeof(CleanerDataHolder), typeof(RotateCleaner), typeof(CleanerPosition));
+        new GameObject("Head").transform.SetParent(washer.transform, false);
+        GameObject retractor = GameObject.Prefab("Retractor", typeof(CleanerDataHolder));
+        UserInterface ui = Add<UserInterface>("UserInterface");
+        ui.cameras = new[] { cam.gameObject };
+        ui.ProductSettings = product;
+        ui.ZoomTo = cam.gameObject.AddComponent<ZoomTo>();
+        ui.ZoomTo.ThisCamera = cam.gameObject; ui.ZoomTo.UserInterface = ui; ui.ZoomTo.target = ui.ZoomTo.resetTarget = tank.transform;
+        ui.ConnectObject = new GameObject("ConnectObject").transform;
+        ui.RetractorObject = new[] { new GameObject("RetractorObject").transform };
+        ui.WasherPrefabs = new[] { washer, washer, washer };
+        ui.RetractorPrefabs = new[] { retractor };
+        ui.Washers = new GameObject[0];
+        ui.ManholePrefab = GameObject.Prefab("Manhole", typeof(CleanerDataHolder));
+        ui.Washer = washer;
+        ui.FloodFillObject = new GameObject("FloodFill");
+        ui.FindAllPositioners = new GameObject("Positioners");
+        ui.FindAllLocalPositioners = new GameObject("LocalPositioners");
+        ui.AgitatorParent = new GameObject("Agitators");
+        ui.HODS = new GameObject("HODS");
+        var tc = tank.AddComponent<TankController>();
+        tc.UserInterface = ui; tc.Baffles = new GameObject("Baffles"); tc.Agitators = new[] { new GameObject("Agitator") };
+        tc.RoundedTankEnd = new GameObject("RoundedEnd"); tc.PointedTankEnd = new GameObject("PointedEnd"); tc.SquareTankEnd = new GameObject("SquareEnd");
+        Add<ExhibitionMode>("ExhibitionMode");
+    }
+
+    static void ControlsScene()
+    {
+        Camera cam = MainCamera(new Vector3(0, 2, -12));
+        GameObject tank = Box("Tank", Vector3.zero, new Vector3(4, 6, 4));
+        Add<Controls>("Controls", c =>
+        {
+            c.cameras = new[] { cam.gameObject };
+            c.Tank = tank; c.Spray = new GameObject("Spray"); c.Spray2 = new GameObject("Spray2");
+            c.WasherPosition = new GameObject("WasherPosition"); c.Washer2 = new GameObject("Washer2");
+            c.ScalePipeScript = new GameObject("DownPipe").AddComponent<ResizeDownPipe>();
+            c.TankNoShadow = new GameObject("TankNoShadow"); c.TankShadowBaffles = new GameObject("TankShadowBaffles");
+            c.TankShadowAgitator = new GameObject("TankShadowAgitator"); c.TankShadowAgitator2 = new GameObject("TankShadowAgitator2");
+            c.ShadowLights = new[] { new GameObject("ShadowLight").AddComponent<Light>() };
+            c.DirectionalLight = new GameObject("DirectionalLight").AddComponent<Light>();
+            c.Agitator = new GameObject("Agitator"); c.Baffle = new GameObject("Baffle");
+            c.WaterTrail = new[] { new GameObject("Trail").AddComponent<TrailRenderer>() };
+            c.WaterTrailLines = new[] { new GameObject("TrailLine").AddComponent<LineRenderer>() };
+            c.WaterTrailParticle = new[] { new GameObject("TrailParticles").AddComponent<ParticleEmitter>() };
+        });
+    }
+}
