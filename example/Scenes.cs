@@ -88,6 +88,7 @@ public static class Scenes
                     l.ProductDatabase = new TextAsset(File.ReadAllText(DataPath("ProductDatabase.txt")));
                     l.ProductDatabaseGER = new TextAsset(File.ReadAllText(DataPath("ProductDatabaseGER.txt")));
                     l.ProductImages = l.ProductDimensions = l.ProductGraphs = l.ProductGraphsGER = blank;
+                    l.SprayPattern = Enumerable.Range(0, 5).Select(i => new GUIContent("Pattern " + i)).ToArray();
                     l.LoadingObject = Loader().gameObject;
                     l.LoadScene = l.LoadingObject.GetComponent<LoadScene>();
                 });

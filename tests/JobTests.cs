@@ -1,0 +1,67 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LicenceAndHomeTests
+{
+    [Fact]
+    public void LoginPostsTheLicenceAndShowsTheServersRefusal()
+    {
+        Host.Start("Licence");
+        Host.Run("type Your Email Address:=me@example.com", "type Your License Number:=ABC-123", "click Submit", "frames 2");
+        Assert.Contains("Error: This licence could not be verified.", Host.Screen);
+        Assert.False(Host.Find<LicenseCheck>().Active);
+        Assert.Equal("Licence", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void HomeScreenButtonsLoadTheirScenesAndTheFooterOpensTheLogoutPopup()
+    {
+        Host.Start("ProductSelection");
+        PlayerPrefs.SetString("Language", "ENG");
+        Host.Run("frames 1");
+        Assert.Contains("Current Version:", Host.Screen);
+        Host.Run("click " + GUI.Drawn.First(t => t.Contains("Current Version:")).Substring(1));
+        Assert.True(GameObject.Find("LogoutPopup") != null);
+        Host.Run("click Button 1 SelectionTool");
+        Assert.Equal("SelectionTool", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void LogoutDeletesTheLicenceKeysAndReturnsToLevelZero()
+    {
+        Host.Start("ProductSelection");
+        PlayerPrefs.SetString("LicenseValid", "True");
+        Host.Run("press Login Logout");
+        Assert.False(PlayerPrefs.HasKey("LicenseValid"));
+        Assert.Equal("Licence", Application.loadedLevelName);
+    }
+}
+
+public class SelectionToolTests
+{
+    [Fact]
+    public void SuggestProductsFillsTheListsFromTheProductTable()
+    {
+        Host.Start("SelectionTool");
+        Host.Run("click Suggest Products");
+        Assert.Contains("<View DALRAVEX JM 500", Host.Screen);
+        Assert.Contains("DALRAVEX JM 100 x2", Host.Screen);
+        Assert.Contains("DALRAVEX S10 360 x3", Host.Screen);
+    }
+}
+
+public class TrainingTests
+{
+    [Fact]
+    public void AResultThatCannotBePostedIsKeptAndTheNextSceneLoads()
+    {
+        Host.Start("Training", "http://localhost:1");
+        var store = Host.Find<StoreResults>();
+        store.ThisQuestion = "Q1";
+        store.Result = 3;
+        Host.Run("press Results StoreResultsNow", "frames 3");
+        Assert.Equal("3", PlayerPrefs.GetString("Q1"));
+        Assert.Equal("ProductSelection", Application.loadedLevelName);
+    }
+}
