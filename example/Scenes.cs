@@ -126,6 +126,13 @@ public static class Scenes
         UserInterface ui = Add<UserInterface>("UserInterface");
         ui.cameras = new[] { cam.gameObject };
         ui.ProductSettings = product;
+        ui.CameraText = new[] { "Free", "Inside", "Front", "Side", "Top" };
+        ui.WasherNames = new[] { "DALRAVEX JM 100", "DALRAVEX MX 125", "DALRAVEX JM 500" };
+        ui.WasherDefaultPresures = new[] { 4f, 5f, 6f };
+        ui.RetractorNames = new[] { "DALRAVEX CR 40" };
+        ui.RetractorDefaultPresures = new[] { 3f };
+        ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
+        spin.target = tank.transform; spin.UserInterface = ui; spin.InputControls = cam.gameObject.AddComponent<InputControls>();
         ui.ZoomTo = cam.gameObject.AddComponent<ZoomTo>();
         ui.ZoomTo.ThisCamera = cam.gameObject; ui.ZoomTo.UserInterface = ui; ui.ZoomTo.target = ui.ZoomTo.resetTarget = tank.transform;
         ui.ConnectObject = new GameObject("ConnectObject").transform;
@@ -143,7 +150,7 @@ public static class Scenes
         var tc = tank.AddComponent<TankController>();
         tc.UserInterface = ui; tc.Baffles = new GameObject("Baffles"); tc.Agitators = new[] { new GameObject("Agitator") };
         tc.RoundedTankEnd = new GameObject("RoundedEnd"); tc.PointedTankEnd = new GameObject("PointedEnd"); tc.SquareTankEnd = new GameObject("SquareEnd");
-        Add<ExhibitionMode>("ExhibitionMode");
+        Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Scenes = new[] { "SimulatorMasterScene", "Controls" }; });
     }
 
     static void ControlsScene()
