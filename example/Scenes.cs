@@ -121,7 +121,8 @@ public static class Scenes
             p.SpinSpeed = 120; p.CompleteCycle = 45; p.HToNRatio = 0.977778f; p.MaxThrowDiameter = 6;
         });
         GameObject washer = GameObject.Prefab("Washer", typeof(CleanerDataHolder), typeof(RotateCleaner), typeof(CleanerPosition));
-        new GameObject("Head").transform.SetParent(washer.transform, false);
+        Transform head = new GameObject("Head").transform, nozzles = new GameObject("Nozzles").transform;
+        head.SetParent(washer.transform, false); nozzles.SetParent(head, false);
         GameObject retractor = GameObject.Prefab("Retractor", typeof(CleanerDataHolder));
         UserInterface ui = Add<UserInterface>("UserInterface");
         ui.cameras = new[] { cam.gameObject };
@@ -131,8 +132,10 @@ public static class Scenes
         ui.WasherDefaultPresures = new[] { 4f, 5f, 6f };
         ui.RetractorNames = new[] { "DALRAVEX CR 40" };
         ui.RetractorDefaultPresures = new[] { 3f };
+        washer.GetComponent<RotateCleaner>().Set(r => { r.UserInterface = ui; r.ProductSettings = product; r.Head = head; r.Nozzles = nozzles; r.Trails = new WaterTrail[0]; });
+        washer.GetComponent<CleanerPosition>().Set(c => { c.UserInterface = ui; c.PointLight = washer.AddComponent<Light>(); c.Cleaner = washer; });
         ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
-        spin.target = tank.transform; spin.UserInterface = ui; spin.InputControls = cam.gameObject.AddComponent<InputControls>();
+        spin.target = tank.transform; spin.UserInterface = ui; spin.InputControls = cam.gameObject.AddComponent<InputControls>(); spin.RightObject = new GameObject("Right").transform;
         ui.ZoomTo = cam.gameObject.AddComponent<ZoomTo>();
         ui.ZoomTo.ThisCamera = cam.gameObject; ui.ZoomTo.UserInterface = ui; ui.ZoomTo.target = ui.ZoomTo.resetTarget = tank.transform;
         ui.ConnectObject = new GameObject("ConnectObject").transform;
