@@ -135,6 +135,9 @@ public static class Scenes
         washer.GetComponent<RotateCleaner>().Set(r => { r.UserInterface = ui; r.ProductSettings = product; r.Head = head; r.Nozzles = nozzles; r.Trails = new WaterTrail[0]; });
         washer.GetComponent<CleanerPosition>().Set(c => { c.UserInterface = ui; c.PointLight = washer.AddComponent<Light>(); c.Cleaner = washer; });
         washer.GetComponent<ProductWaterflowControl>().Set(w => { w.UserInterface = ui; w.ProductSettings = product; w.RotateCleaner = washer.GetComponent<RotateCleaner>(); });
+        ui.Washer = UnityEngine.Object.Instantiate(washer) as GameObject;
+        ui.Washer.name = "Washer";
+        UnityEngine.Object.Destroy(ui.Washer.GetComponent<ProductWaterflowControl>());
         ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
         spin.target = tank.transform; spin.UserInterface = ui; spin.InputControls = cam.gameObject.AddComponent<InputControls>(); spin.RightObject = new GameObject("Right").transform;
         ui.ZoomTo = cam.gameObject.AddComponent<ZoomTo>();
@@ -145,7 +148,6 @@ public static class Scenes
         ui.RetractorPrefabs = new[] { retractor };
         ui.Washers = new GameObject[0];
         ui.ManholePrefab = GameObject.Prefab("Manhole", typeof(CleanerDataHolder));
-        ui.Washer = washer;
         ui.FloodFillObject = new GameObject("FloodFill");
         ui.FindAllPositioners = new GameObject("Positioners");
         ui.FindAllLocalPositioners = new GameObject("LocalPositioners");
@@ -154,7 +156,7 @@ public static class Scenes
         var tc = tank.AddComponent<TankController>();
         tc.UserInterface = ui; tc.Baffles = new GameObject("Baffles"); tc.Agitators = new[] { new GameObject("Agitator") };
         tc.RoundedTankEnd = new GameObject("RoundedEnd"); tc.PointedTankEnd = new GameObject("PointedEnd"); tc.SquareTankEnd = new GameObject("SquareEnd");
-        Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Scenes = new[] { "SimulatorMasterScene", "Controls" }; });
+        Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Cleaner = ui.Washer; e.RotateCleaner = ui.Washer.GetComponent<RotateCleaner>(); e.Scenes = new[] { "SimulatorMasterScene", "Controls" }; });
     }
 
     static void ControlsScene()
