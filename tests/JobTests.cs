@@ -65,3 +65,25 @@ public class TrainingTests
         Assert.Equal("ProductSelection", Application.loadedLevelName);
     }
 }
+
+public class SimulatorTests
+{
+    static UserInterface Simulator()
+    {
+        Host.Start("ProductSelection");
+        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
+        Host.Run("load SimulatorMasterScene", "frames 1");
+        return Host.Find<UserInterface>();
+    }
+
+    [Fact]
+    public void StartRunsTheCycleToTheEndAndTotalsTimeAndWater()
+    {
+        UserInterface ui = Simulator();
+        Host.Run("type Washer Height <i>(From top)</i>=9", "click Start", "frames 20000", "frames 1");
+        Assert.Contains("Finished", Host.Screen);
+        Assert.True(ui.WaterUsed > 0);
+        Assert.Equal(4.5f, ui.WasherHeightConfirmed);
+        Assert.Equal(-45f, GameObject.Find("Washer(Clone)").transform.localPosition.y, 3);
+    }
+}
