@@ -156,21 +156,26 @@ public static class Scenes
         var tc = tank.AddComponent<TankController>();
         tc.UserInterface = ui; tc.Baffles = new GameObject("Baffles"); tc.Agitators = new[] { new GameObject("Agitator") };
         tc.RoundedTankEnd = new GameObject("RoundedEnd"); tc.PointedTankEnd = new GameObject("PointedEnd"); tc.SquareTankEnd = new GameObject("SquareEnd");
-        Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Cleaner = ui.Washer; e.RotateCleaner = ui.Washer.GetComponent<RotateCleaner>(); e.Scenes = new[] { "SimulatorMasterScene", "Controls" }; });
+        Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Cleaner = ui.Washer; e.RotateCleaner = ui.Washer.GetComponent<RotateCleaner>(); e.Scenes = new[] { "SimulatorMasterScene", "Controls", "SimulatorMasterScene" }; e.gameObject.AddComponent<GUITexture>(); });
     }
 
     static void ControlsScene()
     {
-        Camera cam = MainCamera(new Vector3(0, 2, -12));
+        // The camera scripts serve here only as the values that Go refits; they are not run.
+        GameObject[] cams = { MainCamera(new Vector3(0, 2, -12)).gameObject, new GameObject("Inside", typeof(Camera)), new GameObject("Front", typeof(Camera)), new GameObject("Side", typeof(Camera)), new GameObject("Top", typeof(Camera)) };
+        for (int i = 0; i < cams.Length; i++) ((MonoBehaviour)cams[i].AddComponent(i < 2 ? typeof(ClickAndDragSpin) : typeof(OrthographicZoom))).enabled = false;
         GameObject tank = Box("Tank", Vector3.zero, new Vector3(4, 6, 4));
+        tank.layer = 8;
         Add<Controls>("Controls", c =>
         {
-            c.cameras = new[] { cam.gameObject };
-            c.Tank = tank; c.Spray = new GameObject("Spray"); c.Spray2 = new GameObject("Spray2");
+            c.cameras = cams; c.CameraText = new[] { "Free", "Inside", "Front", "Side", "Top" };
+            c.Tank = tank; c.Spray = new GameObject("Spray", typeof(Animation)); c.Spray2 = new GameObject("Spray2", typeof(Animation));
+            c.Spray.GetComponent<Animation>().Set(a => a["Spin"].speed = 1); c.Spray2.GetComponent<Animation>().Set(a => a["Spin"].speed = 1);
             c.WasherPosition = new GameObject("WasherPosition"); c.Washer2 = new GameObject("Washer2");
             c.ScalePipeScript = new GameObject("DownPipe").AddComponent<ResizeDownPipe>();
-            c.TankNoShadow = new GameObject("TankNoShadow"); c.TankShadowBaffles = new GameObject("TankShadowBaffles");
-            c.TankShadowAgitator = new GameObject("TankShadowAgitator"); c.TankShadowAgitator2 = new GameObject("TankShadowAgitator2");
+            c.ScalePipeScript.Set(p => { p.Origin = c.WasherPosition.transform; p.Connect = new GameObject("PipeConnect"); });
+            c.TankNoShadow = new GameObject("TankNoShadow", typeof(MeshRenderer)); c.TankShadowBaffles = new GameObject("TankShadowBaffles", typeof(MeshRenderer));
+            c.TankShadowAgitator = new GameObject("TankShadowAgitator", typeof(MeshRenderer)); c.TankShadowAgitator2 = new GameObject("TankShadowAgitator2", typeof(MeshRenderer));
             c.ShadowLights = new[] { new GameObject("ShadowLight").AddComponent<Light>() };
             c.DirectionalLight = new GameObject("DirectionalLight").AddComponent<Light>();
             c.Agitator = new GameObject("Agitator"); c.Baffle = new GameObject("Baffle");

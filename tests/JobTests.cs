@@ -87,3 +87,38 @@ public class SimulatorTests
         Assert.Equal(-45f, GameObject.Find("Washer(Clone)").transform.localPosition.y, 3);
     }
 }
+
+public class ControlsTests
+{
+    [Fact]
+    public void GoClampsTheFieldsScalesTheTankAndPlacesBothWashersAndResetReturnsTheDefaults()
+    {
+        Host.Start("Controls");
+        Controls controls = Host.Find<Controls>();
+        Host.Run("type =6", "type Tank Diameter (m)=10", "type Tank Height (m)=12", "click Add second washer", "click Go", "frames 2");
+        Assert.Equal("9.8", controls.WasherHeightString);
+        Assert.Equal(new Vector3(2, 2, 2), controls.Tank.transform.localScale);
+        Assert.True(controls.Washer2.activeSelf);
+        Assert.Equal(1 - 98f, controls.Washer2.transform.position.y, 3);
+        Assert.True(controls.Spray.GetComponent<Animation>().IsPlaying("Spin"));
+        Assert.Equal(120, controls.cameras[0].GetComponent<ClickAndDragSpin>().distance);
+        Host.Run("click Reset", "frames 1");
+        Assert.Equal(Vector3.one, controls.Tank.transform.localScale);
+        Assert.False(controls.Washer2.activeSelf);
+    }
+}
+
+public class ExhibitionTests
+{
+    [Fact]
+    public void ExhibitionModeRunsTheCycleThenLoadsTheNextSceneAndQuittingClearsTheKey()
+    {
+        Host.Start("SimulatorMasterScene");
+        Assert.True(Host.Find<UserInterface>().Exhibition);
+        Host.Run("frames 12000");
+        Assert.Equal("Controls", Application.loadedLevelName);
+        Assert.Equal(1, PlayerPrefs.GetInt("ExbhibitionModeScene"));
+        Host.Run("load SimulatorMasterScene", "quit");
+        Assert.Equal(-1, PlayerPrefs.GetInt("ExbhibitionModeScene"));
+    }
+}
