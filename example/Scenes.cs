@@ -120,7 +120,7 @@ public static class Scenes
             p.ProductName = "DALRAVEX JM 100"; p.MinPressure = 2; p.MaxPressure = 6; p.MinRPM = 1; p.MaxRPM = 10;
             p.SpinSpeed = 120; p.CompleteCycle = 45; p.HToNRatio = 0.977778f; p.MaxThrowDiameter = 6;
         });
-        GameObject washer = GameObject.Prefab("Washer", typeof(CleanerDataHolder), typeof(RotateCleaner), typeof(CleanerPosition), typeof(ProductWaterflowControl));
+        GameObject washer = GameObject.Prefab("Washer", typeof(CleanerDataHolder), typeof(RotateCleaner), typeof(CleanerPosition));
         Transform head = new GameObject("Head").transform, nozzles = new GameObject("Nozzles").transform;
         head.SetParent(washer.transform, false); nozzles.SetParent(head, false);
         GameObject retractor = GameObject.Prefab("Retractor", typeof(CleanerDataHolder));
@@ -134,10 +134,9 @@ public static class Scenes
         ui.RetractorDefaultPresures = new[] { 3f };
         washer.GetComponent<RotateCleaner>().Set(r => { r.UserInterface = ui; r.ProductSettings = product; r.Head = head; r.Nozzles = nozzles; r.Trails = new WaterTrail[0]; });
         washer.GetComponent<CleanerPosition>().Set(c => { c.UserInterface = ui; c.PointLight = washer.AddComponent<Light>(); c.Cleaner = washer; });
-        washer.GetComponent<ProductWaterflowControl>().Set(w => { w.UserInterface = ui; w.ProductSettings = product; w.RotateCleaner = washer.GetComponent<RotateCleaner>(); });
         ui.Washer = UnityEngine.Object.Instantiate(washer) as GameObject;
         ui.Washer.name = "Washer";
-        UnityEngine.Object.Destroy(ui.Washer.GetComponent<ProductWaterflowControl>());
+        washer.AddComponent<ProductWaterflowControl>().Set(w => { w.UserInterface = ui; w.ProductSettings = product; w.RotateCleaner = washer.GetComponent<RotateCleaner>(); });
         ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
         spin.target = tank.transform; spin.UserInterface = ui; spin.InputControls = cam.gameObject.AddComponent<InputControls>(); spin.RightObject = new GameObject("Right").transform;
         ui.ZoomTo = cam.gameObject.AddComponent<ZoomTo>();

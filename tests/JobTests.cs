@@ -68,18 +68,13 @@ public class TrainingTests
 
 public class SimulatorTests
 {
-    static UserInterface Simulator()
+    [Fact]
+    public void StartRunsTheCycleToTheEndAndTotalsTimeAndWater()
     {
         Host.Start("ProductSelection");
         PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
         Host.Run("load SimulatorMasterScene", "frames 1");
-        return Host.Find<UserInterface>();
-    }
-
-    [Fact]
-    public void StartRunsTheCycleToTheEndAndTotalsTimeAndWater()
-    {
-        UserInterface ui = Simulator();
+        UserInterface ui = Host.Find<UserInterface>();
         Host.Run("type Washer Height <i>(From top)</i>=9", "click Start", "frames 20000", "frames 1");
         Assert.Contains("Finished", Host.Screen);
         Assert.True(ui.WaterUsed > 0);
