@@ -72,6 +72,7 @@ public static class Scenes
                 Add<WindowControls>("WindowControls", w => w.ControlGraphics = new GameObject("ControlGraphics"));
                 Add<Login>("Login");
                 Add<Release_Info>("ReleaseInfo");
+                Decoration();
                 Add<f>("Home", h =>
                 {
                     h.selectionScene = new[] { "SelectionTool", "SimulatorMasterScene", "Controls", "Training", "Training", "Training" };
@@ -110,6 +111,24 @@ public static class Scenes
     }
 
     static void Set<T>(this T c, Action<T> set) => set(c);
+
+    /// <summary>The home screen's moving parts (job 16).</summary>
+    static void Decoration()
+    {
+        AnimateMenu menu = Add<AnimateMenu>("Menu", m => m.StartPos = new Vector3(-10, -5, 0));
+        Add<HomeScreenAnimation>("Spinner", h => h.gameObject.AddComponent<Animation>());
+        Add<SpinLight>("SpinLight", s => s.gameObject.AddComponent<Light>());
+        Add<SpinUIItem>("Logo", s => s.Direction = Vector3.forward * 90);
+        Add<CrumpleMesh>("Crumple", c => c.gameObject.AddComponent<MeshFilter>().mesh.vertices = new[] { Vector3.zero, Vector3.up, Vector3.right });
+        Add<ChangeProduct>("Products", c => c.Products = new[] { new GameObject("Product 1"), Hidden("Product 2") });
+        Add<LookAtCamera>("Label", l => l.transform.position = new Vector3(0, 0, 5));
+        Add<MatchPosition>("MenuShadow", m => m.PosToMatch = menu.transform);
+        Add<OnAwakeHide>("Hint");
+        var banner = new GameObject("Banner", typeof(GUITexture));
+        banner.GetComponent<GUITexture>().pixelInset = new Rect(0, 0, 200, 100);
+        banner.AddComponent<ScaleGUITextureWithRatio>();
+        Add<DontDestroyOnLoad>("Music");
+    }
 
     static void Simulator()
     {
@@ -155,6 +174,7 @@ public static class Scenes
         var tc = tank.AddComponent<TankController>();
         tc.UserInterface = ui; tc.Baffles = new GameObject("Baffles"); tc.Agitators = new[] { new GameObject("Agitator") };
         tc.RoundedTankEnd = new GameObject("RoundedEnd"); tc.PointedTankEnd = new GameObject("PointedEnd"); tc.SquareTankEnd = new GameObject("SquareEnd");
+        Add<VisualShadow>("Light", v => { v.UserInterface = ui; v.gameObject.AddComponent<Light>(); });
         Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Cleaner = ui.Washer; e.RotateCleaner = ui.Washer.GetComponent<RotateCleaner>(); e.Scenes = new[] { "SimulatorMasterScene", "Controls", "SimulatorMasterScene" }; e.gameObject.AddComponent<GUITexture>(); });
     }
 
@@ -181,6 +201,8 @@ public static class Scenes
             c.WaterTrail = new[] { new GameObject("Trail").AddComponent<TrailRenderer>() };
             c.WaterTrailLines = new[] { new GameObject("TrailLine").AddComponent<LineRenderer>() };
             c.WaterTrailParticle = new[] { new GameObject("TrailParticles").AddComponent<ParticleEmitter>() };
+            c.Agitator.AddComponent<AgitatorPos>().Set(a => { a.Controls = c; a.UpDirection = new GameObject("Up").transform; a.UpDirection.position = new Vector3(0, 10, 0); });
+            Add<Projectors>("Projector", p => { p.Controls = c; p.prefab = GameObject.Prefab("Drop"); });
         });
     }
 }

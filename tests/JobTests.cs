@@ -117,3 +117,23 @@ public class ExhibitionTests
         Assert.Equal(-1, PlayerPrefs.GetInt("ExbhibitionModeScene"));
     }
 }
+
+public class DecorationTests
+{
+    [Fact]
+    public void HomeScreenDecorationMovesEachFrame()
+    {
+        Host.Start("ProductSelection");
+        Host.Run("frames 30", "key Select", "key Select up");
+        float x = Host.Find<AnimateMenu>().transform.position.x;
+        Assert.InRange(x, -9.9f, -9f);
+        Assert.InRange(GameObject.Find("MenuShadow").transform.position.x, x - 0.05f, x);
+        Vector3[] crumpled = GameObject.Find("Crumple").GetComponent<MeshFilter>().mesh.vertices;
+        Assert.NotEqual(Vector3.up, crumpled[1]);
+        Assert.InRange((crumpled[1] - Vector3.up).magnitude, 0.01f, 2f);
+        Assert.True(GameObject.Find("Product 2").activeSelf);
+        Assert.Null(GameObject.Find("Hint"));
+        Host.Run("load Controls");
+        Assert.NotNull(GameObject.Find("Music"));
+    }
+}
