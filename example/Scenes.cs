@@ -98,7 +98,7 @@ public static class Scenes
             case "Controls": ControlsScene(); break;
             case "Training":
                 Add<UpdateProgress>("Progress");
-                Add<MenuSelectableProgress>("Menu Entry", m => m.gameObject.AddComponent<UnityEngine.UI.Selectable>());
+                Add<MenuSelectableProgress>("Menu Entry 2", m => { m.ThisScene = 1.2f; m.gameObject.AddComponent<UnityEngine.UI.Selectable>(); });
                 Add<StoreResults>("Results", s => { s.URL = Server + "/results"; s.NextScene = "ProductSelection"; s.LoadSceneOnClick = s.gameObject.AddComponent<LoadSceneOnClick>(); });
                 Add<LogoutSystem>("Logout", s =>
                 {

@@ -66,6 +66,39 @@ public class TrainingTests
     }
 }
 
+public class TrainingProgressTests
+{
+    static void StartTraining(string progress, string server = null)
+    {
+        Host.Start("ProductSelection", server);
+        PlayerPrefs.SetString("User Progress", progress);
+        PlayerPrefs.SetString("UserID", "42");
+        Host.Run("load Training", "frames 3");
+    }
+
+    [Fact]
+    public void LogoutPostsTheRaisedProgressAndOnSuccessDeletesTheUserKeys()
+    {
+        StartTraining("1.0");
+        Assert.False(GameObject.Find("Menu Entry 2").GetComponent<UnityEngine.UI.Selectable>().interactable);
+        Assert.Contains("successfully logged out", Host.Find<LogoutSystem>().Notice);
+        Assert.False(PlayerPrefs.HasKey("UserID"));
+        Assert.NotNull(GameObject.Find("ContinueButton"));
+        Assert.Contains("progress Progress=1.1&UserId=42", System.IO.File.ReadAllText("posts.txt"));
+    }
+
+    [Fact]
+    public void ProgressIsNeverLoweredAndAFailedPostKeepsTheKeys()
+    {
+        StartTraining("1.5", "http://localhost:1");
+        Assert.Equal("1.5", PlayerPrefs.GetString("User Progress"));
+        Assert.True(GameObject.Find("Menu Entry 2").GetComponent<UnityEngine.UI.Selectable>().interactable);
+        Assert.StartsWith("There was an error", Host.Find<LogoutSystem>().Notice);
+        Assert.Equal("42", PlayerPrefs.GetString("UserID"));
+        Assert.Null(GameObject.Find("ContinueButton"));
+    }
+}
+
 public class SimulatorTests
 {
     [Fact]
