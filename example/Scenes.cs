@@ -8,6 +8,8 @@ using UnityEngine;
 public static class Scenes
 {
     public static string Server = "http://localhost:8080";
+    /// <summary>Frames RenderVideo saves before it quits; 0 leaves it off.</summary>
+    public static int RecordFrames;
     /// <summary>Build order: level 0 is the licence scene.</summary>
     public static readonly string[] Names = { "Licence", "ProductSelection", "SelectionTool", "SimulatorMasterScene", "Controls", "Training" };
     static string DataPath(string file)
@@ -156,6 +158,8 @@ public static class Scenes
         ui.Washer = UnityEngine.Object.Instantiate(washer) as GameObject;
         ui.Washer.name = "Washer";
         washer.AddComponent<ProductWaterflowControl>().Set(w => { w.UserInterface = ui; w.ProductSettings = product; w.RotateCleaner = washer.GetComponent<RotateCleaner>(); });
+        cam.gameObject.AddComponent<ScreenRecord>();
+        cam.gameObject.AddComponent<RenderVideo>().Set(r => { r.Record = RecordFrames > 0; r.TotalFrames = RecordFrames; });
         ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
         spin.target = tank.transform; spin.UserInterface = ui; spin.InputControls = cam.gameObject.AddComponent<InputControls>(); spin.RightObject = new GameObject("Right").transform;
         ui.ZoomTo = cam.gameObject.AddComponent<ZoomTo>();

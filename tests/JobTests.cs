@@ -99,6 +99,25 @@ public class TrainingProgressTests
     }
 }
 
+public class CaptureTests
+{
+    [Fact]
+    public void CSavesTheNextFreeNumberAndRecordingQuitsAfterItsFrames()
+    {
+        Application.dataPath = System.IO.Directory.CreateTempSubdirectory().FullName;
+        System.IO.File.WriteAllBytes(Application.dataPath + "/RENVOMEX_TANKO_Simulator_Screenshot_1.png", new byte[0]);
+        Host.Start("SimulatorMasterScene");
+        Host.Run("key c", "key c up");
+        Assert.True(System.IO.File.Exists(Application.dataPath + "/RENVOMEX_TANKO_Simulator_Screenshot_2.png"));
+        Scenes.RecordFrames = 2;
+        Host.Run("load SimulatorMasterScene", "frames 5");
+        Scenes.RecordFrames = Time.captureFramerate = 0;
+        Assert.True(System.IO.File.Exists(Application.dataPath + "/ScreenRecord-2.png"));
+        Assert.False(System.IO.File.Exists(Application.dataPath + "/ScreenRecord-3.png"));
+        Assert.True(Engine.Quit);
+    }
+}
+
 public class SimulatorTests
 {
     [Fact]

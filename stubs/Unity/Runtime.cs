@@ -79,8 +79,13 @@ namespace UnityEngine
         /// <summary>There is no browser here: the address is printed and kept.</summary>
         public static void OpenURL(string url) { OpenedURLs.Add(url); Console.WriteLine("[OpenURL] " + url); }
         public static void Quit() => Engine.QuitApplication();
-        /// <summary>There is no renderer: the file is a blank placeholder PNG of the screen's size.</summary>
-        public static void CaptureScreenshot(string file) => Texture2D.WriteBlankPng(file, Screen.width, Screen.height);
+        /// <summary>There is no renderer: the file is a blank placeholder PNG, kept under dataPath.</summary>
+        public static void CaptureScreenshot(string file)
+        {
+            Directory.CreateDirectory(dataPath);
+            Texture2D.WriteBlankPng(Path.Combine(dataPath, file), Screen.width, Screen.height);
+            Console.WriteLine("[CaptureScreenshot] " + Path.Combine(dataPath, file));
+        }
         public static void CaptureScreenshot(string file, int superSize) => CaptureScreenshot(file);
     }
 
