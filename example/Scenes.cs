@@ -122,7 +122,7 @@ public static class Scenes
         Add<SpinLight>("SpinLight", s => s.gameObject.AddComponent<Light>());
         Add<SpinUIItem>("Logo", s => s.Direction = Vector3.forward * 90);
         Add<CrumpleMesh>("Crumple", c => c.gameObject.AddComponent<MeshFilter>().mesh.vertices = new[] { Vector3.zero, Vector3.up, Vector3.right });
-        Add<ChangeProduct>("Products", c => c.Products = new[] { new GameObject("Product 1"), Hidden("Product 2") });
+        Add<ChangeProduct>("Products", c => c.Products = new[] { new GameObject("Product 1", typeof(SpinObjectWithDrag)), Hidden("Product 2") });
         Add<LookAtCamera>("Label", l => l.transform.position = new Vector3(0, 0, 5));
         Add<MatchPosition>("MenuShadow", m => m.PosToMatch = menu.transform);
         Add<OnAwakeHide>("Hint");
@@ -146,9 +146,7 @@ public static class Scenes
         head.SetParent(washer.transform, false); nozzles.SetParent(head, false);
         GameObject retractor = GameObject.Prefab("Retractor", typeof(CleanerDataHolder));
         UserInterface ui = Add<UserInterface>("UserInterface");
-        ui.cameras = new[] { cam.gameObject };
         ui.ProductSettings = product;
-        ui.CameraText = new[] { "Free", "Inside", "Front", "Side", "Top" };
         ui.WasherNames = new[] { "DALRAVEX JM 100", "DALRAVEX MX 125", "DALRAVEX JM 500" };
         ui.WasherDefaultPresures = new[] { 4f, 5f, 6f };
         ui.RetractorNames = new[] { "DALRAVEX CR 40" };
@@ -161,9 +159,25 @@ public static class Scenes
         cam.gameObject.AddComponent<ScreenRecord>();
         cam.gameObject.AddComponent<RenderVideo>().Set(r => { r.Record = RecordFrames > 0; r.TotalFrames = RecordFrames; });
         ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
-        spin.target = tank.transform; spin.UserInterface = ui; spin.InputControls = cam.gameObject.AddComponent<InputControls>(); spin.RightObject = new GameObject("Right").transform;
+        spin.target = tank.transform; spin.UserInterface = ui; spin.MaxDistance = 200; spin.InputControls = Add<InputControls>("InputControls"); spin.RightObject = new GameObject("Right").transform;
         ui.ZoomTo = cam.gameObject.AddComponent<ZoomTo>();
         ui.ZoomTo.ThisCamera = cam.gameObject; ui.ZoomTo.UserInterface = ui; ui.ZoomTo.target = ui.ZoomTo.resetTarget = tank.transform;
+        cam.gameObject.AddComponent<CameraResetAdjust>().Set(c => { c.UserInterface = ui; c.ZoomTo = ui.ZoomTo; });
+        // The other views (v or the options grid): an inside orbit on the plain mouse and an orthographic front view.
+        GameObject inside = Hidden("Inside", typeof(Camera), typeof(ClickAndDragSpinOriginal)), front = Hidden("Front", typeof(Camera), typeof(OrthographicZoom));
+        inside.GetComponent<ClickAndDragSpinOriginal>().target = tank.transform;
+        front.GetComponent<Camera>().orthographic = true;
+        front.transform.position = new Vector3(0, 0, -20);
+        Transform right = new GameObject("Right").transform, up = new GameObject("Up").transform;
+        right.SetParent(front.transform, false); up.SetParent(front.transform, false);
+        right.localPosition = Vector3.right; up.localPosition = Vector3.up;
+        front.GetComponent<OrthographicZoom>().Set(z => { z.InputControls = spin.InputControls; z.UserInterface = ui; z.Right = right; z.Up = up; });
+        front.AddComponent<OrthographicCameraResetAdjust>().UserInterface = ui;
+        front.AddComponent<CameraCenters>().UserInterface = ui;
+        ui.cameras = new[] { cam.gameObject, inside, front };
+        ui.CameraText = new[] { "Free", "Inside", "Front" };
+        Add<CameraSwitcher>("CameraSwitcher", c => c.cameras = ui.cameras);
+        new GameObject("Overlay", typeof(Camera)).AddComponent<MatchCameraRect>().CameraToMatch = cam;
         ui.ConnectObject = new GameObject("ConnectObject").transform;
         ui.RetractorObject = new[] { new GameObject("RetractorObject").transform };
         ui.WasherPrefabs = new[] { washer, washer, washer };

@@ -189,3 +189,45 @@ public class DecorationTests
         Assert.NotNull(GameObject.Find("Music"));
     }
 }
+
+public class CameraTests
+{
+    [Fact]
+    public void RestartRefitsTheCamerasAndMouseKeysAndGesturesMoveThem()
+    {
+        Host.Start("ProductSelection");
+        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
+        Host.Run("load SimulatorMasterScene", "click Start", "frames 3", "mouse 500 300");
+        Transform cam = GameObject.Find("Main Camera").transform;
+        Assert.Equal(-110f, cam.position.z, 3);
+        Host.Run("axis Mouse ScrollWheel 2", "axis Mouse ScrollWheel 0", "gesture pinch 1.5", "gesture end");
+        Assert.Equal(-85f, cam.position.z, 3);
+        Host.Run("key mouse0", "axis Mouse X 2", "axis Mouse X 0", "key mouse0 up");
+        Assert.Equal(10f, cam.eulerAngles.y, 3);
+        Host.Run("key v", "key v up", "key v", "key v up", "frames 1");
+        GameObject front = GameObject.Find("Front");
+        Assert.False(cam.gameObject.activeSelf);
+        Assert.Equal(27f, front.GetComponent<Camera>().orthographicSize);
+        Host.Run("gesture pan 40 0", "gesture end");
+        Assert.Equal(new Vector3(-2.16f, -25, -20), front.transform.position);
+        Host.Run("key r", "key r up");
+        Assert.Equal(new Vector3(0, -25, -20), front.transform.position);
+    }
+
+    [Fact]
+    public void AnglesWrapOnceThenClampAndOptionWindowsHideThePointer()
+    {
+        Assert.Equal(10f, ClickAndDragSpin.ClampAngle(370, -20, 80));
+        Assert.Equal(-20f, ClickAndDragSpin.ClampAngle(-400, -20, 80));
+        Assert.Equal(80f, SpinObjectWithDrag.ClampAngle(100, -20, 80));
+        var input = new GameObject("Input").AddComponent<InputControls>();
+        Input.mousePosition = new Vector3(100, Screen.height - 50, 0);
+        input.CheckMousePos(new Rect(0, 0, 500, Screen.height), true, false);
+        Assert.True(input.MouseOverScreen);
+        input.CheckMousePos(new Rect(0, 0, 200, 100), false, true);
+        Assert.False(input.MouseOverScreen);
+        input.CheckMousePos(new Rect(300, 0, 200, 100), false, true);
+        input.CheckMousePos(new Rect(300, 0, 200, 100), true, false);
+        Assert.False(input.MouseOverScreen);
+    }
+}
