@@ -27,6 +27,13 @@ public static class Scenes
         set?.Invoke(c);
         return c;
     }
+    static GameObject Child(string name, Transform parent, Vector3 at, params Type[] types)
+    {
+        var g = new GameObject(name, types);
+        g.transform.SetParent(parent, false);
+        g.transform.localPosition = at;
+        return g;
+    }
     static GameObject Hidden(string name, params Type[] types) { var g = new GameObject(name, types); g.SetActive(false); return g; }
     static GameObject Box(string name, Vector3 position, Vector3 size, params Type[] types)
     {
@@ -135,27 +142,74 @@ public static class Scenes
     static void Simulator()
     {
         Camera cam = MainCamera(new Vector3(0, 2, -12));
-        GameObject tank = Box("Tank", Vector3.zero, new Vector3(4, 6, 4));
+        // The tank model: 2 m by 4 m at 10 units a metre, hanging from its top at the origin; a few points of its mesh.
+        GameObject tank = Box("Tank", Vector3.zero, Vector3.one);
+        tank.layer = 8;
+        tank.GetComponent<BoxCollider>().Set(b => { b.center = new Vector3(0, -20, 0); b.size = new Vector3(20, 40, 20); });
+        tank.GetComponent<MeshFilter>().mesh.vertices = new[] { new Vector3(0, -31, 0), new Vector3(1, -31, 0), new Vector3(0, -31, 1), new Vector3(1, -31, 1), new Vector3(0, -40, 0) };
         ProductSettings product = Add<ProductSettings>("ProductSettings", p =>
         {
             p.ProductName = "DALRAVEX JM 100"; p.MinPressure = 2; p.MaxPressure = 6; p.MinRPM = 1; p.MaxRPM = 10;
             p.SpinSpeed = 120; p.CompleteCycle = 45; p.HToNRatio = 0.977778f; p.MaxThrowDiameter = 6;
         });
-        GameObject washer = GameObject.Prefab("Washer", typeof(CleanerDataHolder), typeof(RotateCleaner), typeof(CleanerPosition));
-        Transform head = new GameObject("Head").transform, nozzles = new GameObject("Nozzles").transform;
-        head.SetParent(washer.transform, false); nozzles.SetParent(head, false);
-        GameObject retractor = GameObject.Prefab("Retractor", typeof(CleanerDataHolder));
         UserInterface ui = Add<UserInterface>("UserInterface");
         ui.ProductSettings = product;
         ui.WasherNames = new[] { "DALRAVEX JM 100", "DALRAVEX MX 125", "DALRAVEX JM 500" };
         ui.WasherDefaultPresures = new[] { 4f, 5f, 6f };
         ui.RetractorNames = new[] { "DALRAVEX CR 40" };
         ui.RetractorDefaultPresures = new[] { 3f };
-        washer.GetComponent<RotateCleaner>().Set(r => { r.UserInterface = ui; r.ProductSettings = product; r.Head = head; r.Nozzles = nozzles; r.Trails = new WaterTrail[0]; });
-        washer.GetComponent<CleanerPosition>().Set(c => { c.UserInterface = ui; c.PointLight = washer.AddComponent<Light>(); c.Cleaner = washer; });
+        GameObject holder = GameObject.Prefab("TrailPiece", typeof(MeshFilter), typeof(MeshRenderer));
+        // Job 12: a washer's jet on the nozzles leaves a trail where it hits the tank; the second type also sweeps a fan from its head.
+        GameObject Washer(bool fan)
+        {
+            GameObject washer = GameObject.Prefab("Washer", typeof(CleanerDataHolder), typeof(RotateCleaner), typeof(CleanerPosition));
+            Transform head = Child("Head", washer.transform, Vector3.zero).transform, nozzles = Child("Nozzles", head, Vector3.zero).transform;
+            WaterTrail Trail(string name)
+            {
+                GameObject marker = Child(name + "Marker", washer.transform, Vector3.zero), trail = Child(name + "Trail", washer.transform, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer));
+                WaterTrail t = trail.AddComponent<WaterTrail>();
+                t.Set(w => { w.UserInterface = ui; w.TargetObject = marker.transform; w.RightObject = Child(name + "Right", marker.transform, Vector3.right).transform; w.ProductSettings = product; w.MeshHolderPrefab = holder; w.PressureColor = new Color32[] { Color.blue, Color.green, Color.red }; });
+                marker.AddComponent<MarkerControls>().Set(m => { m.UserInterface = ui; m.TrailObject = trail; });
+                return t;
+            }
+            WaterTrail jetTrail = Trail("Jet"), fanTrail = fan ? Trail("Fan") : null;
+            GameObject particles = Child("WaterParticles", washer.transform, Vector3.zero, typeof(ParticleSystem), typeof(MeshRenderer), typeof(OptimiseParticles));
+            particles.GetComponent<OptimiseParticles>().UserInterface = ui;
+            GameObject jet = Child("Jet", nozzles, Vector3.forward * 0.2f, typeof(LineRenderer), typeof(Raycaster));
+            jet.GetComponent<Raycaster>().Set(r => { r.UserInterface = ui; r.TankCurved = r.TankPointed = r.TankSquare = tank; r.Marker = jetTrail.TargetObject.gameObject; r.Trail = jetTrail.gameObject; r.WaterParticles = particles; r.ForwardObject = Child("JetForward", jet.transform, Vector3.forward); r.ProductSettings = product; });
+            if (fan)
+            {
+                fanTrail.gameObject.AddComponent<FanHitController>().Trail = fanTrail;
+                Child("Fan", head, Vector3.back * 0.2f, typeof(LineRenderer), typeof(FanRaycaster)).GetComponent<FanRaycaster>().Set(f =>
+                {
+                    f.FanStart = Child("FanStart", head, new Vector3(-0.2f, 0, -0.2f)).transform; f.FanEnd = Child("FanEnd", head, new Vector3(0.2f, 0, -0.2f)).transform;
+                    f.ForwardObject = Child("FanForward", head, Vector3.zero); f.Tank = tank; f.Marker = fanTrail.TargetObject.gameObject; f.Trail = fanTrail; f.Spray = particles; f.UserInterface = ui; f.LyrMask = new LayerMask { value = -1 };
+                });
+            }
+            washer.GetComponent<RotateCleaner>().Set(r => { r.UserInterface = ui; r.ProductSettings = product; r.Head = head; r.Nozzles = nozzles; r.Trails = fan ? new[] { jetTrail, fanTrail } : new[] { jetTrail }; });
+            washer.GetComponent<CleanerPosition>().Set(c => { c.UserInterface = ui; c.PointLight = washer.AddComponent<Light>(); c.Cleaner = washer; });
+            return washer;
+        }
+        GameObject washer = Washer(false), fanWasher = Washer(true);
+        // The retractor: spinning heads whose spray sweeps a fan trail, its particles, and the patch of tank it reaches.
+        GameObject retractor = GameObject.Prefab("Retractor", typeof(CleanerDataHolder), typeof(Animation));
+        GameObject heads = Child("Heads", retractor.transform, Vector3.down * 2, typeof(SpinRetractorHeads)), hit = Child("HitObject", retractor.transform, Vector3.zero);
+        heads.GetComponent<SpinRetractorHeads>().Set(h => { h.ParentAnimation = retractor; h.UserInterface = ui; });
+        GameObject rtTrail = Child("RTTrail", retractor.transform, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer), typeof(WaterTrailFan));
+        rtTrail.GetComponent<WaterTrailFan>().Set(t => { t.UserInterface = ui; t.ProductSettings = product; t.MeshHolderPrefab = holder; t.PressureColor = new[] { new Color(0, 0, 1, 0.2f), new Color(1, 0, 0, 0.2f) }; });
+        Child("Spray", heads.transform, Vector3.zero, typeof(MeshFilter), typeof(RetractorSpray)).GetComponent<RetractorSpray>().Set(r =>
+        {
+            r.FanPos = Child("FanPos", heads.transform, Vector3.zero).transform; r.FanFwd = Child("FanFwd", heads.transform, Vector3.down).transform;
+            r.FanStart = Child("FanStart", heads.transform, Vector3.left * 0.5f).transform; r.FanEnd = Child("FanEnd", heads.transform, Vector3.right * 0.5f).transform;
+            r.ParentAnimation = retractor; r.Trail = rtTrail; r.UserInterface = ui; r.TankCurved = r.TankPointed = r.TankSquare = tank;
+            r.ParentRotation = heads.GetComponent<SpinRetractorHeads>(); r.HitObject = hit.transform; r.HitObjectRight = Child("HitObjectRight", hit.transform, Vector3.right).transform;
+        });
+        Child("RTParticles", heads.transform, Vector3.zero, typeof(ParticleSystem), typeof(MeshRenderer), typeof(RTParticleControl)).GetComponent<RTParticleControl>().Set(r => { r.Parent = retractor; r.UserInterface = ui; });
+        Child("RTTrailCreator", retractor.transform, Vector3.zero, typeof(MeshFilter), typeof(RTTrailCreator)).GetComponent<RTTrailCreator>().Set(r => { r.TrailCreatorAnimation = retractor; r.TrailCreatorCenter = heads.transform; r.TankMesh = tank; r.UserInterface = ui; });
         ui.Washer = UnityEngine.Object.Instantiate(washer) as GameObject;
         ui.Washer.name = "Washer";
-        washer.AddComponent<ProductWaterflowControl>().Set(w => { w.UserInterface = ui; w.ProductSettings = product; w.RotateCleaner = washer.GetComponent<RotateCleaner>(); });
+        foreach (GameObject w in new[] { washer, fanWasher })
+            w.AddComponent<ProductWaterflowControl>().Set(c => { c.UserInterface = ui; c.ProductSettings = product; c.RotateCleaner = w.GetComponent<RotateCleaner>(); });
         cam.gameObject.AddComponent<ScreenRecord>();
         cam.gameObject.AddComponent<RenderVideo>().Set(r => { r.Record = RecordFrames > 0; r.TotalFrames = RecordFrames; });
         ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
@@ -168,10 +222,7 @@ public static class Scenes
         inside.GetComponent<ClickAndDragSpinOriginal>().target = tank.transform;
         front.GetComponent<Camera>().orthographic = true;
         front.transform.position = new Vector3(0, 0, -20);
-        Transform right = new GameObject("Right").transform, up = new GameObject("Up").transform;
-        right.SetParent(front.transform, false); up.SetParent(front.transform, false);
-        right.localPosition = Vector3.right; up.localPosition = Vector3.up;
-        front.GetComponent<OrthographicZoom>().Set(z => { z.InputControls = spin.InputControls; z.UserInterface = ui; z.Right = right; z.Up = up; });
+        front.GetComponent<OrthographicZoom>().Set(z => { z.InputControls = spin.InputControls; z.UserInterface = ui; z.Right = Child("Right", front.transform, Vector3.right).transform; z.Up = Child("Up", front.transform, Vector3.up).transform; });
         front.AddComponent<OrthographicCameraResetAdjust>().UserInterface = ui;
         front.AddComponent<CameraCenters>().UserInterface = ui;
         ui.cameras = new[] { cam.gameObject, inside, front };
@@ -180,7 +231,7 @@ public static class Scenes
         new GameObject("Overlay", typeof(Camera)).AddComponent<MatchCameraRect>().CameraToMatch = cam;
         ui.ConnectObject = new GameObject("ConnectObject").transform;
         ui.RetractorObject = new[] { new GameObject("RetractorObject").transform };
-        ui.WasherPrefabs = new[] { washer, washer, washer };
+        ui.WasherPrefabs = new[] { washer, fanWasher, washer };
         ui.RetractorPrefabs = new[] { retractor };
         ui.Washers = new GameObject[0];
         ui.ManholePrefab = GameObject.Prefab("Manhole", typeof(CleanerDataHolder));

@@ -231,3 +231,58 @@ public class CameraTests
         Assert.False(input.MouseOverScreen);
     }
 }
+
+public class SprayTests
+{
+    static int Vertices(string name) => GameObject.Find(name).GetComponent<MeshFilter>().mesh.vertices.Length;
+
+    [Fact]
+    public void SprayHitsTheTankWallsAndLeavesTrailsThatARestartClears()
+    {
+        Host.Start("ProductSelection");
+        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
+        Host.Run("load SimulatorMasterScene", "click Select Washer", "click DALRAVEX MX 125", "click Add new Washer", "click Add new retractor", "click Start", "frames 40");
+        Vector3 marker = GameObject.Find("JetMarker").transform.position, hit = GameObject.Find("Jet").GetComponent<LineRenderer>().positions[1];
+        Assert.Equal(19.9f, Mathf.Max(Mathf.Abs(marker.x), Mathf.Abs(marker.z)), 2);
+        Assert.Equal(20f, Mathf.Max(Mathf.Abs(hit.x), Mathf.Abs(hit.z)), 2);
+        Assert.All(GameObject.Find("FanTrail").GetComponent<MeshFilter>().mesh.vertices, v => Assert.Equal(20f, Mathf.Max(Mathf.Abs(v.x), Mathf.Abs(v.z)), 0));
+        int jet = Vertices("JetTrail");
+        Assert.True(jet > 20 && Vertices("FanTrail") > 20 && Vertices("RTTrail") > 20);
+        Assert.Equal(4, Vertices("RTTrailCreator"));
+        Host.Run("click Restart Simulation", "frames 3");
+        Assert.InRange(Vertices("JetTrail"), 0, jet - 10);
+    }
+
+    [Fact]
+    public void SectionsSpanTheMarkerTakeThePressureColourAndBlankAroundABreak()
+    {
+        var target = new GameObject("Target").transform;
+        var right = new GameObject("Right").transform;
+        right.SetParent(target, false);
+        right.localPosition = new Vector3(2, 0, 0);
+        var trail = new GameObject("Trail", typeof(MeshFilter)).AddComponent<WaterTrail>();
+        Color32 first = new Color32(255, 0, 0, 255), second = new Color32(0, 255, 0, 255);
+        trail.TargetObject = target;
+        trail.RightObject = right;
+        trail.PressureColor = new[] { first, second, first, first, first };
+        trail.ProductSettings = new GameObject("Product").AddComponent<ProductSettings>();
+        trail.ProductSettings.MaxThrowDiameter = 2;
+        trail.Pressure = 1.5f;
+        trail.BreakTrail = false;
+        trail.timer = 5;
+        trail.UpdateViewEvery = 1;
+        trail.AddSection();
+        target.position = Vector3.forward;
+        trail.AddSection();
+        trail.LateUpdate();
+        Mesh mesh = trail.GetComponent<MeshFilter>().mesh;
+        Assert.Equal(new[] { new Vector3(-1, 0, 0), new Vector3(1, 0, 0), new Vector3(-1, 0, 1), new Vector3(1, 0, 1) }, mesh.vertices);
+        Assert.Equal(new[] { 0, 1, 2, 2, 1, 3 }, mesh.triangles);
+        Assert.All(mesh.colors32, c => Assert.Equal(second, c));
+        trail.BreakTrail = true;
+        target.position = Vector3.forward * 2;
+        trail.AddSection();
+        trail.LateUpdate();
+        Assert.Equal(new byte[] { 255, 255, 0, 0, 0, 0 }, mesh.colors32.Select(c => c.a).ToArray());
+    }
+}

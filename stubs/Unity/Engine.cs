@@ -127,6 +127,8 @@ namespace UnityEngine
                 {
                     if (f.Name.Contains("k__BackingField") && f.DeclaringType == typeof(Component)) continue;
                     if (f.DeclaringType == typeof(Behaviour) && f.FieldType != typeof(bool) || f.Name == "started" || f.Name == "awoken") continue;
+                    // As the engine's serialiser: a script's private fields and UnityScript arrays start fresh in the copy.
+                    if (f.DeclaringType.Assembly != typeof(Object).Assembly && (!f.IsPublic || f.FieldType == typeof(UnityScript.Lang.Array))) continue;
                     object v = f.GetValue(from);
                     if (v is System.Array a && !(v is string))
                     {
