@@ -158,7 +158,8 @@ public static class Scenes
         ui.WasherDefaultPresures = new[] { 4f, 5f, 6f };
         ui.RetractorNames = new[] { "DALRAVEX CR 40" };
         ui.RetractorDefaultPresures = new[] { 3f };
-        GameObject holder = GameObject.Prefab("TrailPiece", typeof(MeshFilter), typeof(MeshRenderer));
+        GameObject holder = GameObject.Prefab("TrailPiece", typeof(MeshFilter), typeof(MeshRenderer), typeof(AdditionalTrailObjects));
+        holder.GetComponent<AdditionalTrailObjects>().UserInterface = ui;
         // Job 12: a washer's jet on the nozzles leaves a trail where it hits the tank; the second type also sweeps a fan from its head.
         GameObject Washer(bool fan)
         {
@@ -270,6 +271,8 @@ public static class Scenes
             c.WaterTrail = new[] { new GameObject("Trail").AddComponent<TrailRenderer>() };
             c.WaterTrailLines = new[] { new GameObject("TrailLine").AddComponent<LineRenderer>() };
             c.WaterTrailParticle = new[] { new GameObject("TrailParticles").AddComponent<ParticleEmitter>() };
+            c.gameObject.AddComponent<StartMarkers>().WaterTrail = c.WaterTrail;
+            Child("Nozzle", c.Spray.transform, Vector3.forward * 0.2f, typeof(LineRenderer), typeof(Raycaster2)).GetComponent<Raycaster2>().Set(r => { r.Tank = tank; r.ForwardObject = c.Spray; });
             c.Agitator.AddComponent<AgitatorPos>().Set(a => { a.Controls = c; a.UpDirection = new GameObject("Up").transform; a.UpDirection.position = new Vector3(0, 10, 0); });
             Add<Projectors>("Projector", p => { p.Controls = c; p.prefab = GameObject.Prefab("Drop"); });
         });

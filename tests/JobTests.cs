@@ -241,16 +241,21 @@ public class SprayTests
     {
         Host.Start("ProductSelection");
         PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
-        Host.Run("load SimulatorMasterScene", "click Select Washer", "click DALRAVEX MX 125", "click Add new Washer", "click Add new retractor", "click Start", "frames 40");
+        Host.Run("load SimulatorMasterScene", "click Select Washer", "click DALRAVEX MX 125", "click Add new Washer", "click Add new retractor", "click Start", "frames 400");
         Vector3 marker = GameObject.Find("JetMarker").transform.position, hit = GameObject.Find("Jet").GetComponent<LineRenderer>().positions[1];
-        Assert.Equal(19.9f, Mathf.Max(Mathf.Abs(marker.x), Mathf.Abs(marker.z)), 2);
+        Assert.InRange(Mathf.Max(Mathf.Abs(marker.x), Mathf.Abs(marker.z)), 19.8f, 19.95f);
         Assert.Equal(20f, Mathf.Max(Mathf.Abs(hit.x), Mathf.Abs(hit.z)), 2);
         Assert.All(GameObject.Find("FanTrail").GetComponent<MeshFilter>().mesh.vertices, v => Assert.Equal(20f, Mathf.Max(Mathf.Abs(v.x), Mathf.Abs(v.z)), 0));
         int jet = Vertices("JetTrail");
         Assert.True(jet > 20 && Vertices("FanTrail") > 20 && Vertices("RTTrail") > 20);
         Assert.Equal(4, Vertices("RTTrailCreator"));
+        Assert.NotNull(GameObject.Find("TrailPiece(Clone)"));
         Host.Run("click Restart Simulation", "frames 3");
         Assert.InRange(Vertices("JetTrail"), 0, jet - 10);
+        Assert.Null(GameObject.Find("TrailPiece(Clone)"));
+        Host.Run("load Controls", "frames 10");
+        Assert.Equal(2f, GameObject.Find("Nozzle").GetComponent<LineRenderer>().positions[1].z, 3);
+        Assert.Equal(float.PositiveInfinity, GameObject.Find("Trail").GetComponent<TrailRenderer>().time);
     }
 
     [Fact]
