@@ -188,6 +188,18 @@ public class DecorationTests
         Host.Run("load Controls");
         Assert.NotNull(GameObject.Find("Music"));
     }
+
+    [Fact]
+    public void FittingsFollowTheTankWallsTheProjectorDripsAndTheLightCastsShadows()
+    {
+        Host.Start("Controls");
+        Host.Run("frames 30");
+        Assert.Equal(new Vector3(0, -3, 0), GameObject.Find("Agitator").transform.position);
+        Assert.Equal(new Vector3(0, 3, 0), GameObject.Find("PipeConnect").transform.position);
+        Assert.NotNull(GameObject.Find("Drop(Clone)"));
+        Host.Run("load SimulatorMasterScene");
+        Assert.Equal(LightShadows.Hard, GameObject.Find("Light").GetComponent<Light>().shadows);
+    }
 }
 
 public class CameraTests
