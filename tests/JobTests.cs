@@ -28,6 +28,65 @@ public class LicenceAndHomeTests
     }
 
     [Fact]
+    public void TheStartUpCheckOfAStoredLicenceIsRefusedAndSendsTheUserToTheLogin()
+    {
+        Host.Start("Training");
+        foreach (var (key, value) in new[] { ("PreviousInstall", "True"), ("LastCheck", "01/12/2026"), ("LicenseValid", "True"), ("Email", "me@example.com"), ("LicenseNo", "hash"), ("Language", "ENG") })
+            PlayerPrefs.SetString(key, value);
+        Host.Run("load Licence", "frames 5");
+        Assert.Equal("False", PlayerPrefs.GetString("LicenseValid"));
+        Assert.Equal("Licence", Application.loadedLevelName);
+        Assert.Contains("[Your Email Address:: me@example.com]", Host.Screen);
+        Assert.Contains("Error: This licence could not be verified.", Host.Screen);
+    }
+
+    [Fact]
+    public void ANewerServerVersionAndTheExpiryMonthWarnUntilHidden()
+    {
+        Host.Start("Licence");
+        Host.Run("frames 3");
+        PlayerPrefs.SetString("ExpireDate", System.DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString("Language", "ENG");
+        Host.Run("load ProductSelection");
+        Assert.Equal(9.5f, ProgramVersionControl.ServerVersion);
+        Assert.True(GameObject.Find("VersionWarning") != null && GameObject.Find("MonthWarning") != null);
+        Assert.Contains("License Expires on: <color=red>", Host.Screen);
+        Host.Run("press Home HideVersionMessage", "press Home HideWarningMessage", "frames 2");
+        Assert.True(GameObject.Find("VersionWarning") == null && GameObject.Find("MonthWarning") == null);
+        Host.Run("press ReleaseInfo OpenDownloadLink");
+        Assert.StartsWith("http", Application.OpenedURLs.Last());
+    }
+
+    [Fact]
+    public void HoveringAProductShowsItsNameAndAClickLoadsItsSceneThroughTheLoader()
+    {
+        Host.Start("ProductSelection");
+        Host.Run("mouse 960 540", "frames 1");
+        Assert.Equal("DALRAVEX JM 100", GameObject.Find("Tooltip").GetComponent<TextMesh>().text);
+        Host.Run("key mouse0", "key mouse0 up", "frames 1");
+        Assert.Equal("DALRAVEX JM 100", GameObject.Find("LevelName").GetComponent<TextMesh>().text);
+        Host.Run("mouse 0 0", "frames 1");
+        Assert.Equal("", GameObject.Find("Tooltip").GetComponent<TextMesh>().text);
+        Host.Run("frames 3");
+        Assert.Equal("SimulatorMasterScene", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void TheSettingsBarSwitchesLanguageScreenAndQualityAndQuits()
+    {
+        Host.Start("ProductSelection");
+        Host.Run("click Deutsch", "frames 2");
+        Assert.Equal("GER", PlayerPrefs.GetString("Language"));
+        Assert.True(GameObject.Find("Willkommen") != null && GameObject.Find("Welcome") == null);
+        Host.Run("click Settings", "click 1024x768", "click Fantastic", "click Maximise");
+        Assert.Equal((1024, 768, 5), (Screen.width, Screen.height, QualitySettings.GetQualityLevel()));
+        Assert.True(Screen.fullScreen);
+        Assert.Contains("Hilfe-Bedienelemente", Host.Screen);
+        Host.Run("click Close");
+        Assert.True(Engine.Quit);
+    }
+
+    [Fact]
     public void LogoutDeletesTheLicenceKeysAndReturnsToLevelZero()
     {
         Host.Start("ProductSelection");
@@ -35,6 +94,32 @@ public class LicenceAndHomeTests
         Host.Run("press Login Logout");
         Assert.False(PlayerPrefs.HasKey("LicenseValid"));
         Assert.Equal("Licence", Application.loadedLevelName);
+    }
+}
+
+public class LicenceRuleTests
+{
+    [Fact]
+    public void RepliesSplitIntoActiveAndMessageAndExpiryWarnsOnlyWithinTheSameYear()
+    {
+        var check = new GameObject("Check").AddComponent<LicenseCheck>();
+        check.formText = "Active=TRUE|Time=2027-03-31";
+        Assert.True(check.GetFormActive());
+        check.GetFormData(true);
+        Assert.True(check.Active);
+        Assert.Equal("2027-03-31", check.ErrorMessage);
+        check.formText = "Active=FALSE|Error=Expired";
+        Assert.False(check.GetFormActive());
+        check.GetFormData(true);
+        Assert.False(check.Active);
+        Assert.Equal("Expired", check.ErrorMessage);
+        foreach (var (expiry, warns) in new[] { (System.DateTime.Now, true), (System.DateTime.Now.AddYears(1), false) })
+        {
+            PlayerPrefs.SetString("ExpireDate", expiry.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+            var home = new GameObject("Home").AddComponent<f>();
+            home.Start();
+            Assert.Equal(warns, home.ShowExpireMessage);
+        }
     }
 }
 
