@@ -99,6 +99,8 @@ public static class Scenes
                     l.ProductDatabaseGER = new TextAsset(File.ReadAllText(DataPath("ProductDatabaseGER.txt")));
                     l.ProductImages = l.ProductDimensions = l.ProductGraphs = l.ProductGraphsGER = blank;
                     l.SprayPattern = Enumerable.Range(0, 5).Select(i => new GUIContent("Pattern " + i)).ToArray();
+                    l.SelectedProductSprayPattern = new string[5];
+                    l.ProductCatalogues = Enumerable.Range(0, 8).Select(i => "Datasheet " + i + ".pdf").ToArray();
                     l.LoadingObject = Loader().gameObject;
                     l.LoadScene = l.LoadingObject.GetComponent<LoadScene>();
                 });
@@ -154,6 +156,7 @@ public static class Scenes
         });
         UserInterface ui = Add<UserInterface>("UserInterface");
         ui.ProductSettings = product;
+        ui.PlayerPrefsProductName = product.ProductName;
         ui.WasherNames = new[] { "DALRAVEX JM 100", "DALRAVEX MX 125", "DALRAVEX JM 500" };
         ui.WasherDefaultPresures = new[] { 4f, 5f, 6f };
         ui.RetractorNames = new[] { "DALRAVEX CR 40" };

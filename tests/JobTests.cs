@@ -136,6 +136,61 @@ public class SelectionToolTests
     }
 }
 
+public class SelectionToolViewTests
+{
+    [Fact]
+    public void ViewShowsTheProductTheDatasheetOpensAsAFileAndGermanReadsItsOwnTable()
+    {
+        Host.Start("SelectionTool");
+        Host.Run("click Suggest Products", "click View DALRAVEX JM 500", "click View In Catalogue");
+        Assert.Contains("Maximum Cleaning Diameter (m): <color=#0073b9ff>8</color>", Host.Screen);
+        Assert.Matches("^file:///.*/Product%20Datasheets/ENG/Datasheet%205.pdf$", Application.OpenedURLs.Last());
+        Host.Run("click Reset", "frames 1");
+        Assert.Contains("Please select the options above to view suggested products", Host.Screen);
+        PlayerPrefs.SetString("Language", "GER");
+        Host.Run("load SelectionTool", "click Produkte vorschlagen", "click Ansicht DALRAVEX JM 500");
+        Assert.Contains("Selbstreinigend,wenige bewegliche Teile", Host.Screen);
+        Host.Run("click Home", "frames 1");
+        Assert.Equal("ProductSelection", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ViewSimulationHandsItsPresetToTheSimulatorOnce()
+    {
+        Host.Start("SelectionTool");
+        Host.Run("type Tank Size <i>(diameter, height)</i>=3", "type (m)=4", "click Suggest Products", "click View DALRAVEX JM 100", "click View Simulation", "frames 4");
+        Assert.Equal("SimulatorMasterScene", Application.loadedLevelName);
+        Assert.Contains("3m x 4m", Host.Screen);
+        Assert.Contains("In Progress", Host.Screen);
+        Assert.False(PlayerPrefs.HasKey("RENVOMEXTankSizeX"));
+        Host.Run("load SimulatorMasterScene");
+        Assert.DoesNotContain("3m x 4m", Host.Screen);
+    }
+}
+
+public class SelectionRuleTests
+{
+    static int[][] Lists(LoadDatabase l) => new[] { l.SelectedProducts, l.MultipleSelectedProducts, l.TriSelectedProducts, l.QuadSelectedProducts }
+        .Select(a => a.Cast<object>().Select(System.Convert.ToInt32).ToArray()).ToArray();
+
+    [Fact]
+    public void SizeOrientationTypeSoilAndAgitatorsSortTheRowsIntoTheFourLists()
+    {
+        Host.Start("SelectionTool");
+        var tool = Host.Find<LoadDatabase>();
+        Host.Run("click Suggest Products");
+        Assert.Equal(new[] { new[] { 4, 5, 6 }, new[] { 2, 3 }, new[] { 1 }, new int[0] }, Lists(tool));
+        Host.Run("click Horizontal", "click Suggest Products");
+        Assert.Equal(new[] { new[] { 5, 6 }, new[] { 3, 4 }, new[] { 2 }, new[] { 1 } }, Lists(tool));
+        Host.Run("click Vertical", "click Jet Cleaner", "click Suggest Products");
+        Assert.Equal(new[] { new[] { 5, 6 }, new int[0], new int[0], new int[0] }, Lists(tool));
+        Host.Run("click None", "click Easily Soluble", "click Suggest Products");
+        Assert.Equal(new[] { new[] { 4, 5, 6 }, new[] { 2, 3 }, new[] { 1 }, new int[0] }, Lists(tool));
+        Host.Run("click Agitators", "click Suggest Products");
+        Assert.Equal(new[] { new[] { 2, 3, 4, 5, 6 }, new int[0], new[] { 1 }, new int[0] }, Lists(tool));
+    }
+}
+
 public class TrainingTests
 {
     [Fact]
@@ -217,6 +272,54 @@ public class SimulatorTests
         Assert.True(ui.WaterUsed > 0);
         Assert.Equal(4.5f, ui.WasherHeightConfirmed);
         Assert.Equal(-45f, GameObject.Find("Washer(Clone)").transform.localPosition.y, 3);
+    }
+}
+
+public class SimulatorViewTests
+{
+    [Fact]
+    public void ViewTogglesSpeedAndPauseChangeTheRunningSimulation()
+    {
+        Host.Start("ProductSelection");
+        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
+        Host.Run("load SimulatorMasterScene", "click Start", "frames 2", "click View Options", "click 5x", "click Washer Trails", "frames 2");
+        Assert.Equal(5f, Time.timeScale);
+        Assert.False(GameObject.Find("JetTrail").GetComponent<Renderer>().enabled);
+        Host.Run("click Pause Simulation", "frames 1");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Contains("Paused", Host.Screen);
+    }
+}
+
+public class WaterUseTests
+{
+    [Fact]
+    public void EachFrameAddsFlowTimesNewCycleTimeUntilTheCycleCompletesAndARestartResetsTheBaseline()
+    {
+        var ui = new GameObject("UI").AddComponent<UserInterface>();
+        var flow = new GameObject("Flow").AddComponent<ProductWaterflowControl>();
+        flow.UserInterface = ui;
+        flow.ProductSettings = new GameObject("Product").AddComponent<ProductSettings>();
+        flow.ProductSettings.ProductName = "DALRAVEX JM 100";
+        ui.WaterPressureConfirmed = 1;
+        foreach (float t in new[] { 36f, 72f }) { ui.CycleTime = t; flow.Update(); }
+        Assert.Equal(2 * 1.5252f * 0.01f, ui.WaterUsed, 5);
+        flow.isRetractor = true;
+        ui.CycleTime = 108;
+        flow.Update();
+        Assert.Equal(2 * 1.5252f * 0.01f + 0.034f, ui.WaterUsed, 5);
+        flow.isRetractor = false;
+        flow.RotateCleaner = new GameObject("Cleaner").AddComponent<RotateCleaner>();
+        flow.RotateCleaner.CycleComplete = true;
+        ui.CycleTime = 144;
+        flow.Update();
+        Assert.Equal(2 * 1.5252f * 0.01f + 0.034f, ui.WaterUsed, 5);
+        flow.RotateCleaner.CycleComplete = false;
+        ui.HasRestarted = 1;
+        ui.WaterUsed = 0;
+        ui.CycleTime = 36;
+        flow.Update();
+        Assert.Equal(1.5252f * 0.01f, ui.WaterUsed, 5);
     }
 }
 

@@ -61,7 +61,8 @@ namespace UnityEngine
         internal static void EndPass()
         {
             Drawn = pass;
-            foreach (var c in clicked) clicks.Remove(c);
+            // A click is one event: it lasts a single pass, hit or not.
+            clicks.Clear();
             clicked.Clear();
         }
 
