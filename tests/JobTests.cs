@@ -278,6 +278,19 @@ public class SimulatorTests
 public class SimulatorViewTests
 {
     [Fact]
+    public void RestartAppliesTheShapeOrientationSizeAndAdditionsChosenInTheOptions()
+    {
+        Host.Start("ProductSelection");
+        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
+        Host.Run("load SimulatorMasterScene", "click Cone Bottom", "click Horizontal", "click Baffles", "click Agitators", "type Tank Size <i>(diameter, height)</i>=3", "type (m)=6", "click Start", "frames 3");
+        Transform tank = GameObject.Find("Tank").transform;
+        Assert.Equal(90f, tank.eulerAngles.x, 1);
+        Assert.Equal(1.5f, tank.localScale.y, 3);
+        Assert.True(GameObject.Find("PointedEnd") != null && GameObject.Find("RoundedEnd") == null && GameObject.Find("Baffles") != null);
+        Assert.Contains("3m x 6m", Host.Screen);
+    }
+
+    [Fact]
     public void ViewTogglesSpeedAndPauseChangeTheRunningSimulation()
     {
         Host.Start("ProductSelection");
