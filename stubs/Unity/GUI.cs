@@ -47,7 +47,7 @@ namespace UnityEngine
         // What the last finished pass drew, one entry per control.
         public static List<string> Drawn = new List<string>();
         static List<string> pass = new List<string>();
-        static readonly HashSet<string> clicks = new HashSet<string>(), clicked = new HashSet<string>();
+        static readonly HashSet<string> clicks = new HashSet<string>();
         static readonly Dictionary<string, string> typed = new Dictionary<string, string>();
         static string lastLabel = "";
 
@@ -63,7 +63,6 @@ namespace UnityEngine
             Drawn = pass;
             // A click is one event: it lasts a single pass, hit or not.
             clicks.Clear();
-            clicked.Clear();
         }
 
         internal static string Text(object content) => content switch
@@ -86,10 +85,7 @@ namespace UnityEngine
         internal static bool Pressed(string kind, object content)
         {
             Record(kind, content);
-            string t = Text(content);
-            if (!enabled || !clicks.Contains(t)) return false;
-            clicked.Add(t);
-            return true;
+            return enabled && clicks.Contains(Text(content));
         }
         internal static string Field(string value)
         {
@@ -102,7 +98,7 @@ namespace UnityEngine
             var items = ((System.Collections.IEnumerable)texts).Cast<object>().Select(Text).ToList();
             pass.Add("{" + string.Join(" | ", items.Select((s, i) => i == selected ? "*" + s : s)) + "}");
             for (int i = 0; i < items.Count; i++)
-                if (enabled && clicks.Contains(items[i])) { clicked.Add(items[i]); return i; }
+                if (enabled && clicks.Contains(items[i])) return i;
             return selected;
         }
 
