@@ -32,7 +32,7 @@ public class InputControls : MonoBehaviour {
 	public virtual void Update()
 	{
 		LeftClick = Input.GetMouseButton(0);
-		MiddleClick = Input.GetMouseButton(1);
+		MiddleClick = Input.GetMouseButton(2);
 		ScrollWheel = Input.GetAxis("Mouse ScrollWheel");
 		MouseMoveX = Input.GetAxis("Mouse X");
 		MouseMoveY = Input.GetAxis("Mouse Y");

@@ -417,6 +417,8 @@ public class CameraTests
         Assert.Equal(-85f, cam.position.z, 3);
         Host.Run("key mouse0", "axis Mouse X 2", "axis Mouse X 0", "key mouse0 up");
         Assert.Equal(10f, cam.eulerAngles.y, 3);
+        Host.Run("key mouse2", "axis Mouse Y 1", "axis Mouse Y 0", "key mouse2 up");
+        Assert.True(GameObject.Find("Tank").transform.position.y < -1);
         Host.Run("key v", "key v up", "key v", "key v up", "frames 1");
         GameObject front = GameObject.Find("Front");
         Assert.False(cam.gameObject.activeSelf);
