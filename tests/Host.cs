@@ -43,6 +43,13 @@ public static class Host
         Engine.LoadLevel(scene);
         Engine.Frame();
     }
+    /// <summary>The simulator opened from the home screen, exhibition mode off, then the commands.</summary>
+    public static void StartSimulator(params string[] commands)
+    {
+        Start("ProductSelection");
+        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
+        Run(commands.Prepend("load SimulatorMasterScene").ToArray());
+    }
     public static void Run(params string[] commands) { foreach (string c in commands) Program.Run(c); }
     public static string Screen => string.Join(" / ", GUI.Drawn);
     public static T Find<T>() where T : Component => Engine.AllObjects().Select(g => g.GetComponent<T>()).First(c => c != null);

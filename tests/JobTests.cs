@@ -263,9 +263,7 @@ public class SimulatorTests
     [Fact]
     public void StartRunsTheCycleToTheEndAndTotalsTimeAndWater()
     {
-        Host.Start("ProductSelection");
-        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
-        Host.Run("load SimulatorMasterScene", "frames 1");
+        Host.StartSimulator("frames 1");
         UserInterface ui = Host.Find<UserInterface>();
         Host.Run("type Washer Height <i>(From top)</i>=9", "click Start", "frames 20000", "frames 1");
         Assert.Contains("Finished", Host.Screen);
@@ -280,9 +278,7 @@ public class SimulatorViewTests
     [Fact]
     public void RestartAppliesTheShapeOrientationSizeAndAdditionsChosenInTheOptions()
     {
-        Host.Start("ProductSelection");
-        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
-        Host.Run("load SimulatorMasterScene", "click Cone Bottom", "click Horizontal", "click Baffles", "click Agitators", "type Tank Size <i>(diameter, height)</i>=3", "type (m)=6", "click Start", "frames 3");
+        Host.StartSimulator("click Cone Bottom", "click Horizontal", "click Baffles", "click Agitators", "type Tank Size <i>(diameter, height)</i>=3", "type (m)=6", "click Start", "frames 3");
         Transform tank = GameObject.Find("Tank").transform;
         Assert.Equal(90f, tank.eulerAngles.x, 1);
         Assert.Equal(1.5f, tank.localScale.y, 3);
@@ -293,9 +289,7 @@ public class SimulatorViewTests
     [Fact]
     public void ViewTogglesSpeedAndPauseChangeTheRunningSimulation()
     {
-        Host.Start("ProductSelection");
-        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
-        Host.Run("load SimulatorMasterScene", "click Start", "frames 2", "click View Options", "click 5x", "click Washer Trails", "frames 2");
+        Host.StartSimulator("click Start", "frames 2", "click View Options", "click 5x", "click Washer Trails", "frames 2");
         Assert.Equal(5f, Time.timeScale);
         Assert.False(GameObject.Find("JetTrail").GetComponent<Renderer>().enabled);
         Host.Run("click Pause Simulation", "frames 1");
@@ -408,9 +402,7 @@ public class CameraTests
     [Fact]
     public void RestartRefitsTheCamerasAndMouseKeysAndGesturesMoveThem()
     {
-        Host.Start("ProductSelection");
-        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
-        Host.Run("load SimulatorMasterScene", "click Start", "frames 3", "mouse 500 300");
+        Host.StartSimulator("click Start", "frames 3", "mouse 500 300");
         Transform cam = GameObject.Find("Main Camera").transform;
         Assert.Equal(-110f, cam.position.z, 3);
         Host.Run("axis Mouse ScrollWheel 2", "axis Mouse ScrollWheel 0", "gesture pinch 1.5", "gesture end");
@@ -454,9 +446,7 @@ public class SprayTests
     [Fact]
     public void SprayHitsTheTankWallsAndLeavesTrailsThatARestartClears()
     {
-        Host.Start("ProductSelection");
-        PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
-        Host.Run("load SimulatorMasterScene", "click Select Washer", "click DALRAVEX MX 125", "click Add new Washer", "click Add new retractor", "click Start", "frames 400");
+        Host.StartSimulator("click Select Washer", "click DALRAVEX MX 125", "click Add new Washer", "click Add new retractor", "click Start", "frames 400");
         Vector3 marker = GameObject.Find("JetMarker").transform.position, hit = GameObject.Find("Jet").GetComponent<LineRenderer>().positions[1];
         Assert.InRange(Mathf.Max(Mathf.Abs(marker.x), Mathf.Abs(marker.z)), 19.8f, 19.95f);
         Assert.Equal(20f, Mathf.Max(Mathf.Abs(hit.x), Mathf.Abs(hit.z)), 2);
