@@ -10,8 +10,8 @@ public static class Scenes
     public static string Server = "http://localhost:8080";
     /// <summary>Frames RenderVideo saves before it quits; 0 leaves it off.</summary>
     public static int RecordFrames;
-    /// <summary>Build order: level 0 is the licence scene.</summary>
-    public static readonly string[] Names = { "Licence", "ProductSelection", "SelectionTool", "SimulatorMasterScene", "Controls", "Training" };
+    /// <summary>Build order: level 0 is the licence scene; "Home" (Controls' home button) is the home screen too.</summary>
+    public static readonly string[] Names = { "Licence", "ProductSelection", "SelectionTool", "SimulatorMasterScene", "Controls", "Training", "Home" };
     static string DataPath(string file)
     {
         for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
@@ -67,6 +67,7 @@ public static class Scenes
                 Add<LicenseCheck>("LicenseCheck", l => { l.URL = Server + "/licence"; l.CreateHashedLicense = l.gameObject.AddComponent<CreateHashedLicense>(); });
                 break;
             case "ProductSelection":
+            case "Home":
                 MainCamera(new Vector3(0, 0, -10));
                 LoadScene loader = Loader();
                 var tooltip = new GameObject("Tooltip", typeof(TextMesh));
@@ -215,6 +216,7 @@ public static class Scenes
         foreach (GameObject w in new[] { washer, fanWasher })
             w.AddComponent<ProductWaterflowControl>().Set(c => { c.UserInterface = ui; c.ProductSettings = product; c.RotateCleaner = w.GetComponent<RotateCleaner>(); });
         cam.gameObject.AddComponent<ScreenRecord>();
+        cam.gameObject.AddComponent<glLinesTest>().mat = new Material();
         cam.gameObject.AddComponent<RenderVideo>().Set(r => { r.Record = RecordFrames > 0; r.TotalFrames = RecordFrames; });
         ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
         spin.target = tank.transform; spin.UserInterface = ui; spin.MaxDistance = 200; spin.InputControls = Add<InputControls>("InputControls"); spin.RightObject = new GameObject("Right").transform;

@@ -1346,9 +1346,6 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 					UnityEngine.PlayerPrefs.SetString("RENVOMEXAgitators", "False");
 				
 				UnityEngine.PlayerPrefs.SetInt("RENVOMEXNoOfWashers", this.NoOfSelectedProduct);
-				// Writes the same key again, so the saved name is the display name with any " xN"
-				// suffix.
-				UnityEngine.PlayerPrefs.SetString("RENVOMEXSelectedProductName", this.SelectedProductName);
 				UnityEngine.PlayerPrefs.Save();
 				
 				UnityEngine.Debug.Log(UnityEngine.PlayerPrefs.GetInt("RENVOMEXNoOfWashers"));

@@ -22,7 +22,7 @@ public class PresureSpeedControl : MonoBehaviour
     {
         Pressure = UserInterface.WaterPressureConfirmed;
 
-        if (UserInterface.ProductName == "Tanko JM 800")
+        if (UserInterface.ProductName == "DALRAVEX JM 800")
         {
             //Tankoa ainakin WD 3:ssa 0,5333 
             FlowRate = 0.5333f * Pressure + 2.3333f;

@@ -56,7 +56,7 @@ public class RotateCleaner : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if (this.ProductSettings.ProductName == "Tanko RT") return;
+        if (this.ProductSettings.ProductName == "DALRAVEX RT") return;
 
         if (this.UserInterface.HasRestarted > CurrentRestarted)
         {
@@ -83,7 +83,7 @@ public class RotateCleaner : MonoBehaviour
 
         var speed = 0f;
 
-        if (this.ProductSettings.ProductName == "Tanko JM 800")
+        if (this.ProductSettings.ProductName == "DALRAVEX JM 800")
         {
             // Example: pressure 10 gives 1.875*10-4.375 = 14.375 RPM, so SpinSpeed = 14.375/60*360
             // = 86.25 degrees per second. Below a pressure of about 2.33 the RPM is negative, the
@@ -92,7 +92,7 @@ public class RotateCleaner : MonoBehaviour
             SpinSpeed = (RPM/60)*360;
         }
 
-        if (this.ProductSettings.ProductName == "Tanko JM 100")
+        if (this.ProductSettings.ProductName == "DALRAVEX JM 100")
         {
             // Example: pressure 10 gives 0.8824*10+2.3529 = 11.18 RPM, about 67.1 degrees per
             // second. Other products keep the SpinSpeed set in Awake.

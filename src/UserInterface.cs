@@ -1154,7 +1154,7 @@ public class UserInterface : MonoBehaviour
         GUILayout.Label("Angehalten","InfoDisplayHighlight");
     }
     else
-      if (ProductName != "TANKO RT")
+      if (ProductName != "DALRAVEX RT")
         if (!Washer.GetComponent<RotateCleaner>().CycleComplete)
         {
           if (CurrentLanguage == "ENG")
@@ -1236,7 +1236,7 @@ public class UserInterface : MonoBehaviour
     GUILayout.EndHorizontal();
 
     // The pressure legend gradient is omitted for the same special-cased product.
-    if (ProductName != "TANKO RT")
+    if (ProductName != "DALRAVEX RT")
     {
       GUILayout.BeginHorizontal();
       if (CurrentLanguage == "ENG")
@@ -1490,7 +1490,7 @@ public class UserInterface : MonoBehaviour
         SelectWasherType = true;
 		GUILayout.EndHorizontal ();
 
-    if (ProductName != "TANKO RT")
+    if (ProductName != "DALRAVEX RT")
     {
       GUILayout.Box (string.Empty, "HorizontalLine");
       GUILayout.BeginHorizontal ();

@@ -146,12 +146,15 @@ namespace UnityEngine
         public static void LoadLevel(object level)
         {
             string name = level is int i ? (i < Levels.Length ? Levels[i] : i.ToString()) : (string)level;
+            // As the engine: a level that is not in the build is an error, and the current scene stays.
+            if (!Levels.Contains(name)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
             foreach (GameObject g in roots.ToList().Where(g => !g.keep)) { Destroy(g); }
             Sweep();
             loading.Clear();
             Application.loadedLevelName = name;
             Application.loadedLevel = Array.IndexOf(Levels, name);
             hovered = pressed = null;
+            GUI.ClearFocus();
             building++;
             try { SceneBuilder?.Invoke(name); }
             finally { building--; }
@@ -171,6 +174,9 @@ namespace UnityEngine
             foreach (var b in Live().ToList()) foreach (var c in b.routines.ToList()) c.Step();
             foreach (var b in Live().ToList()) Invoke(b, "LateUpdate");
             Mouse();
+            // The cameras render: scripts on a camera's object draw after it.
+            GL.Vertices.Clear();
+            foreach (var b in Live().Where(b => b.GetComponent<Camera>() != null).ToList()) Invoke(b, "OnPostRender");
             GUI.BeginPass();
             foreach (var b in Live().ToList()) Invoke(b, "OnGUI");
             GUI.EndPass();

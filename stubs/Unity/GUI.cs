@@ -1,6 +1,7 @@
 // Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUISkin, GUIStyle, GUIContent, Event).
 // Nothing is drawn: each OnGUI pass records the texts it shows, and a control whose text the host
-// "clicked", or a TextField after a Label the host "typed" into, answers for one pass.
+// "clicked", or a TextField after a Label (or at a place, "#N") the host "typed" into, answers for one
+// pass; the host focuses a field as a click into it does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,15 +50,19 @@ namespace UnityEngine
         static List<string> pass = new List<string>();
         static readonly HashSet<string> clicks = new HashSet<string>();
         static readonly Dictionary<string, string> typed = new Dictionary<string, string>();
-        static string lastLabel = "";
+        static string lastLabel = "", nextName = "", focused = "", focusWanted;
+        static int fields;
 
         // Host side: the next pass answers a control showing this text as clicked.
         public static void Click(string text) => clicks.Add(text);
-        // Host side: the next TextField drawn after the Label with this text returns value.
-        public static void Type(string label, string value) => typed[label] = value;
+        // Host side: the next TextField drawn after the Label with this text, or the Nth of the pass
+        // ("#N"), returns value; it takes the focus, as does a field the host only focuses.
+        public static void Type(string label, string value) => typed[focusWanted = label] = value;
+        public static void Focus(string label) => focusWanted = label;
         public static bool Pending => clicks.Count > 0 || typed.Count > 0;
 
-        internal static void BeginPass() { pass = new List<string>(); lastLabel = ""; enabled = true; }
+        internal static void BeginPass() { pass = new List<string>(); lastLabel = nextName = ""; fields = 0; enabled = true; }
+        internal static void ClearFocus() => focused = "";
         internal static void EndPass()
         {
             Drawn = pass;
@@ -89,7 +94,10 @@ namespace UnityEngine
         }
         internal static string Field(string value)
         {
-            if (typed.TryGetValue(lastLabel, out var v)) { typed.Remove(lastLabel); value = v; }
+            string key = typed.ContainsKey("#" + ++fields) || focusWanted == "#" + fields ? "#" + fields : lastLabel;
+            if (focusWanted == key) { focused = nextName; focusWanted = null; }
+            if (typed.TryGetValue(key, out var v)) { typed.Remove(key); value = v; }
+            nextName = "";
             pass.Add("[" + lastLabel + ": " + value + "]");
             return value;
         }
@@ -113,13 +121,13 @@ namespace UnityEngine
         public static void Box(Rect r, object content, params object[] style) => Label(content);
         public static bool Button(Rect r, object content, params object[] style) => Pressed("<", content);
         public static bool RepeatButton(Rect r, object content, params object[] style) => Pressed("<", content);
-        public static bool Toggle(Rect r, bool value, object content, params object[] style) => Pressed("[x]", content) ? !value : value;
+        public static bool Toggle(Rect r, bool value, object content, params object[] style) => GUILayout.Toggle(value, content);
         public static void DragWindow() { }
         public static void DragWindow(Rect r) { }
         public static void BringWindowToFront(int id) { }
         public static void FocusWindow(int id) { }
-        public static void SetNextControlName(string name) { }
-        public static string GetNameOfFocusedControl() => "";
+        public static void SetNextControlName(string name) => nextName = name;
+        public static string GetNameOfFocusedControl() => focused;
     }
 
     public static class GUILayout
