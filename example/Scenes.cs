@@ -11,7 +11,7 @@ public static class Scenes
     /// <summary>Frames RenderVideo saves before it quits; 0 leaves it off.</summary>
     public static int RecordFrames;
     /// <summary>Build order: level 0 is the licence scene; "Home" (Controls' home button) is the home screen too.</summary>
-    public static readonly string[] Names = { "Licence", "ProductSelection", "SelectionTool", "SimulatorMasterScene", "Controls", "Training", "Home" };
+    public static readonly string[] Names = { "Licence", "ProductSelection", "SelectionTool", "SimulatorMasterScene", "Controls", "Training", "Home", "Logout" };
     static string DataPath(string file)
     {
         for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
@@ -111,7 +111,11 @@ public static class Scenes
             case "Training":
                 Add<UpdateProgress>("Progress");
                 Add<MenuSelectableProgress>("Menu Entry 2", m => { m.ThisScene = 1.2f; m.gameObject.AddComponent<UnityEngine.UI.Selectable>(); });
-                Add<StoreResults>("Results", s => { s.URL = Server + "/results"; s.NextScene = "ProductSelection"; s.LoadSceneOnClick = s.gameObject.AddComponent<LoadSceneOnClick>(); });
+                Add<StoreResults>("Results", s => { s.URL = Server + "/results"; s.ThisQuestion = "Question 1"; s.QuestionType = 1; s.Result = 1; s.NextScene = "ProductSelection"; s.LoadSceneOnClick = s.gameObject.AddComponent<LoadSceneOnClick>(); });
+                // The menu's logout button: its OnClick calls LoadNewScene("Logout").
+                Add<LoadSceneOnClick>("LogoutMenuButton");
+                break;
+            case "Logout":
                 Add<LogoutSystem>("Logout", s =>
                 {
                     s.ProgressURL = Server + "/progress";
@@ -162,8 +166,14 @@ public static class Scenes
         ui.WasherDefaultPresures = new[] { 4f, 5f, 6f };
         ui.RetractorNames = new[] { "DALRAVEX CR 40" };
         ui.RetractorDefaultPresures = new[] { 3f };
-        GameObject holder = GameObject.Prefab("TrailPiece", typeof(MeshFilter), typeof(MeshRenderer), typeof(AdditionalTrailObjects));
-        holder.GetComponent<AdditionalTrailObjects>().UserInterface = ui;
+        // A trail's full pieces are copied into clones of a hidden holder beside the trail.
+        GameObject Holder(Transform parent)
+        {
+            GameObject h = Child("TrailPiece", parent, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer), typeof(AdditionalTrailObjects));
+            h.GetComponent<AdditionalTrailObjects>().UserInterface = ui;
+            h.SetActive(false);
+            return h;
+        }
         // Job 12: a washer's jet on the nozzles leaves a trail where it hits the tank; the second type also sweeps a fan from its head.
         GameObject Washer(bool fan)
         {
@@ -173,7 +183,7 @@ public static class Scenes
             {
                 GameObject marker = Child(name + "Marker", washer.transform, Vector3.zero), trail = Child(name + "Trail", washer.transform, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer));
                 WaterTrail t = trail.AddComponent<WaterTrail>();
-                t.Set(w => { w.UserInterface = ui; w.TargetObject = marker.transform; w.RightObject = Child(name + "Right", marker.transform, Vector3.right).transform; w.ProductSettings = product; w.MeshHolderPrefab = holder; w.PressureColor = new Color32[] { Color.blue, Color.green, Color.red }; });
+                t.Set(w => { w.UserInterface = ui; w.TargetObject = marker.transform; w.RightObject = Child(name + "Right", marker.transform, Vector3.right).transform; w.ProductSettings = product; w.MeshHolderPrefab = Holder(washer.transform); w.PressureColor = new Color32[] { Color.blue, Color.green, Color.red }; });
                 marker.AddComponent<MarkerControls>().Set(m => { m.UserInterface = ui; m.TrailObject = trail; });
                 return t;
             }
@@ -192,6 +202,7 @@ public static class Scenes
                 });
             }
             washer.GetComponent<RotateCleaner>().Set(r => { r.UserInterface = ui; r.ProductSettings = product; r.Head = head; r.Nozzles = nozzles; r.Trails = fan ? new[] { jetTrail, fanTrail } : new[] { jetTrail }; });
+            Child("Gear", washer.transform, Vector3.zero, typeof(Animation), typeof(PresureSpeedControl)).Set(g => { g.GetComponent<PresureSpeedControl>().UserInterface = ui; g.GetComponent<Animation>().Play("Spin"); });
             washer.GetComponent<CleanerPosition>().Set(c => { c.UserInterface = ui; c.PointLight = washer.AddComponent<Light>(); c.Cleaner = washer; });
             return washer;
         }
@@ -201,7 +212,7 @@ public static class Scenes
         GameObject heads = Child("Heads", retractor.transform, Vector3.down * 2, typeof(SpinRetractorHeads)), hit = Child("HitObject", retractor.transform, Vector3.zero);
         heads.GetComponent<SpinRetractorHeads>().Set(h => { h.ParentAnimation = retractor; h.UserInterface = ui; });
         GameObject rtTrail = Child("RTTrail", retractor.transform, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer), typeof(WaterTrailFan));
-        rtTrail.GetComponent<WaterTrailFan>().Set(t => { t.UserInterface = ui; t.ProductSettings = product; t.MeshHolderPrefab = holder; t.PressureColor = new[] { new Color(0, 0, 1, 0.2f), new Color(1, 0, 0, 0.2f) }; });
+        rtTrail.GetComponent<WaterTrailFan>().Set(t => { t.UserInterface = ui; t.ProductSettings = product; t.MeshHolderPrefab = Holder(retractor.transform); t.PressureColor = new[] { new Color(0, 0, 1, 0.2f), new Color(1, 0, 0, 0.2f) }; });
         Child("Spray", heads.transform, Vector3.zero, typeof(MeshFilter), typeof(RetractorSpray)).GetComponent<RetractorSpray>().Set(r =>
         {
             r.FanPos = Child("FanPos", heads.transform, Vector3.zero).transform; r.FanFwd = Child("FanFwd", heads.transform, Vector3.down).transform;
@@ -211,17 +222,25 @@ public static class Scenes
         });
         Child("RTParticles", heads.transform, Vector3.zero, typeof(ParticleSystem), typeof(MeshRenderer), typeof(RTParticleControl)).GetComponent<RTParticleControl>().Set(r => { r.Parent = retractor; r.UserInterface = ui; });
         Child("RTTrailCreator", retractor.transform, Vector3.zero, typeof(MeshFilter), typeof(RTTrailCreator)).GetComponent<RTTrailCreator>().Set(r => { r.TrailCreatorAnimation = retractor; r.TrailCreatorCenter = heads.transform; r.TankMesh = tank; r.UserInterface = ui; });
-        ui.Washer = UnityEngine.Object.Instantiate(washer) as GameObject;
+        // The scene's washers hang on mounts that a restart moves along z; the second shows when chosen.
+        GameObject Mount(string name, bool second) { var m = new GameObject(name, typeof(MoveRetractor)); m.GetComponent<MoveRetractor>().Set(r => { r.UserInterface = ui; r.IsSecondCleaner = second; }); return m; }
+        ui.Washer = UnityEngine.Object.Instantiate(washer, Vector3.zero, Quaternion.identity, Mount("WasherMount", false).transform) as GameObject;
         ui.Washer.name = "Washer";
+        GameObject secondMount = Mount("SecondWasherMount", true), secondWasher = UnityEngine.Object.Instantiate(washer, Vector3.zero, Quaternion.identity, secondMount.transform) as GameObject;
+        secondWasher.name = "SecondWasher";
+        secondWasher.GetComponent<CleanerPosition>().enabled = false;
+        secondMount.AddComponent<SecondCleaner>().Set(c => { c.UserInterface = ui; c.Cleaner = secondWasher; });
         foreach (GameObject w in new[] { washer, fanWasher })
             w.AddComponent<ProductWaterflowControl>().Set(c => { c.UserInterface = ui; c.ProductSettings = product; c.RotateCleaner = w.GetComponent<RotateCleaner>(); });
         cam.gameObject.AddComponent<ScreenRecord>();
         cam.gameObject.AddComponent<glLinesTest>().mat = new Material();
         cam.gameObject.AddComponent<RenderVideo>().Set(r => { r.Record = RecordFrames > 0; r.TotalFrames = RecordFrames; });
         ClickAndDragSpin spin = cam.gameObject.AddComponent<ClickAndDragSpin>();
-        spin.target = tank.transform; spin.UserInterface = ui; spin.MaxDistance = 200; spin.InputControls = Add<InputControls>("InputControls"); spin.RightObject = new GameObject("Right").transform;
-        ui.ZoomTo = cam.gameObject.AddComponent<ZoomTo>();
-        ui.ZoomTo.ThisCamera = cam.gameObject; ui.ZoomTo.UserInterface = ui; ui.ZoomTo.target = ui.ZoomTo.resetTarget = tank.transform;
+        // The camera orbits a pivot at the tank, which ZoomTo moves (to the washer and back to its start).
+        GameObject pivot = new GameObject("CameraPivot");
+        spin.target = pivot.transform; spin.UserInterface = ui; spin.MaxDistance = 200; spin.InputControls = Add<InputControls>("InputControls"); spin.RightObject = Child("Right", cam.transform, Vector3.right).transform;
+        ui.ZoomTo = pivot.AddComponent<ZoomTo>();
+        ui.ZoomTo.ThisCamera = cam.gameObject; ui.ZoomTo.UserInterface = ui; ui.ZoomTo.target = ui.ZoomTo.resetTarget = new GameObject("PivotStart").transform;
         cam.gameObject.AddComponent<CameraResetAdjust>().Set(c => { c.UserInterface = ui; c.ZoomTo = ui.ZoomTo; });
         // The other views (v or the options grid): an inside orbit on the plain mouse and an orthographic front view.
         GameObject inside = Hidden("Inside", typeof(Camera), typeof(ClickAndDragSpinOriginal)), front = Hidden("Front", typeof(Camera), typeof(OrthographicZoom));
@@ -237,6 +256,15 @@ public static class Scenes
         new GameObject("Overlay", typeof(Camera)).AddComponent<MatchCameraRect>().CameraToMatch = cam;
         ui.ConnectObject = new GameObject("ConnectObject").transform;
         ui.RetractorObject = new[] { new GameObject("RetractorObject").transform };
+        ui.RetractorObject[0].position = new Vector3(0, 0, 5);
+        // The fixed retractor slot (0): its connector and eight models, of which a restart shows and plays the chosen one.
+        Add<RetractorControl>("RetractorControl", r =>
+        {
+            GameObject Model(string name) => Child(name, r.transform, Vector3.zero, typeof(Animation));
+            r.UserInterface = ui; r.ThisRetractor = 0; r.RetractorPosition = ui.RetractorObject[0]; r.ConnectObject = ui.ConnectObject.gameObject;
+            r.RT100 = Model("RT 100"); r.RT150 = Model("RT 150"); r.RT250 = Model("RT 250"); r.RT500 = Model("RT 500");
+            r.ThreeA100 = Model("3A 100"); r.ThreeA150 = Model("3A 150"); r.ThreeA250 = Model("3A 250"); r.ThreeA500 = Model("3A 500");
+        });
         ui.WasherPrefabs = new[] { washer, fanWasher, washer };
         ui.RetractorPrefabs = new[] { retractor };
         ui.Washers = new GameObject[0];
@@ -247,8 +275,9 @@ public static class Scenes
         ui.AgitatorParent = new GameObject("Agitators");
         ui.HODS = new GameObject("HODS");
         var tc = tank.AddComponent<TankController>();
-        tc.UserInterface = ui; tc.Baffles = new GameObject("Baffles"); tc.Agitators = new[] { new GameObject("Agitator") };
-        tc.RoundedTankEnd = new GameObject("RoundedEnd"); tc.PointedTankEnd = new GameObject("PointedEnd"); tc.SquareTankEnd = new GameObject("SquareEnd");
+        tc.UserInterface = ui; tc.Baffles = new GameObject("Baffles", typeof(MeshRenderer)); tc.Agitators = new[] { new GameObject("Agitator", typeof(MeshRenderer), typeof(RotateAgitator)) };
+        tc.Agitators[0].GetComponent<RotateAgitator>().Set(r => { r.UserInterface = ui; r.Speed = 30; });
+        tc.RoundedTankEnd = new GameObject("RoundedEnd", typeof(MeshRenderer)); tc.PointedTankEnd = new GameObject("PointedEnd", typeof(MeshRenderer)); tc.SquareTankEnd = new GameObject("SquareEnd", typeof(MeshRenderer));
         Add<VisualShadow>("Light", v => { v.UserInterface = ui; v.gameObject.AddComponent<Light>(); });
         Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Cleaner = ui.Washer; e.RotateCleaner = ui.Washer.GetComponent<RotateCleaner>(); e.Scenes = new[] { "SimulatorMasterScene", "Controls", "SimulatorMasterScene" }; e.gameObject.AddComponent<GUITexture>(); });
     }
@@ -258,8 +287,11 @@ public static class Scenes
         // The camera scripts serve here only as the values that Go refits; they are not run.
         GameObject[] cams = { MainCamera(new Vector3(0, 2, -12)).gameObject, new GameObject("Inside", typeof(Camera)), new GameObject("Front", typeof(Camera)), new GameObject("Side", typeof(Camera)), new GameObject("Top", typeof(Camera)) };
         for (int i = 0; i < cams.Length; i++) ((MonoBehaviour)cams[i].AddComponent(i < 2 ? typeof(ClickAndDragSpin) : typeof(OrthographicZoom))).enabled = false;
-        GameObject tank = Box("Tank", Vector3.zero, new Vector3(4, 6, 4));
+        // The tank model at 10 units a metre: 3 m across and 5 m high (its z), upright and centred on the origin.
+        GameObject tank = Box("Tank", Vector3.zero, Vector3.one);
         tank.layer = 8;
+        tank.transform.eulerAngles = new Vector3(90, 0, 0);
+        tank.GetComponent<BoxCollider>().size = new Vector3(30, 30, 50);
         Add<Controls>("Controls", c =>
         {
             c.cameras = cams; c.CameraText = new[] { "Free", "Inside", "Front", "Side", "Top" };

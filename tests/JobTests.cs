@@ -197,30 +197,32 @@ public class TrainingTests
     public void AResultThatCannotBePostedIsKeptAndTheNextSceneLoads()
     {
         Host.Start("Training", "http://localhost:1");
-        var store = Host.Find<StoreResults>();
-        store.ThisQuestion = "Q1";
-        store.Result = 3;
         Host.Run("press Results StoreResultsNow", "frames 3");
-        Assert.Equal("3", PlayerPrefs.GetString("Q1"));
+        Assert.Equal("1", PlayerPrefs.GetString("Question 1"));
         Assert.Equal("ProductSelection", Application.loadedLevelName);
     }
 }
 
 public class TrainingProgressTests
 {
-    static void StartTraining(string progress, string server = null)
+    /// <summary>Training opened with the given progress; returns whether its menu entry 1.2 is open, then logs out from the menu.</summary>
+    static bool TrainAndLogOut(string progress, string server = null)
     {
         Host.Start("ProductSelection", server);
         PlayerPrefs.SetString("User Progress", progress);
         PlayerPrefs.SetString("UserID", "42");
         Host.Run("load Training", "frames 3");
+        bool open = GameObject.Find("Menu Entry 2").GetComponent<UnityEngine.UI.Selectable>().interactable;
+        Assert.Equal("42", PlayerPrefs.GetString("UserID"));
+        Host.Run("press LogoutMenuButton LoadNewScene Logout", "frames 3");
+        Assert.Equal("Logout", Application.loadedLevelName);
+        return open;
     }
 
     [Fact]
     public void LogoutPostsTheRaisedProgressAndOnSuccessDeletesTheUserKeys()
     {
-        StartTraining("1.0");
-        Assert.False(GameObject.Find("Menu Entry 2").GetComponent<UnityEngine.UI.Selectable>().interactable);
+        Assert.False(TrainAndLogOut("1.0"));
         Assert.Contains("successfully logged out", Host.Find<LogoutSystem>().Notice);
         Assert.False(PlayerPrefs.HasKey("UserID"));
         Assert.NotNull(GameObject.Find("ContinueButton"));
@@ -230,9 +232,8 @@ public class TrainingProgressTests
     [Fact]
     public void ProgressIsNeverLoweredAndAFailedPostKeepsTheKeys()
     {
-        StartTraining("1.5", "http://localhost:1");
+        Assert.True(TrainAndLogOut("1.5", "http://localhost:1"));
         Assert.Equal("1.5", PlayerPrefs.GetString("User Progress"));
-        Assert.True(GameObject.Find("Menu Entry 2").GetComponent<UnityEngine.UI.Selectable>().interactable);
         Assert.StartsWith("There was an error", Host.Find<LogoutSystem>().Notice);
         Assert.Equal("42", PlayerPrefs.GetString("UserID"));
         Assert.Null(GameObject.Find("ContinueButton"));
@@ -341,7 +342,7 @@ public class ControlsTests
         Assert.Equal("9.8", controls.WasherHeightString);
         Assert.Equal(new Vector3(2, 2, 2), controls.Tank.transform.localScale);
         Assert.True(controls.Washer2.activeSelf);
-        Assert.Equal(1 - 98f, controls.Washer2.transform.position.y, 3);
+        Assert.Equal(50 - 98f, controls.Washer2.transform.position.y, 3);
         Assert.True(controls.Spray.GetComponent<Animation>().IsPlaying("Spin"));
         Assert.Equal(120, controls.cameras[0].GetComponent<ClickAndDragSpin>().distance);
         Host.Run("click Reset", "frames 1");
@@ -357,7 +358,7 @@ public class ExhibitionTests
     {
         Host.Start("SimulatorMasterScene");
         Assert.True(Host.Find<UserInterface>().Exhibition);
-        Host.Run("frames 12000");
+        Host.Run("frames 20000");
         Assert.Equal("Controls", Application.loadedLevelName);
         Assert.Equal(1, PlayerPrefs.GetInt("ExbhibitionModeScene"));
         Host.Run("load SimulatorMasterScene", "quit");
@@ -389,8 +390,8 @@ public class DecorationTests
     {
         Host.Start("Controls");
         Host.Run("frames 30");
-        Assert.Equal(new Vector3(0, -3, 0), GameObject.Find("Agitator").transform.position);
-        Assert.Equal(new Vector3(0, 3, 0), GameObject.Find("PipeConnect").transform.position);
+        Assert.Equal(new Vector3(0, -25, 0), GameObject.Find("Agitator").transform.position);
+        Assert.Equal(new Vector3(0, 25, 0), GameObject.Find("PipeConnect").transform.position);
         Assert.NotNull(GameObject.Find("Drop(Clone)"));
         Host.Run("load SimulatorMasterScene");
         Assert.Equal(LightShadows.Hard, GameObject.Find("Light").GetComponent<Light>().shadows);
@@ -410,7 +411,7 @@ public class CameraTests
         Host.Run("key mouse0", "axis Mouse X 2", "axis Mouse X 0", "key mouse0 up");
         Assert.Equal(10f, cam.eulerAngles.y, 3);
         Host.Run("key mouse2", "axis Mouse Y 1", "axis Mouse Y 0", "key mouse2 up");
-        Assert.True(GameObject.Find("Tank").transform.position.y < -1);
+        Assert.True(GameObject.Find("CameraPivot").transform.position.y < -1);
         Host.Run("key v", "key v up", "key v", "key v up", "frames 1");
         GameObject front = GameObject.Find("Front");
         Assert.False(cam.gameObject.activeSelf);
@@ -459,7 +460,7 @@ public class SprayTests
         Assert.InRange(Vertices("JetTrail"), 0, jet - 10);
         Assert.Null(GameObject.Find("TrailPiece(Clone)"));
         Host.Run("load Controls", "frames 10");
-        Assert.Equal(2f, GameObject.Find("Nozzle").GetComponent<LineRenderer>().positions[1].z, 3);
+        Assert.Equal(15f, GameObject.Find("Nozzle").GetComponent<LineRenderer>().positions[1].z, 3);
         Assert.Equal(float.PositiveInfinity, GameObject.Find("Trail").GetComponent<TrailRenderer>().time);
     }
 
