@@ -81,6 +81,7 @@ public class LicenceAndHomeTests
         Host.Run("click Settings", "click 1024x768", "click Fantastic", "click Maximise");
         Assert.Equal((1024, 768, 5), (Screen.width, Screen.height, QualitySettings.GetQualityLevel()));
         Assert.True(Screen.fullScreen);
+        Assert.Contains("[x]Settings", Host.Screen);
         Assert.Contains("Hilfe-Bedienelemente", Host.Screen);
         Host.Run("click Close");
         Assert.True(Engine.Quit);
@@ -338,8 +339,9 @@ public class ControlsTests
     {
         Host.Start("Controls");
         Controls controls = Host.Find<Controls>();
-        Host.Run("type =6", "type Tank Diameter (m)=10", "type Tank Height (m)=12", "click Add second washer", "click Go", "frames 2");
+        Host.Run("type =6", "type Tank Diameter (m)=10", "type Tank Height (m)=12", "type #4=20", "click Add second washer", "click Go", "frames 2");
         Assert.Equal("9.8", controls.WasherHeightString);
+        Assert.Equal("10", controls.SimSpeedString);
         Assert.Equal(new Vector3(2, 2, 2), controls.Tank.transform.localScale);
         Assert.True(controls.Washer2.activeSelf);
         Assert.Equal(50 - 98f, controls.Washer2.transform.position.y, 3);
@@ -348,6 +350,10 @@ public class ControlsTests
         Host.Run("click Reset", "frames 1");
         Assert.Equal(Vector3.one, controls.Tank.transform.localScale);
         Assert.False(controls.Washer2.activeSelf);
+        Host.Run("load Nowhere");
+        Assert.Equal("Controls", Application.loadedLevelName);
+        Host.Run("click Home");
+        Assert.NotNull(Host.Find<f>());
     }
 }
 
@@ -420,6 +426,9 @@ public class CameraTests
         Assert.Equal(new Vector3(-2.16f, -25, -20), front.transform.position);
         Host.Run("key r", "key r up");
         Assert.Equal(new Vector3(0, -25, -20), front.transform.position);
+        float size = front.GetComponent<Camera>().orthographicSize;
+        Host.Run("gesture pinch 1.5", "gesture end");
+        Assert.Equal(size - 0.5f, front.GetComponent<Camera>().orthographicSize, 3);
     }
 
     [Fact]
@@ -495,5 +504,68 @@ public class SprayTests
         trail.AddSection();
         trail.LateUpdate();
         Assert.Equal(new byte[] { 255, 255, 0, 0, 0, 0 }, mesh.colors32.Select(c => c.a).ToArray());
+    }
+}
+
+public class NumberpadTests
+{
+    [Fact]
+    public void TheKeypadWritesIntoTheFocusedFieldOfTheSelectionToolAndTheSimulator()
+    {
+        Host.Start("SelectionTool");
+        Host.Run("focus Tank Size <i>(diameter, height)</i>", "click Open Touch Keypad", "click Del", "click Del", "click Del", "click 9", "click Suggest Products");
+        Assert.Equal("9", Host.Find<LoadDatabase>().TankSizeX);
+        Assert.Contains("DALRAVEX JM 500 x2", Host.Screen);
+        Host.StartSimulator("focus (m)", "click Open Touch Keypad", "click Del", "click Del", "click Del", "click 8", "click Start", "frames 2");
+        Assert.Contains("4m x 8m", Host.Screen);
+    }
+}
+
+public class SimulatorPartsTests
+{
+    [Fact]
+    public void AMultiWasherPresetShowsTheSecondWasherAndRestartPlacesMountsAndRetractorModels()
+    {
+        Host.Start("SelectionTool");
+        Host.Run("click Suggest Products", "click View DALRAVEX JM 100", "click View Simulation", "frames 6");
+        Assert.Equal("4m x 5m", Host.Screen.Split(" / ").SkipWhile(t => t != "Tank Size: ").Skip(1).First());
+        Assert.True(GameObject.Find("SecondWasher").activeSelf);
+        Assert.Equal(new Vector3(0, -10, 20 / 3f), GameObject.Find("SecondWasherMount").transform.position);
+        Assert.Equal(-20 / 3f, GameObject.Find("WasherMount").transform.position.z, 3);
+        Assert.True(GameObject.Find("RT 100").GetComponent<Animation>().IsPlaying("Extend"));
+        Assert.Null(GameObject.Find("RT 150"));
+    }
+
+    [Fact]
+    public void ViewTogglesHideTheTankPartsTheAgitatorTurnsAndTheWasherSpinFollowsThePressure()
+    {
+        Host.StartSimulator("click Agitators", "type Water Presure=2", "click Start", "frames 2", "click View Options", "click Show Tank", "click Show Agitators", "frames 2");
+        Assert.False(GameObject.Find("RoundedEnd").GetComponent<Renderer>().enabled);
+        Assert.False(GameObject.Find("Agitator").GetComponent<Renderer>().enabled);
+        Assert.True(GameObject.Find("Agitator").transform.eulerAngles.y > 0);
+        Assert.Equal((0.8824f * 2 + 2.3529f) / 60 * 360, GameObject.Find("Washer").GetComponent<RotateCleaner>().SpinSpeed, 3);
+    }
+
+    [Fact]
+    public void TheJM800sAnimationSpeedFollowsThePressure()
+    {
+        var ui = new GameObject("UI").AddComponent<UserInterface>();
+        var part = new GameObject("Part", typeof(Animation)).AddComponent<PresureSpeedControl>();
+        part.UserInterface = ui;
+        ui.ProductName = "DALRAVEX JM 800";
+        ui.WaterPressureConfirmed = 10;
+        part.GetComponent<Animation>().Play("Spin");
+        part.Update();
+        Assert.Equal(135 / (-50.625f * 10 + 793.12f), part.GetComponent<Animation>()["Spin"].speed, 4);
+    }
+}
+
+public class PostRenderTests
+{
+    [Fact]
+    public void TheCameraDrawsARedLineFromTheSpacePointToTheMouse()
+    {
+        Host.StartSimulator("mouse 0 0", "key space", "key space up", "mouse 600 0", "frames 1");
+        Assert.Equal(new[] { Vector3.zero, new Vector3(600f / Screen.width, 0, 0) }, GL.Vertices);
     }
 }
