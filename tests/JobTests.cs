@@ -145,7 +145,7 @@ public class SelectionToolViewTests
         Host.Start("SelectionTool");
         Host.Run("click Suggest Products", "click View DALRAVEX JM 500", "click View In Catalogue");
         Assert.Contains("Maximum Cleaning Diameter (m): <color=#0073b9ff>8</color>", Host.Screen);
-        Assert.Matches("^file:///.*/Product%20Datasheets/ENG/Datasheet%205.pdf$", Application.OpenedURLs.Last());
+        Assert.Matches("^file:///.*/Product%20Datasheets/ENG/Datasheet%204.pdf$", Application.OpenedURLs.Last());
         Host.Run("click Reset", "frames 1");
         Assert.Contains("Please select the options above to view suggested products", Host.Screen);
         PlayerPrefs.SetString("Language", "GER");
@@ -180,15 +180,15 @@ public class SelectionRuleTests
         Host.Start("SelectionTool");
         var tool = Host.Find<LoadDatabase>();
         Host.Run("click Suggest Products");
-        Assert.Equal(new[] { new[] { 4, 5, 6 }, new[] { 2, 3 }, new[] { 1 }, new int[0] }, Lists(tool));
+        Assert.Equal(new[] { new[] { 3, 4, 5 }, new[] { 1, 2 }, new[] { 0 }, new int[0] }, Lists(tool));
         Host.Run("click Horizontal", "click Suggest Products");
-        Assert.Equal(new[] { new[] { 5, 6 }, new[] { 3, 4 }, new[] { 2 }, new[] { 1 } }, Lists(tool));
+        Assert.Equal(new[] { new[] { 4, 5 }, new[] { 2, 3 }, new[] { 1 }, new[] { 0 } }, Lists(tool));
         Host.Run("click Vertical", "click Jet Cleaner", "click Suggest Products");
-        Assert.Equal(new[] { new[] { 5, 6 }, new int[0], new int[0], new int[0] }, Lists(tool));
+        Assert.Equal(new[] { new[] { 4, 5 }, new int[0], new int[0], new int[0] }, Lists(tool));
         Host.Run("click None", "click Easily Soluble", "click Suggest Products");
-        Assert.Equal(new[] { new[] { 4, 5, 6 }, new[] { 2, 3 }, new[] { 1 }, new int[0] }, Lists(tool));
+        Assert.Equal(new[] { new[] { 3, 4, 5 }, new[] { 1, 2 }, new[] { 0 }, new int[0] }, Lists(tool));
         Host.Run("click Agitators", "click Suggest Products");
-        Assert.Equal(new[] { new[] { 2, 3, 4, 5, 6 }, new int[0], new[] { 1 }, new int[0] }, Lists(tool));
+        Assert.Equal(new[] { new[] { 1, 2, 3, 4, 5 }, new int[0], new[] { 0 }, new int[0] }, Lists(tool));
     }
 }
 
