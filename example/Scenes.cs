@@ -279,7 +279,7 @@ public static class Scenes
         tc.Agitators[0].GetComponent<RotateAgitator>().Set(r => { r.UserInterface = ui; r.Speed = 30; });
         tc.RoundedTankEnd = new GameObject("RoundedEnd", typeof(MeshRenderer)); tc.PointedTankEnd = new GameObject("PointedEnd", typeof(MeshRenderer)); tc.SquareTankEnd = new GameObject("SquareEnd", typeof(MeshRenderer));
         Add<VisualShadow>("Light", v => { v.UserInterface = ui; v.gameObject.AddComponent<Light>(); });
-        Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Cleaner = ui.Washer; e.RotateCleaner = ui.Washer.GetComponent<RotateCleaner>(); e.Scenes = new[] { "SimulatorMasterScene", "Controls", "SimulatorMasterScene" }; e.gameObject.AddComponent<GUITexture>(); });
+        Add<ExhibitionMode>("ExhibitionMode", e => { e.UserInterface = ui; e.CameraControl = spin; e.ZoomTo = ui.ZoomTo; e.Cleaner = ui.Washer; e.RotateCleaner = ui.Washer.GetComponent<RotateCleaner>(); e.Scenes = new[] { "SimulatorMasterScene", "Controls" }; e.gameObject.AddComponent<GUITexture>(); });
     }
 
     static void ControlsScene()

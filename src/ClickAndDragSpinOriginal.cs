@@ -40,7 +40,7 @@ public class ClickAndDragSpinOriginal : MonoBehaviour
         var angles = transform.eulerAngles;
         x = angles.y;
         y = angles.x;
-        resetposition = target.position;
+        if (target) resetposition = target.position;
         // Make the rigid body not change rotation
         if (GetComponent<Rigidbody>()) GetComponent<Rigidbody>().freezeRotation = true;
     }

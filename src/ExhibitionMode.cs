@@ -93,12 +93,12 @@ public class ExhibitionMode : UnityEngine.MonoBehaviour {
     public virtual new void Update() {
         this.NewDelta = UnityEngine.Time.unscaledDeltaTime;
         // Once set, this flag stays true, so each later frame of this instance rewrites the
-        // preference and requests the load again. With four entries in Scenes, ThisScene 0 or 1
-        // loads the following entry, while 2 or 3 loads Scenes[0].
+        // preference and requests the load again. With four entries in Scenes, ThisScene 0, 1 or 2
+        // loads the following entry, while 3 loads Scenes[0].
         if (this.LoadNextScene) {
             UnityEngine.PlayerPrefs.SetInt("ExbhibitionModeScene", this.ThisScene + 1);
             UnityEngine.PlayerPrefs.Save();
-            if (this.ThisScene < this.Scenes.Length - 2) {
+            if (this.ThisScene < this.Scenes.Length - 1) {
                 UnityEngine.Application.LoadLevel(this.Scenes[this.ThisScene + 1]);
             } else {
                 UnityEngine.Application.LoadLevel(this.Scenes[0]);

@@ -90,10 +90,10 @@ public class FanRaycaster : UnityEngine.MonoBehaviour {
                 // as a single connected strip.
                 this.v += 2;
                 this.HitPoint = hit.point;
-                // Hits farther than MaxDistance*10 (100 with the default of 10) are replaced by a
-                // point along Direction.
+                // Hits farther than MaxDistance*10 (100 with the default of 10) are replaced by the
+                // point that far along Direction.
                 if (!(UnityEngine.Vector3.Distance(((UnityEngine.Component)this).transform.position, hit.point) <= this.MaxDistance * 10)) {
-                    this.HitPoint = ((UnityEngine.Component)this).transform.position + this.Direction * (this.MaxDistance * 10);
+                    this.HitPoint = ((UnityEngine.Component)this).transform.position + this.Direction.normalized * (this.MaxDistance * 10);
                 }
                 this.l++;
                 this.Marker.transform.position = this.HitPoint;

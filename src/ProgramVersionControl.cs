@@ -6,6 +6,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -47,6 +48,8 @@ public class ProgramVersionControl : MonoBehaviour
         if (downloadPage.error != null)
         {
             ErrorMessage = downloadPage.error;
+
+            downloadPage.Dispose();
         }
         else
         {
@@ -61,9 +64,9 @@ public class ProgramVersionControl : MonoBehaviour
 
         if (formText != string.Empty)
         {
-            // For example, a reply of "v=1.2" parses to 1.2. After an error formText stays empty,
-            // so this step is skipped.
-            ServerVersion = float.Parse(formText.Split(new char[] { "=" [0] })[1]);
+            // For example, a reply of "v=1.2" parses to 1.2 whatever the machine's culture. After an
+            // error formText stays empty, so this step is skipped.
+            ServerVersion = float.Parse(formText.Split(new char[] { "=" [0] })[1], CultureInfo.InvariantCulture);
         }        
     }
 }

@@ -64,14 +64,16 @@ public class RTTrailCreator : MonoBehaviour
         // skip the scan until a restart resets v to 0.
         for (; v < TankMeshVertices.Count; v++)
         {
-            if (DistanceTest(TrailCreatorCenter.position, TankMeshVertices[v], 30))
+            // The mesh's vertices are local to the tank; the center and the rays are in world space.
+            Vector3 WorldVertex = TankMesh.transform.TransformPoint(TankMeshVertices[v]);
+            if (DistanceTest(TrailCreatorCenter.position, WorldVertex, 30))
             {
-                Vector3 Dir = TrailCreatorCenter.position - TankMeshVertices[v];
+                Vector3 Dir = TrailCreatorCenter.position - WorldVertex;
                 Dir.Normalize();
 
                 // A collider within 30 units along the ray toward the center shadows the vertex,
                 // so it is skipped.
-                if (Physics.Raycast(TankMeshVertices[v], Dir, out hit, 30))
+                if (Physics.Raycast(WorldVertex, Dir, out hit, 30))
                 {
                     continue;
                 }
@@ -116,7 +118,9 @@ public class RTTrailCreator : MonoBehaviour
         }
 
         mesh.MarkDynamic();
-        // Vertices are set before triangles so the new indices refer to vertices that exist.
+        // Clearing first drops the old triangles, so a shorter vertex list after a restart is
+        // accepted; the new triangles then refer to vertices that exist.
+        mesh.Clear();
         mesh.vertices = meshVertices.ToArray();
         mesh.uv = meshUV.ToArray();
         mesh.triangles = meshTriangles.ToArray();

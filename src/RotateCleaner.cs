@@ -128,13 +128,14 @@ public class RotateCleaner : MonoBehaviour
             // 360.
             NozzleRotation += speed*Time.deltaTime;
             if (NozzleRotation > 360) NozzleRotation -= 360;
-            // With AlternateAxis the nozzles turn about local x with their y angle pinned to 0;
-            // otherwise they turn about y.
+            // With AlternateAxis the nozzles turn about local x with their y and z angles pinned to
+            // 0; otherwise they turn about y. The angles are written whole, not read back, since a
+            // read-back past 90 degrees about x comes back as the same turn with y and z at 180.
             if (AlternateAxis)
             {
                 var NewIntNozzle = NozzleRotation;
                 Vector3 TempNozzleRot;
-                TempNozzleRot = Nozzles.localEulerAngles;
+                TempNozzleRot = Vector3.zero;
                 TempNozzleRot.x = NewIntNozzle;
                 Nozzles.localEulerAngles = TempNozzleRot;
 
@@ -142,7 +143,7 @@ public class RotateCleaner : MonoBehaviour
 
                 var NewIntNozzle2 = 0;
                 Vector3 TempNozzleRot2;
-                TempNozzleRot2 = Nozzles.localEulerAngles;
+                TempNozzleRot2 = TempNozzleRot;
                 TempNozzleRot2.y = NewIntNozzle2;
                 Nozzles.localEulerAngles = TempNozzleRot2;
 
@@ -153,7 +154,7 @@ public class RotateCleaner : MonoBehaviour
                     {
                         var NewIntNozzleSecond = -NozzleRotation;
                         Vector3 TempNozzleRotSecond;
-                        TempNozzleRotSecond = SecondNozzle.localEulerAngles;
+                        TempNozzleRotSecond = Vector3.zero;
                         TempNozzleRotSecond.x = NewIntNozzleSecond;
                         SecondNozzle.localEulerAngles = TempNozzleRotSecond;
                     }
@@ -161,7 +162,7 @@ public class RotateCleaner : MonoBehaviour
                     {
                         var NewIntNozzleSecond = NozzleRotation;
                         Vector3 TempNozzleRotSecond;
-                        TempNozzleRotSecond = SecondNozzle.localEulerAngles;
+                        TempNozzleRotSecond = Vector3.zero;
                         TempNozzleRotSecond.x = NewIntNozzleSecond;
                         SecondNozzle.localEulerAngles = TempNozzleRotSecond;
                     }

@@ -23,7 +23,8 @@ public class ScreenRecord : MonoBehaviour
                 if (Input.GetKeyDown("c"))
                 {
                     // Upscale is cast to an int, so a fractional factor is truncated.
-                    Application.CaptureScreenshot(FilePath + FrameNumber + ".png", (int) Upscale);
+                    // Saved under the data folder, where the check above looks.
+                    Application.CaptureScreenshot(Application.dataPath + "/" + FilePath + FrameNumber + ".png", (int) Upscale);
                     FrameNumber++;
                 }
     }

@@ -1,7 +1,7 @@
 /*
  * Rotates this object from touch drags reported through TouchScript gesture events. OnPan stores
  * the latest screen-space movement and touch count, and OnPanComplete zeroes the movement.
- * LateUpdate then adds the stored movement to yaw and pitch angles and applies them every frame.
+ * LateUpdate then adds the stored movement once to yaw and pitch angles and applies them every frame.
  * Only the pitch is clamped to limits.
  */
 using UnityEngine;
@@ -62,13 +62,13 @@ public class SpinObjectWithDrag : MonoBehaviour
 	
 	void LateUpdate() 
 	{
-		// TouchDelta keeps its last value until OnPan replaces it or OnPanComplete zeroes it. Each
-		// frame in between adds that same delta again.
+		// Each delta from OnPan is added once and then zeroed, so a finger held still adds
+		// nothing until OnPan reports a new movement.
 		if(NoOfTouches >= 1)
 		{
 			x += TouchDelta.x * xSpeed; 
 			y += TouchDelta.y * ySpeed;
-			
+			TouchDelta = Vector2.zero;
 		}
         //clamp the y angle within the bounds we specified earlier
         y = ClampAngle(y, yMinLimit, yMaxLimit);

@@ -139,6 +139,7 @@ public class StoreResults : MonoBehaviour
 			
 			//Load it from the form
 			FormText = DownloadPage.data;
+			DownloadPage.Dispose();
 			
 			//print it for debugging
 			Debug.Log(FormText);

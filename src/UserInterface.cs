@@ -448,8 +448,9 @@ public class UserInterface : MonoBehaviour
 
     //Randomises simluation settings for use in exhibition mode.
     print(PlayerPrefs.GetInt("ExbhibitionModeScene"));
-    // Exhibition settings are randomised whenever the stored integer is at least 0.
-    if(PlayerPrefs.GetInt("ExbhibitionModeScene") >= 0)
+    // Exhibition settings are randomised whenever the stored integer is at least 0; a missing key
+    // counts as -1, so an ordinary launch stays out of exhibition mode.
+    if(PlayerPrefs.GetInt("ExbhibitionModeScene", -1) >= 0)
     {
       // Diameter between 1 and 10 m, rounded to one decimal: 6.37 becomes 63.7, then 64, then 6.4.
       // The height is the diameter times a factor in [1, 2), for example 6.4 × 1.5 = 9.6. The
@@ -1415,8 +1416,8 @@ public class UserInterface : MonoBehaviour
 		GUILayout.Label("(m)");
 		// The size is parsed and sent to AgitatorParent only when the button is pressed.
 		if(GUILayout.Button("Update Size","OptionsButton")){
-			float tempAgitatorSize = 1.1f;
-			float.TryParse(AgitatorSize,out tempAgitatorSize);
+			float tempAgitatorSize;
+			if(!float.TryParse(AgitatorSize,out tempAgitatorSize)) tempAgitatorSize = 1.1f;
 			AgitatorParent.SendMessage("SetSize",tempAgitatorSize,SendMessageOptions.DontRequireReceiver);
 		}
 		GUILayout.EndHorizontal ();

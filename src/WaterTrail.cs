@@ -131,18 +131,18 @@ public class WaterTrail: MonoBehaviour {
 			waterTrailSection.upDir = position + start/2;
 
 			// Example with five colours and MaxThrowDiameter 2: Pressure 1.5 gives 0.5, so p is 2,
-			// floor 2, num 1 and colP 0, and the colour is entry 1; p of 2.5 would blend entries 1
-			// and 2 halfway.
+			// floor 2, num 3 and colP 0, and the colour is entry 2; p of 2.5 would blend entries 2
+			// and 3 halfway, and Pressure 3 or more gives the last entry.
 			DisplayPresure = Pressure / (ProductSettings.MaxThrowDiameter*1.5f);
 			p = DisplayPresure * (UnityScript.Lang.Extensions.get_length(PressureColor) - 1);
 			p = Mathf.Clamp(p, 0, (UnityScript.Lang.Extensions.get_length(PressureColor) - 1));
 			float floor = Mathf.Floor(p);
-			float num = floor - 1;
-			if (!(num >= 0)) {
-				num = 0;
+			float num = floor + 1;
+			if (!(num <= (UnityScript.Lang.Extensions.get_length(PressureColor) - 1))) {
+				num = UnityScript.Lang.Extensions.get_length(PressureColor) - 1;
 			}
 			colP = p % 1;
-			CurrentColor = Color32.Lerp(PressureColor[(int)num], PressureColor[(int)floor], colP);
+			CurrentColor = Color32.Lerp(PressureColor[(int)floor], PressureColor[(int)num], colP);
 
 			waterTrailSection.vertcolor = (Color32)CurrentColor;
 

@@ -208,11 +208,12 @@ public class WaterTrailFan: MonoBehaviour {
 				Fade = FadeCount / FadeInFor + 0.2f;
 
 				int CheckColor;
-				// Reveals 50 sections per rebuild. Each pick redraws a random index until its
-				// first vertex's alpha is not exactly 1, then sets both vertices opaque in the
+				// Reveals up to 50 sections per rebuild, stopping once no section is left whose
+				// alpha is not exactly 1. Each pick redraws a random index until its first
+				// vertex's alpha is not exactly 1, then sets both vertices opaque in the
 				// section's vertcolor. Random.Range with int arguments excludes the upper bound,
 				// so indices stay inside the list.
-				for (CheckColor = 0; (CheckColor < 50); CheckColor++)
+				for (CheckColor = 0; (CheckColor < 50) && meshColors.Exists(c => c.a != 1); CheckColor++)
 				{
 					int index = UnityEngine.Random.Range(0, sections.length);
 					bool flag = true;
@@ -235,20 +236,21 @@ public class WaterTrailFan: MonoBehaviour {
 														  waterTrailSection2.vertcolor.g, 
 														  waterTrailSection2.vertcolor.b, 1f);
 
-					// Neighbours are reassigned only when they exist; at either end the reference
-					// keeps an earlier value.
+					// At either end the picked section stands in for the missing neighbour.
 					if (index - 1 >= 0)
 					{
 						object object4 = sections[index - 1];
 						if (!(object4 is WaterTrailFanSection)) object4 = Boo.Lang.Runtime.RuntimeServices.Coerce(object4, typeof(WaterTrailFanSection));
 						waterTrailSection = (WaterTrailFanSection)object4;
 					}
+					else waterTrailSection = waterTrailSection2;
 					if (index < sections.length - 1)
 					{
 						object object5 = sections[index + 1];
 						if (!(object5 is WaterTrailFanSection)) object5 = Boo.Lang.Runtime.RuntimeServices.Coerce(object5, typeof(WaterTrailFanSection));
 						waterTrailSection3 = (WaterTrailFanSection)object5;
 					}
+					else waterTrailSection3 = waterTrailSection2;
 
 					//
 					// New Mesh Color Creation

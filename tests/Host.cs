@@ -40,6 +40,7 @@ public static class Host
         Scenes.Server = server ?? Server;
         PlayerPrefs.DeleteAll();
         Engine.Quit = false;
+        Time.timeScale = 1;
         Engine.LoadLevel(scene);
         Engine.Frame();
     }

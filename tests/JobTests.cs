@@ -43,8 +43,11 @@ public class LicenceAndHomeTests
     [Fact]
     public void ANewerServerVersionAndTheExpiryMonthWarnUntilHidden()
     {
-        Host.Start("Licence");
-        Host.Run("frames 3");
+        // The server's dotted version reads the same on a machine whose decimal separator is a comma.
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { Host.Start("Licence"); Host.Run("frames 3"); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         PlayerPrefs.SetString("ExpireDate", System.DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
         PlayerPrefs.SetString("Language", "ENG");
         Host.Run("load ProductSelection");
@@ -363,6 +366,8 @@ public class ExhibitionTests
     public void ExhibitionModeRunsTheCycleThenLoadsTheNextSceneAndQuittingClearsTheKey()
     {
         Host.Start("SimulatorMasterScene");
+        Assert.False(Host.Find<UserInterface>().Exhibition);
+        Host.Run("click Exhibition Mode", "click Start");
         Assert.True(Host.Find<UserInterface>().Exhibition);
         Host.Run("frames 20000");
         Assert.Equal("Controls", Application.loadedLevelName);
@@ -432,6 +437,16 @@ public class CameraTests
     }
 
     [Fact]
+    public void AProductModelTurnsOnceForEachDragStepAndStaysWhileTheFingerRests()
+    {
+        Host.Start("ProductSelection");
+        Host.Run("gesture pan 0.1 0");
+        Assert.Equal(25f, GameObject.Find("Product 1").transform.eulerAngles.y, 3);
+        Host.Run("frames 5");
+        Assert.Equal(25f, GameObject.Find("Product 1").transform.eulerAngles.y, 3);
+    }
+
+    [Fact]
     public void AnglesWrapOnceThenClampAndOptionWindowsHideThePointer()
     {
         Assert.Equal(10f, ClickAndDragSpin.ClampAngle(370, -20, 80));
@@ -474,6 +489,37 @@ public class SprayTests
     }
 
     [Fact]
+    public void AFanTrailRebuildStopsRevealingOnceEverySectionIsOpaque()
+    {
+        var trail = new GameObject("ShortFanTrail", typeof(MeshFilter), typeof(MeshRenderer)).AddComponent<WaterTrailFan>();
+        trail.UserInterface = new GameObject("UI").AddComponent<UserInterface>();
+        trail.PressureColor = new[] { new Color(0, 0, 1, 0.2f) };
+        trail.timer = 5;
+        trail.UpdateViewEvery = 1;
+        trail.sections.Add(new WaterTrailFanSection());
+        trail.sections.Add(new WaterTrailFanSection { point = Vector3.forward });
+        Assert.True(System.Threading.Tasks.Task.Run(trail.LateUpdate).Wait(5000));
+        Assert.All(trail.GetComponent<MeshFilter>().mesh.colors, c => Assert.Equal(1f, c.a));
+    }
+
+    [Fact]
+    public void TheRetractorPatchTakesTheTankVerticesNearItsCenterWhereverTheTankStands()
+    {
+        var tank = new GameObject("MovedTank", typeof(MeshFilter));
+        tank.transform.position = new Vector3(100, 0, 0);
+        tank.GetComponent<MeshFilter>().mesh.vertices = new[] { new Vector3(0, 1, 0), new Vector3(50, 0, 0) };
+        var creator = new GameObject("Creator", typeof(MeshFilter)).AddComponent<RTTrailCreator>();
+        creator.TankMesh = tank;
+        creator.TrailCreatorCenter = tank.transform;
+        creator.TrailCreatorAnimation = new GameObject("Animation", typeof(Animation));
+        creator.UserInterface = new GameObject("UI").AddComponent<UserInterface>();
+        creator.UserInterface.HasRestarted = 1;
+        creator.FixedUpdate();
+        creator.Update();
+        Assert.Equal(new[] { new Vector3(0, 1, 0) }, creator.GetComponent<MeshFilter>().mesh.vertices);
+    }
+
+    [Fact]
     public void SectionsSpanTheMarkerTakeThePressureColourAndBlankAroundABreak()
     {
         var target = new GameObject("Target").transform;
@@ -484,7 +530,7 @@ public class SprayTests
         Color32 first = new Color32(255, 0, 0, 255), second = new Color32(0, 255, 0, 255);
         trail.TargetObject = target;
         trail.RightObject = right;
-        trail.PressureColor = new[] { first, second, first, first, first };
+        trail.PressureColor = new[] { first, first, second, first, second };
         trail.ProductSettings = new GameObject("Product").AddComponent<ProductSettings>();
         trail.ProductSettings.MaxThrowDiameter = 2;
         trail.Pressure = 1.5f;
@@ -493,6 +539,7 @@ public class SprayTests
         trail.UpdateViewEvery = 1;
         trail.AddSection();
         target.position = Vector3.forward;
+        trail.Pressure = 3;
         trail.AddSection();
         trail.LateUpdate();
         Mesh mesh = trail.GetComponent<MeshFilter>().mesh;
@@ -544,6 +591,22 @@ public class SimulatorPartsTests
         Assert.False(GameObject.Find("Agitator").GetComponent<Renderer>().enabled);
         Assert.True(GameObject.Find("Agitator").transform.eulerAngles.y > 0);
         Assert.Equal((0.8824f * 2 + 2.3529f) / 60 * 360, GameObject.Find("Washer").GetComponent<RotateCleaner>().SpinSpeed, 3);
+    }
+
+    [Fact]
+    public void AlternateAxisNozzlesTurnAboutXAlonePastNinetyDegrees()
+    {
+        Host.StartSimulator("click Start", "frames 2");
+        RotateCleaner cleaner = GameObject.Find("Washer").GetComponent<RotateCleaner>();
+        cleaner.AlternateAxis = true;
+        bool past = false;
+        for (int i = 0; i < 300; i++)
+        {
+            Host.Run("frames 1");
+            past |= (cleaner.Nozzles.localRotation * Vector3.forward).z < 0;
+            Assert.Equal(1f, (cleaner.Nozzles.localRotation * Vector3.right).x, 3);
+        }
+        Assert.True(past);
     }
 
     [Fact]
