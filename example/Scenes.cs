@@ -71,7 +71,7 @@ public static class Scenes
                 MainCamera(new Vector3(0, 0, -10));
                 LoadScene loader = Loader();
                 var tooltip = new GameObject("Tooltip", typeof(TextMesh));
-                Box("Product JM 100", new Vector3(0, 0, 0), Vector3.one, typeof(d)).GetComponent<d>().Set(x =>
+                Box("Product JM 100", new Vector3(0, 0, 0), Vector3.one, typeof(ProductButton)).GetComponent<ProductButton>().Set(x =>
                 {
                     x.NormalColour = Color.white; x.HighlightColour = Color.red; x.TargetScene = "SimulatorMasterScene";
                     x.ThisProduct = "DALRAVEX JM 100"; x.Tooltip = tooltip; x.LoadingObject = loader.gameObject;

@@ -9,9 +9,9 @@ using UnityEngine;
 using UnityScript.Lang;
 
 [Serializable]
-public class d : MonoBehaviour
+public class ProductButton : MonoBehaviour
 {
-    public d()
+    public ProductButton()
     {
         NormalColour = Color.white;
         HighlightColour = Color.white;
