@@ -83,7 +83,7 @@ public static class Scenes
                 Add<Login>("Login");
                 Add<Release_Info>("ReleaseInfo");
                 Decoration();
-                Add<f>("Home", h =>
+                Add<HomeScreen>("Home", h =>
                 {
                     h.selectionScene = new[] { "SelectionTool", "SimulatorMasterScene", "Controls", "Training", "Training", "Training" };
                     h.selectionImages = h.selectionScene.Select((s, i) => new GUIContent("Button " + (i + 1) + " " + s)).ToArray();

@@ -120,7 +120,7 @@ public class LicenceRuleTests
         foreach (var (expiry, warns) in new[] { (System.DateTime.Now, true), (System.DateTime.Now.AddYears(1), false) })
         {
             PlayerPrefs.SetString("ExpireDate", expiry.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture));
-            var home = new GameObject("Home").AddComponent<f>();
+            var home = new GameObject("Home").AddComponent<HomeScreen>();
             home.Start();
             Assert.Equal(warns, home.ShowExpireMessage);
         }
@@ -356,7 +356,7 @@ public class ControlsTests
         Host.Run("load Nowhere");
         Assert.Equal("Controls", Application.loadedLevelName);
         Host.Run("click Home");
-        Assert.NotNull(Host.Find<f>());
+        Assert.NotNull(Host.Find<HomeScreen>());
     }
 }
 

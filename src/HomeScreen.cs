@@ -11,7 +11,7 @@ using System;
 using System.Globalization;
 
 [Serializable]
-public class f : MonoBehaviour {
+public class HomeScreen : MonoBehaviour {
 	public GUISkin Skin;
 	public float FullsizeWidth = 1920;
 	public float FullsizeHeight = 1080;
