@@ -128,7 +128,7 @@ public static class Scenes
 
     static void Set<T>(this T c, Action<T> set) => set(c);
 
-    /// <summary>The home screen's moving parts (job 16).</summary>
+    /// <summary>The home screen's moving parts.</summary>
     static void Decoration()
     {
         AnimateMenu menu = Add<AnimateMenu>("Menu", m => m.StartPos = new Vector3(-10, -5, 0));
@@ -174,7 +174,7 @@ public static class Scenes
             h.SetActive(false);
             return h;
         }
-        // Job 12: a washer's jet on the nozzles leaves a trail where it hits the tank; the second type also sweeps a fan from its head.
+        // A washer's jet on the nozzles leaves a trail where it hits the tank; the second type also sweeps a fan from its head.
         GameObject Washer(bool fan)
         {
             GameObject washer = GameObject.Prefab("Washer", typeof(CleanerDataHolder), typeof(RotateCleaner), typeof(CleanerPosition));
