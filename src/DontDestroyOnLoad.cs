@@ -10,7 +10,7 @@ public class DontDestroyOnLoad : UnityEngine.MonoBehaviour {
     }
     
     public virtual new void Awake() {
-        UnityEngine.Object.DontDestroyOnLoad(((UnityEngine.Component)this.transform).gameObject);
+        UnityEngine.Object.DontDestroyOnLoad(this.transform.gameObject);
     }
     
     public virtual new void OnLevelWasLoaded(int level) {

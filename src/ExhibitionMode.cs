@@ -149,12 +149,12 @@ public class ExhibitionMode : UnityEngine.MonoBehaviour {
                         this.FadeLerp = 1;
                         this.LoadNextScene = true;
                     }
-                    float fadeAlpha = UnityEngine.Mathf.Lerp(((float)0), 0.5f, this.FadeLerp);
-                    UnityEngine.Color fadeColor = ((UnityEngine.Component)this).GetComponent<UnityEngine.GUITexture>().color;
+                    float fadeAlpha = UnityEngine.Mathf.Lerp(0, 0.5f, this.FadeLerp);
+                    UnityEngine.Color fadeColor = this.GetComponent<UnityEngine.GUITexture>().color;
                     float assignedAlpha;
                     fadeColor.a = assignedAlpha = fadeAlpha;
                     UnityEngine.Color assignedColor;
-                    ((UnityEngine.Component)this).GetComponent<UnityEngine.GUITexture>().color = assignedColor = fadeColor;
+                    this.GetComponent<UnityEngine.GUITexture>().color = assignedColor = fadeColor;
                 }
             }
         } else if (UnityEngine.PlayerPrefs.GetInt("ExbhibitionModeScene") >= 0) {

@@ -80,29 +80,29 @@ public class FanRaycaster : UnityEngine.MonoBehaviour {
             if (iterations > 1000) {
                 break;
             }
-            ((UnityEngine.Component)this).transform.position = UnityEngine.Vector3.Lerp(this.FanStart.position, this.FanEnd.position, this.lerp);
-            ((UnityEngine.Component)this).transform.rotation = UnityEngine.Quaternion.Lerp(this.FanStart.rotation, this.FanEnd.rotation, this.lerp);
+            this.transform.position = UnityEngine.Vector3.Lerp(this.FanStart.position, this.FanEnd.position, this.lerp);
+            this.transform.rotation = UnityEngine.Quaternion.Lerp(this.FanStart.rotation, this.FanEnd.rotation, this.lerp);
             // Aims along the line from ForwardObject through this object, pointing away from
             // ForwardObject.
-            this.Direction = ((UnityEngine.Component)this).transform.position - this.ForwardObject.transform.position;
-            if (UnityEngine.Physics.Raycast(((UnityEngine.Component)this).transform.position, this.Direction, out this.hit, float.PositiveInfinity, this.LyrMask.value)) {
+            this.Direction = this.transform.position - this.ForwardObject.transform.position;
+            if (UnityEngine.Physics.Raycast(this.transform.position, this.Direction, out this.hit, float.PositiveInfinity, this.LyrMask.value)) {
                 // Each hit adds two vertices, so the line holds one fan-to-hit pair per hit, drawn
                 // as a single connected strip.
                 this.v += 2;
                 this.HitPoint = hit.point;
                 // Hits farther than MaxDistance*10 (100 with the default of 10) are replaced by the
                 // point that far along Direction.
-                if (!(UnityEngine.Vector3.Distance(((UnityEngine.Component)this).transform.position, hit.point) <= this.MaxDistance * 10)) {
-                    this.HitPoint = ((UnityEngine.Component)this).transform.position + this.Direction.normalized * (this.MaxDistance * 10);
+                if (!(UnityEngine.Vector3.Distance(this.transform.position, hit.point) <= this.MaxDistance * 10)) {
+                    this.HitPoint = this.transform.position + this.Direction.normalized * (this.MaxDistance * 10);
                 }
                 this.l++;
                 this.Marker.transform.position = this.HitPoint;
-                ((UnityEngine.LineRenderer)(UnityEngine.Component)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.LineRenderer))).SetVertexCount(v);
-                ((UnityEngine.LineRenderer)(UnityEngine.Component)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.LineRenderer))).SetPosition(v - 2, ((UnityEngine.Component)this).transform.position);
-                ((UnityEngine.LineRenderer)(UnityEngine.Component)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.LineRenderer))).SetPosition((v - 1), HitPoint);
+                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetVertexCount(v);
+                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetPosition(v - 2, this.transform.position);
+                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetPosition((v - 1), HitPoint);
                 // Only layer-8 hits keep the trail continuous; any other surface marks a break
                 // before the section is added.
-                if (((UnityEngine.Component)hit.transform).gameObject.layer != 8) {
+                if (hit.transform.gameObject.layer != 8) {
                     this.Trail.BreakTrail = true;
                 } else {
                     this.Trail.BreakTrail = false;

@@ -426,7 +426,7 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		
 		HeightAdjustmentRatio = ScreenAspectRatio / FullsizeHeight;
 		
-		PopupWindowWidth = (int)( 750.0f);
+		PopupWindowWidth = 750;
 		// Space left under the scaled header, minus an 80-pixel margin. At 1920×1080 the ratio is
 		// 1, so this gives 1080 − (157 + 80) = 843.
 		PopupWindowHeight = ( int ) ( UnityEngine.Screen.height - ( this.HeaderHeight * this.HeightAdjustmentRatio + 80 ) );
@@ -437,23 +437,23 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		PopupWindowPos.y = this.HeaderHeight * this.HeightAdjustmentRatio + 45;
 		// Sits just under the nav bar and spans three quarters of the width. At 1920×1080 it
 		// starts at y = 202 and is 843/2 + 15 = 436 high (integer division).
-		DataInputRect = new UnityEngine.Rect( PopupWindowPos.x, PopupWindowPos.y, UnityEngine.Screen.width*0.75f, ( int ) ( this.PopupWindowHeight / 2 + 15 ) );
+		DataInputRect = new UnityEngine.Rect( PopupWindowPos.x, PopupWindowPos.y, UnityEngine.Screen.width*0.75f, this.PopupWindowHeight / 2 + 15 );
 		
 		//Temporary Diagram Window (Aligns with data entry to match)
 		PopupWindowPos.x = UnityEngine.Screen.width*0.75f;
 		// Fills the remaining quarter of the width and spans both left windows. At 1920×1080 it is
 		// 480 wide and 863 high.
-		DiagramWindowRect = new UnityEngine.Rect( PopupWindowPos.x, PopupWindowPos.y, UnityEngine.Screen.width*0.25f, ( int ) ( this.PopupWindowHeight + 20 ) );
+		DiagramWindowRect = new UnityEngine.Rect( PopupWindowPos.x, PopupWindowPos.y, UnityEngine.Screen.width*0.25f, this.PopupWindowHeight + 20 );
 		
 		//My Data Output (Bottom Left Beyond Data Entry)
 		PopupWindowPos.x = 0;
 		// Starts half the available height below the input window, so the two overlap by the extra
 		// 15 pixels given to the input window. At 1920×1080 it sits at y = 623 and is 441 high.
-		DataOutputRect = new UnityEngine.Rect( PopupWindowPos.x, PopupWindowPos.y + this.PopupWindowHeight / 2, UnityEngine.Screen.width*0.75f, ( int ) ( this.PopupWindowHeight / 2 + 20 ) );
+		DataOutputRect = new UnityEngine.Rect( PopupWindowPos.x, PopupWindowPos.y + this.PopupWindowHeight / 2, UnityEngine.Screen.width*0.75f, this.PopupWindowHeight / 2 + 20 );
 		
 		//Product Weather Floating Window (will come out of middle)
-		PopupWindowPos.x = ( int ) ( ( UnityEngine.Screen.width / 2 ) - 300 );
-		PopupWindowPos.y = ( int ) ( ( UnityEngine.Screen.height / 2 ) - 200 );
+		PopupWindowPos.x = ( UnityEngine.Screen.width / 2 ) - 300;
+		PopupWindowPos.y = ( UnityEngine.Screen.height / 2 ) - 200;
 		// The shared height field is reset here, so the product window is 750 × 500. At 1920×1080
 		// its top-left corner is (660, 340).
 		PopupWindowHeight = 500;
@@ -461,7 +461,7 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		
 		// Keypad rect, 220 × 300, centred horizontally with its top 300 pixels above the bottom
 		// edge.
-		OSKWindowRect = new UnityEngine.Rect((int)((UnityEngine.Screen.width/2)-110), (int)(UnityEngine.Screen.height-300), (int)(220), (int)(300));
+		OSKWindowRect = new UnityEngine.Rect((UnityEngine.Screen.width/2)-110, UnityEngine.Screen.height-300, 220, 300);
 		
 		//Read the file into an array of strings. The split string will be on the carriage return character.
 		DatabaseContent = ((UnityScript.Lang.Array)(System.Array)System.Text.RegularExpressions.Regex.Split( this.ProductDatabase.text, "\r" ) );
@@ -768,9 +768,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( CurrentLanguage == "GER")
 			UnityEngine.GUILayout.Label ("Behälterform", UnityEngine.GUILayout.Width(150));
 		if( CurrentLanguage == "ENG")
-			this.TankShapeSel = (int)(UnityEngine.GUILayout.SelectionGrid (this.TankShapeSel, this.TankShapes, 2, "OptionsButton"));
+			this.TankShapeSel = UnityEngine.GUILayout.SelectionGrid (this.TankShapeSel, this.TankShapes, 2, "OptionsButton");
 		if( CurrentLanguage == "GER")
-			this.TankShapeSel = (int)(UnityEngine.GUILayout.SelectionGrid (this.TankShapeSel, this.TankShapesGER, 2, "OptionsButton"));
+			this.TankShapeSel = UnityEngine.GUILayout.SelectionGrid (this.TankShapeSel, this.TankShapesGER, 2, "OptionsButton");
 		UnityEngine.GUILayout.EndHorizontal();
 		
 		UnityEngine.GUILayout.Box("", "HorizontalLine");
@@ -802,9 +802,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( CurrentLanguage == "GER")
 			UnityEngine.GUILayout.Label ("Behälterausrichtung", UnityEngine.GUILayout.Width(150));
 		if( CurrentLanguage == "ENG")
-			this.TankOrientationSel = (int)(UnityEngine.GUILayout.SelectionGrid (this.TankOrientationSel, this.TankOrientation, 2, "OptionsButton"));
+			this.TankOrientationSel = UnityEngine.GUILayout.SelectionGrid (this.TankOrientationSel, this.TankOrientation, 2, "OptionsButton");
 		if( CurrentLanguage == "GER")
-			this.TankOrientationSel = (int)(UnityEngine.GUILayout.SelectionGrid (this.TankOrientationSel, this.TankOrientationGER, 2, "OptionsButton"));
+			this.TankOrientationSel = UnityEngine.GUILayout.SelectionGrid (this.TankOrientationSel, this.TankOrientationGER, 2, "OptionsButton");
 		UnityEngine.GUILayout.EndHorizontal();
 		
 		UnityEngine.GUILayout.Box("", "HorizontalLine");
@@ -838,9 +838,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 			UnityEngine.GUILayout.Label("Viskosität", UnityEngine.GUILayout.Width(150), UnityEngine.GUILayout.Height(83));
 		
 		if( CurrentLanguage == "ENG")
-			this.ViscositySel = (int)(UnityEngine.GUILayout.SelectionGrid (this.ViscositySel, this.Viscosity, 3, "OptionsButton"));
+			this.ViscositySel = UnityEngine.GUILayout.SelectionGrid (this.ViscositySel, this.Viscosity, 3, "OptionsButton");
 		if( CurrentLanguage == "GER")
-			this.ViscositySel = (int)(UnityEngine.GUILayout.SelectionGrid (this.ViscositySel, this.ViscosityGER, 3, "OptionsButton"));
+			this.ViscositySel = UnityEngine.GUILayout.SelectionGrid (this.ViscositySel, this.ViscosityGER, 3, "OptionsButton");
 		UnityEngine.GUILayout.EndHorizontal();
 		
 		UnityEngine.GUILayout.Box("", "HorizontalLine");
@@ -853,9 +853,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 			UnityEngine.GUILayout.Label("Gewünschte Reinigerart", UnityEngine.GUILayout.Width(150), UnityEngine.GUILayout.Height(83));
 			
 		if( CurrentLanguage == "ENG")
-			this.WasherTypeSel = (int)(UnityEngine.GUILayout.SelectionGrid (this.WasherTypeSel, this.WasherType, 3, "OptionsButton"));
+			this.WasherTypeSel = UnityEngine.GUILayout.SelectionGrid (this.WasherTypeSel, this.WasherType, 3, "OptionsButton");
 		if( CurrentLanguage == "GER")
-			this.WasherTypeSel = (int)(UnityEngine.GUILayout.SelectionGrid (this.WasherTypeSel, this.WasherTypeGER, 3, "OptionsButton"));
+			this.WasherTypeSel = UnityEngine.GUILayout.SelectionGrid (this.WasherTypeSel, this.WasherTypeGER, 3, "OptionsButton");
 		UnityEngine.GUILayout.EndHorizontal();
 		
 		UnityEngine.GUILayout.EndVertical();
@@ -874,7 +874,7 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		
 		// The grid's width follows the window's width minus the 230 pixels taken by the label and
 		// margins.
-		this.SprayPatternSel = (int)(UnityEngine.GUILayout.SelectionGrid (this.SprayPatternSel, this.SprayPattern, 5, "OptionsButton", UnityEngine.GUILayout.Width(this.DataInputRect.width - 230), UnityEngine.GUILayout.Height(100)));
+		this.SprayPatternSel = UnityEngine.GUILayout.SelectionGrid (this.SprayPatternSel, this.SprayPattern, 5, "OptionsButton", UnityEngine.GUILayout.Width(this.DataInputRect.width - 230), UnityEngine.GUILayout.Height(100));
 
 		UnityEngine.GUILayout.EndHorizontal();
 		
@@ -1103,7 +1103,7 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		this.ProductWindowOpen = true;
 		// Parses the row index from its text form. DataOutput passes a boxed int taken from the
 		// index list.
-		this.SelectedProduct = (int)UnityScript.Lang.UnityBuiltins.parseInt(ProductID.ToString());
+		this.SelectedProduct = UnityScript.Lang.UnityBuiltins.parseInt(ProductID.ToString());
 		this.SelectedProductSimName = (string)ProductName;
 		
 		this.SelectedProductDescription = ProductRow[11];
@@ -1127,9 +1127,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 
 		// A count of 3 gives, for example, "Name x3". A count of 1 leaves the name unchanged.
 		if(((int)NoOfCleaners) > 1)
-			this.SelectedProductName = (string)("" + ProductName + " x" + NoOfCleaners);
+			this.SelectedProductName = "" + ProductName + " x" + NoOfCleaners;
 		else
-			this.SelectedProductName = (string)("" + ProductName);
+			this.SelectedProductName = "" + ProductName;
 		
 		if( ProductRow[12] == "Yes")
 			this.SelectedProductSimAvailable = true;
@@ -1141,9 +1141,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( ProductRow[20] != "" )
 		{
 			if(CurrentLanguage == "ENG")	
-				this.SelectedProductTechnicalData[0] = (string)("Recommended Presure Range (bar): <color=#0073b9ff>" + ProductRow[20] + "</color>");
+				this.SelectedProductTechnicalData[0] = "Recommended Presure Range (bar): <color=#0073b9ff>" + ProductRow[20] + "</color>";
 			if(CurrentLanguage == "GER")
-				this.SelectedProductTechnicalData[0] = (string)("Empfohlener Druckbereich (bar): <color=#0073b9ff>" + ProductRow[20] + "</color>");
+				this.SelectedProductTechnicalData[0] = "Empfohlener Druckbereich (bar): <color=#0073b9ff>" + ProductRow[20] + "</color>";
 		}
 		else
 			this.SelectedProductTechnicalData[0] = "";
@@ -1151,9 +1151,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( ProductRow[21] != "" )
 		{
 			if(CurrentLanguage == "ENG")
-				this.SelectedProductTechnicalData[1] = (string)("Flow Rate (m³/h): <color=#0073b9ff>" + ProductRow[21] + "</color>");
+				this.SelectedProductTechnicalData[1] = "Flow Rate (m³/h): <color=#0073b9ff>" + ProductRow[21] + "</color>";
 			if(CurrentLanguage == "GER")
-				this.SelectedProductTechnicalData[1] = (string)("Durchflussrate (m³/h): <color=#0073b9ff>" + ProductRow[21] + "</color>");
+				this.SelectedProductTechnicalData[1] = "Durchflussrate (m³/h): <color=#0073b9ff>" + ProductRow[21] + "</color>";
 		}
 		else
 			this.SelectedProductTechnicalData[1] = "";
@@ -1161,9 +1161,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( ProductRow[3] != "" )
 		{
 			if(CurrentLanguage == "ENG")
-				this.SelectedProductTechnicalData[2] = (string)("Maximum Cleaning Diameter (m): <color=#0073b9ff>" + ProductRow[3] + "</color>");
+				this.SelectedProductTechnicalData[2] = "Maximum Cleaning Diameter (m): <color=#0073b9ff>" + ProductRow[3] + "</color>";
 			if(CurrentLanguage == "GER")
-				this.SelectedProductTechnicalData[2] = (string)("Maximale Reinigungsdurchmesser (m): <color=#0073b9ff>" + ProductRow[3] + "</color>");
+				this.SelectedProductTechnicalData[2] = "Maximale Reinigungsdurchmesser (m): <color=#0073b9ff>" + ProductRow[3] + "</color>";
 		}
 		else
 			this.SelectedProductTechnicalData[2] = "";
@@ -1171,9 +1171,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( ProductRow[22] != "" )
 		{
 			if(CurrentLanguage == "ENG")
-				this.SelectedProductTechnicalData[3] = (string)("Maximum Working Temperature (°C): <color=#0073b9ff>" + ProductRow[22] + "</color>");
+				this.SelectedProductTechnicalData[3] = "Maximum Working Temperature (°C): <color=#0073b9ff>" + ProductRow[22] + "</color>";
 			if(CurrentLanguage == "GER")
-				this.SelectedProductTechnicalData[3] = (string)("Maximale Arbeitstemperatur (°C): <color=#0073b9ff>" + ProductRow[22] + "</color>");
+				this.SelectedProductTechnicalData[3] = "Maximale Arbeitstemperatur (°C): <color=#0073b9ff>" + ProductRow[22] + "</color>";
 		}
 		else
 			this.SelectedProductTechnicalData[3] = "";
@@ -1181,9 +1181,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( ProductRow[23] != "" )
 		{
 			if(CurrentLanguage == "ENG")
-				this.SelectedProductTechnicalData[4] = (string)("Minimum Insertion Opening (mm): <color=#0073b9ff>" + ProductRow[23] + "</color>");
+				this.SelectedProductTechnicalData[4] = "Minimum Insertion Opening (mm): <color=#0073b9ff>" + ProductRow[23] + "</color>";
 			if(CurrentLanguage == "GER")
-				this.SelectedProductTechnicalData[4] = (string)("Mindest Einführöffnung (mm): <color=#0073b9ff>" + ProductRow[23] + "</color>");
+				this.SelectedProductTechnicalData[4] = "Mindest Einführöffnung (mm): <color=#0073b9ff>" + ProductRow[23] + "</color>";
 		}
 		else
 			this.SelectedProductTechnicalData[4] = "";
@@ -1191,9 +1191,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( ProductRow[24] != "" )
 		{
 			if(CurrentLanguage == "ENG")
-				this.SelectedProductTechnicalData[5] = (string)("Approx. Weight (kg): <color=#0073b9ff>" + ProductRow[24] + "</color>");
+				this.SelectedProductTechnicalData[5] = "Approx. Weight (kg): <color=#0073b9ff>" + ProductRow[24] + "</color>";
 			if(CurrentLanguage == "GER")
-				this.SelectedProductTechnicalData[5] = (string)("Ca. Gewicht (kg): <color=#0073b9ff>" + ProductRow[24] + "</color>");
+				this.SelectedProductTechnicalData[5] = "Ca. Gewicht (kg): <color=#0073b9ff>" + ProductRow[24] + "</color>";
 		}
 		else
 			this.SelectedProductTechnicalData[5] = "";
@@ -1201,9 +1201,9 @@ public class LoadDatabase : UnityEngine.MonoBehaviour
 		if( ProductRow[25] != "" )
 		{
 			if(CurrentLanguage == "ENG")
-				this.SelectedProductTechnicalData[6] = (string)("Connection Type: <color=#0073b9ff>" + ProductRow[25] + "</color>");
+				this.SelectedProductTechnicalData[6] = "Connection Type: <color=#0073b9ff>" + ProductRow[25] + "</color>";
 			if(CurrentLanguage == "GER")
-				this.SelectedProductTechnicalData[6] = (string)("Verbindungstyp: <color=#0073b9ff>" + ProductRow[25] + "</color>");
+				this.SelectedProductTechnicalData[6] = "Verbindungstyp: <color=#0073b9ff>" + ProductRow[25] + "</color>";
 		}
 		else
 			this.SelectedProductTechnicalData[6] = "";

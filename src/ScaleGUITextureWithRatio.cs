@@ -43,6 +43,6 @@ public class ScaleGUITextureWithRatio : MonoBehaviour
         var x = width*Align.x;
         var y = width*ratio*Align.y;
         myGUITexture.pixelInset = new Rect(-x, -y, 
-            (float) width, width*ratio);
+            width, width*ratio);
     }
 }

@@ -135,7 +135,7 @@ public class TopRightButtons : MonoBehaviour
 		PopupWindowHeight = (int)(Screen.height - ((HeaderHeight * HeightAdjustmentRatio) + 80));
 		// Subtracting 300, half of the fixed 600 width, centres the window horizontally.
 		PopupWindowPos.x = ((Screen.width / 2) - 300);
-		PopupWindowPos.y = (float)((HeaderHeight * HeightAdjustmentRatio) + 55);
+		PopupWindowPos.y = (HeaderHeight * HeightAdjustmentRatio) + 55;
 
 		if (PopupWindowHeight > 800)
 		{

@@ -300,7 +300,7 @@ public class WaterTrailFan: MonoBehaviour {
 						waterTrailSection3 = (WaterTrailFanSection)object8;
 					}
 					
-					vector = ((Component)this).transform.TransformDirection(Vector3.up);
+					vector = transform.TransformDirection(Vector3.up);
 
 					if (waterTrailSection2.breakTrailPoint || waterTrailSection3.breakTrailPoint || waterTrailSection.breakTrailPoint) vector = Vector3.zero;
 
