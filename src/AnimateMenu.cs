@@ -32,31 +32,19 @@ public class AnimateMenu : MonoBehaviour
         if (transform.localPosition.x != WantedPos.x)
         {
             lerpX += XSpeed * Time.deltaTime;
-            float value;
-            // The lambda copies the position with only x replaced, because a Vector3 read from
-            // transform cannot be changed in place.
-            var previous = value = Mathf.Lerp(StartPos.x, WantedPos.x, lerpX);
-            var value0 = transform.localPosition;
-            Vector3 value1;
-            transform.localPosition = value1 = ((Func<Vector3, Vector3>)(value2 =>
-            {
-                value2.x = value;
-                return value2;
-            }))(value0);
+            // The position is copied with only x replaced, because a Vector3 read from transform
+            // cannot be changed in place.
+            var position = transform.localPosition;
+            position.x = Mathf.Lerp(StartPos.x, WantedPos.x, lerpX);
+            transform.localPosition = position;
         }
         else if (transform.localPosition.y != WantedPos.y)
         {
             // During the x slide, y stays at StartPos.y, so the y slide interpolates from there.
             lerpY += YSpeed * Time.deltaTime;
-            float value;
-            var previous = value = Mathf.Lerp(StartPos.y, WantedPos.y, lerpY);
-            var value0 = transform.localPosition;
-            Vector3 value1;
-            transform.localPosition = value1 = ((Func<Vector3, Vector3>)(value2 =>
-            {
-                value2.y = value;
-                return value2;
-            }))(value0);
+            var position = transform.localPosition;
+            position.y = Mathf.Lerp(StartPos.y, WantedPos.y, lerpY);
+            transform.localPosition = position;
         }
     }
 

@@ -19,30 +19,18 @@ public class CameraCenters : MonoBehaviour
     {
         if (UserInterface.TankVertical)
         {
-            float value;
             // For example, TankSize.y 4 gives -(4 / 2 × 10) = -20.
-            var previous = value = -(UserInterface.TankSize.y / 2 * 10);
-            var value0 = transform.position;
-            Vector3 value1;
-            transform.position = value1 = ((Func<Vector3, Vector3>)(value2 =>
-            {
-                value2.y = value;
-                return value2;
-            }))(value0);
+            var position = transform.position;
+            position.y = -(UserInterface.TankSize.y / 2 * 10);
+            transform.position = position;
         }
         else
         {
-            float value;
             // A horizontal tank uses x as its height, but the result is still written to the y
             // axis.
-            var previous0 = value = -(UserInterface.TankSize.x / 2 * 10);
-            var value0 = transform.position;
-            Vector3 value1;
-            transform.position = value1 = ((Func<Vector3, Vector3>)(value2 =>
-            {
-                value2.y = value;
-                return value2;
-            }))(value0);
+            var position = transform.position;
+            position.y = -(UserInterface.TankSize.x / 2 * 10);
+            transform.position = position;
         }
     }
 

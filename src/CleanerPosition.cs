@@ -27,14 +27,9 @@ public class CleanerPosition : MonoBehaviour
         {
             // For example, WasherHeightConfirmed 1.5 gives a local y of -15. The x and z values
             // are kept.
-            var value = -(UserInterface.WasherHeightConfirmed * 10);
-            var value0 = transform.localPosition;
-            Vector3 value1;
-            transform.localPosition = value1 = ((Func<Vector3, Vector3>)(value2 =>
-            {
-                value2.y = value;
-                return value2;
-            }))(value0);
+            var position = transform.localPosition;
+            position.y = -(UserInterface.WasherHeightConfirmed * 10);
+            transform.localPosition = position;
             CurrentRestarted = UserInterface.HasRestarted;
         }
     }

@@ -611,10 +611,9 @@ public class Controls : MonoBehaviour
                 
                 //Sets the position of the washer to negative (washer height * 10) 
                 //This is relative to the hit position (which designates 0.0m on each)
-                var y = hitPosition.y - (WasherHeight*10);
-                var o3 = WasherPosition.transform.position;
-                o3.y = y;
-                WasherPosition.transform.position = o3;
+                var washerPosition = WasherPosition.transform.position;
+                washerPosition.y = hitPosition.y - (WasherHeight*10);
+                WasherPosition.transform.position = washerPosition;
                 
                 //Resets water emitters bug relating to end points of line renderer that change bewteen scene refreshes
                 for(var i = 0; i < WaterTrail.Length; i++)
@@ -635,14 +634,12 @@ public class Controls : MonoBehaviour
                     Agitator.SetActiveRecursively(true);
                     
                     //Resets agitator boundaries
-                    var z = (TankDiameter*2.5f);
-                    var o = WasherPosition.transform.position;
-                    o.z = z;
-                    WasherPosition.transform.position = o;
-                    var z2 = -(TankDiameter*2.5f);
-                    var o1 = Washer2.transform.position;
-                    o1.z = z2;
-                    Washer2.transform.position = o1;
+                    washerPosition = WasherPosition.transform.position;
+                    washerPosition.z = (TankDiameter*2.5f);
+                    WasherPosition.transform.position = washerPosition;
+                    var washer2Position = Washer2.transform.position;
+                    washer2Position.z = -(TankDiameter*2.5f);
+                    Washer2.transform.position = washer2Position;
                 }
                 else {//If agitator is not being viewed, deselect, hide shadow and reset position of outter limit resting to agitators internal position
                     Agitator.SetActiveRecursively(false);
@@ -652,10 +649,9 @@ public class Controls : MonoBehaviour
                     ShadowText = "Show Visual Shadow";
                     
                     // Centres the main washer on z.
-                    var z3 = 0;
-                    var o2 = WasherPosition.transform.position;
-                    o2.z = z3;
-                    WasherPosition.transform.position = o2;
+                    washerPosition = WasherPosition.transform.position;
+                    washerPosition.z = 0;
+                    WasherPosition.transform.position = washerPosition;
                 }
                 //If the baffle toggle GUI is checked show baffle and enable change visual shadow button in GUI 
                 if (UseBaffles == true){
@@ -670,10 +666,9 @@ public class Controls : MonoBehaviour
                     //Check to ensure the second washer is needed, if activate as many functionalities as above
                     if (SecondWasher == true){
                         Washer2.SetActiveRecursively(true);
-                        var y2 = hitPosition.y - (WasherHeight*10);
-                        var o4 = Washer2.transform.position;
-                        o4.y = y2;
-                        Washer2.transform.position = o4;
+                        var washer2Position = Washer2.transform.position;
+                        washer2Position.y = hitPosition.y - (WasherHeight*10);
+                        Washer2.transform.position = washer2Position;
                         
                         //We reset the second washer and play it relative to the sim speed or y opers
                         Spray2.GetComponent<Animation>().Stop();
@@ -684,25 +679,21 @@ public class Controls : MonoBehaviour
                         if (Horizontal == true){
 
                             //Resets max - min of agitator movement
-                            var z4 = (TankHeight*2.5f);
-                            var o5 = WasherPosition.transform.position;
-                            o5.z = z4;
-                            WasherPosition.transform.position = o5;
-                            var z5 = -(TankHeight*2.5f);
-                            var o6 = Washer2.transform.position;
-                            o6.z = z5;
-                            Washer2.transform.position = o6;
+                            washerPosition = WasherPosition.transform.position;
+                            washerPosition.z = (TankHeight*2.5f);
+                            WasherPosition.transform.position = washerPosition;
+                            washer2Position = Washer2.transform.position;
+                            washer2Position.z = -(TankHeight*2.5f);
+                            Washer2.transform.position = washer2Position;
                         }
                         else{
                             //Resets max - min of agitator movement
-                            var z6 = (TankDiameter*2.5f);
-                            var o7 = WasherPosition.transform.position;
-                            o7.z = z6;
-                            WasherPosition.transform.position = o7;
-                            var z7 = -(TankDiameter*2.5f);
-                            var o8 = Washer2.transform.position;
-                            o8.z = z7;
-                            Washer2.transform.position = o8;
+                            washerPosition = WasherPosition.transform.position;
+                            washerPosition.z = (TankDiameter*2.5f);
+                            WasherPosition.transform.position = washerPosition;
+                            washer2Position = Washer2.transform.position;
+                            washer2Position.z = -(TankDiameter*2.5f);
+                            Washer2.transform.position = washer2Position;
                         }
                     }
                     else {//Otherwise make the second washer set to invisible 
@@ -821,16 +812,14 @@ public class Controls : MonoBehaviour
                 }
                 
                 //Sets the washer back to its default height
-                var y = hitPosition.y - 25;
-                var o3 = WasherPosition.transform.position;
-                o3.y = y;
-                WasherPosition.transform.position = o3;
+                var washerPosition = WasherPosition.transform.position;
+                washerPosition.y = hitPosition.y - 25;
+                WasherPosition.transform.position = washerPosition;
                 
                 //Resets wash line extents / boundaries
-                var z = 0;
-                var o = WasherPosition.transform.position;
-                o.z = z;
-                WasherPosition.transform.position = o;
+                washerPosition = WasherPosition.transform.position;
+                washerPosition.z = 0;
+                WasherPosition.transform.position = washerPosition;
                 
                 Spray.GetComponent<Animation>().Stop();
                 Spray.GetComponent<Animation>().Play();

@@ -151,10 +151,8 @@ public class ExhibitionMode : UnityEngine.MonoBehaviour {
                     }
                     float fadeAlpha = UnityEngine.Mathf.Lerp(0, 0.5f, this.FadeLerp);
                     UnityEngine.Color fadeColor = this.GetComponent<UnityEngine.GUITexture>().color;
-                    float assignedAlpha;
-                    fadeColor.a = assignedAlpha = fadeAlpha;
-                    UnityEngine.Color assignedColor;
-                    this.GetComponent<UnityEngine.GUITexture>().color = assignedColor = fadeColor;
+                    fadeColor.a = fadeAlpha;
+                    this.GetComponent<UnityEngine.GUITexture>().color = fadeColor;
                 }
             }
         } else if (UnityEngine.PlayerPrefs.GetInt("ExbhibitionModeScene") >= 0) {

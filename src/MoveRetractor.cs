@@ -61,9 +61,8 @@ public class MoveRetractor : MonoBehaviour {
 				else
 				{
 					//Set to 0 so position same as tank at all times
-					var ZeroPosition = 0;
 					var HorTranslate = transform.localPosition;
-					HorTranslate.z = ZeroPosition;
+					HorTranslate.z = 0;
 					transform.localPosition = HorTranslate;
 				
 				}
@@ -71,9 +70,8 @@ public class MoveRetractor : MonoBehaviour {
 				if(UserInterface.AddAgConfirmed == true && UserInterface.ActivateSecondWasher == false && UserInterface.TankVertical == false)
 				{
 					//Set to 0 so position same as tank at all times
-					var ZSecondPosition = 0;
 					var SecondHorTranslate = transform.localPosition;
-					SecondHorTranslate.z = ZSecondPosition;
+					SecondHorTranslate.z = 0;
 					transform.localPosition = SecondHorTranslate;
 					
 				}

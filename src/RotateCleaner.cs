@@ -60,16 +60,12 @@ public class RotateCleaner : MonoBehaviour
 
         if (this.UserInterface.HasRestarted > CurrentRestarted)
         {
-            const int NewInt = 0;
-            Vector3 TempRot;
-            TempRot = Head.localEulerAngles;
-            TempRot.y = NewInt;
+            Vector3 TempRot = Head.localEulerAngles;
+            TempRot.y = 0;
             Head.localEulerAngles = TempRot;
 
-            const int NewIntHead = 0;
-            Vector3 TempRotHead;
-            TempRotHead = Nozzles.localEulerAngles;
-            TempRotHead.y = NewIntHead;
+            Vector3 TempRotHead = Nozzles.localEulerAngles;
+            TempRotHead.y = 0;
             Nozzles.localEulerAngles = TempRotHead;
 
             NumberOfRotations = 0;
@@ -114,10 +110,8 @@ public class RotateCleaner : MonoBehaviour
             }
 
 
-            var NewInt = NewRotation;
-            Vector3 TempRot;
-            TempRot = Head.localEulerAngles;
-            TempRot.y = NewInt;
+            Vector3 TempRot = Head.localEulerAngles;
+            TempRot.y = NewRotation;
             Head.localEulerAngles = TempRot;
 
             /////////////////////
@@ -133,18 +127,14 @@ public class RotateCleaner : MonoBehaviour
             // read-back past 90 degrees about x comes back as the same turn with y and z at 180.
             if (AlternateAxis)
             {
-                var NewIntNozzle = NozzleRotation;
-                Vector3 TempNozzleRot;
-                TempNozzleRot = Vector3.zero;
-                TempNozzleRot.x = NewIntNozzle;
+                Vector3 TempNozzleRot = Vector3.zero;
+                TempNozzleRot.x = NozzleRotation;
                 Nozzles.localEulerAngles = TempNozzleRot;
 
                 /////
 
-                var NewIntNozzle2 = 0;
-                Vector3 TempNozzleRot2;
-                TempNozzleRot2 = TempNozzleRot;
-                TempNozzleRot2.y = NewIntNozzle2;
+                Vector3 TempNozzleRot2 = TempNozzleRot;
+                TempNozzleRot2.y = 0;
                 Nozzles.localEulerAngles = TempNozzleRot2;
 
                 // A second nozzle set follows the same angle, negated when ReverseSecondNozzle is
@@ -152,27 +142,21 @@ public class RotateCleaner : MonoBehaviour
                 if (SecondNozzleSystem)
                     if (ReverseSecondNozzle)
                     {
-                        var NewIntNozzleSecond = -NozzleRotation;
-                        Vector3 TempNozzleRotSecond;
-                        TempNozzleRotSecond = Vector3.zero;
-                        TempNozzleRotSecond.x = NewIntNozzleSecond;
+                        Vector3 TempNozzleRotSecond = Vector3.zero;
+                        TempNozzleRotSecond.x = -NozzleRotation;
                         SecondNozzle.localEulerAngles = TempNozzleRotSecond;
                     }
                     else
                     {
-                        var NewIntNozzleSecond = NozzleRotation;
-                        Vector3 TempNozzleRotSecond;
-                        TempNozzleRotSecond = Vector3.zero;
-                        TempNozzleRotSecond.x = NewIntNozzleSecond;
+                        Vector3 TempNozzleRotSecond = Vector3.zero;
+                        TempNozzleRotSecond.x = NozzleRotation;
                         SecondNozzle.localEulerAngles = TempNozzleRotSecond;
                     }
             }
             else
             {
-                var NewIntNozzle = NozzleRotation;
-                Vector3 TempNozzleRot;
-                TempNozzleRot = Nozzles.localEulerAngles;
-                TempNozzleRot.y = NewIntNozzle;
+                Vector3 TempNozzleRot = Nozzles.localEulerAngles;
+                TempNozzleRot.y = NozzleRotation;
                 Nozzles.localEulerAngles = TempNozzleRot;
 
                 ///
@@ -180,18 +164,14 @@ public class RotateCleaner : MonoBehaviour
                 if (SecondNozzleSystem)
                     if (ReverseSecondNozzle)
                     {
-                        var NewIntNozzleSecond = -NozzleRotation;
-                        Vector3 TempNozzleRotSecond;
-                        TempNozzleRotSecond = SecondNozzle.localEulerAngles;
-                        TempNozzleRotSecond.y = NewIntNozzleSecond;
+                        Vector3 TempNozzleRotSecond = SecondNozzle.localEulerAngles;
+                        TempNozzleRotSecond.y = -NozzleRotation;
                         SecondNozzle.localEulerAngles = TempNozzleRotSecond;
                     }
                     else
                     {
-                        var NewIntNozzleSecond = NozzleRotation;
-                        Vector3 TempNozzleRotSecond;
-                        TempNozzleRotSecond = SecondNozzle.localEulerAngles;
-                        TempNozzleRotSecond.y = NewIntNozzleSecond;
+                        Vector3 TempNozzleRotSecond = SecondNozzle.localEulerAngles;
+                        TempNozzleRotSecond.y = NozzleRotation;
                         SecondNozzle.localEulerAngles = TempNozzleRotSecond;
                     }
 
@@ -208,16 +188,12 @@ public class RotateCleaner : MonoBehaviour
                 Trails[i].FinishedTrail = true;
             }
             
-            const int NewIntNozzle = 0;
-            Vector3 TempNozzleRot;
-            TempNozzleRot = Nozzles.localEulerAngles;
-            TempNozzleRot.y = NewIntNozzle;
+            Vector3 TempNozzleRot = Nozzles.localEulerAngles;
+            TempNozzleRot.y = 0;
             Nozzles.localEulerAngles = TempNozzleRot;
 
-            const int NewIntHead = 0;
-            Vector3 TempRotHead;
-            TempRotHead = Head.localEulerAngles;
-            TempRotHead.y = NewIntHead;
+            Vector3 TempRotHead = Head.localEulerAngles;
+            TempRotHead.y = 0;
             Head.localEulerAngles = TempRotHead;
         }
     }

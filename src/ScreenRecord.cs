@@ -15,8 +15,7 @@ public class ScreenRecord : MonoBehaviour
 
     public virtual void LateUpdate()
     {
-        var a = true;
-        if (Record == a)
+        if (Record)
             if (System.IO.File.Exists(Application.dataPath + "/" + FilePath + FrameNumber + ".png"))
                 FrameNumber++;
             else

@@ -97,14 +97,12 @@ public class TankController : MonoBehaviour
                 // Upright: no rotation, and y and z are set to 0; x is left where it is.
                 transform.eulerAngles = new Vector3(0, 0, 0);
 
-                const int newZ = 0;
                 var pos = transform.position;
-                pos.z = newZ;
+                pos.z = 0;
                 transform.position = pos;
 
-                const int newY = 0;
                 pos = transform.position;
-                pos.y = newY;
+                pos.y = 0;
                 transform.position = pos;
             }
             else

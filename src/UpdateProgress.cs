@@ -28,9 +28,8 @@ public class UpdateProgress : MonoBehaviour
 		{
 			// A missing or unreadable value parses as 0, so any positive ThisScene replaces it.
 			// For example, stored "1.1" with ThisScene 1.2 is overwritten with "1.2".
-			float Temp = ThisScene;
 			//Update the player's CURRENT progress here so when we log out we can store it
-			PlayerPrefs.SetString("User Progress", "" + Temp);
+			PlayerPrefs.SetString("User Progress", "" + ThisScene);
 			PlayerPrefs.Save();
 		}
 	}
