@@ -117,7 +117,7 @@ public class WaterTrail: MonoBehaviour {
 		Vector3 position = TargetObject.position;
 		float time = Time.time;
 
-		if (sections.length == 0 || (((Vector3)UnityScript.Lang.UnityRuntimeServices.GetProperty(sections[0], "point")) - position).sqrMagnitude > minDistance * minDistance)
+		if (sections.length == 0 || (((WaterTrailSection)sections[0]).point - position).sqrMagnitude > minDistance * minDistance)
 		{
 			WaterTrailSection waterTrailSection = new WaterTrailSection();
 
@@ -134,12 +134,12 @@ public class WaterTrail: MonoBehaviour {
 			// floor 2, num 3 and colP 0, and the colour is entry 2; p of 2.5 would blend entries 2
 			// and 3 halfway, and Pressure 3 or more gives the last entry.
 			DisplayPresure = Pressure / (ProductSettings.MaxThrowDiameter*1.5f);
-			p = DisplayPresure * (UnityScript.Lang.Extensions.get_length(PressureColor) - 1);
-			p = Mathf.Clamp(p, 0, (UnityScript.Lang.Extensions.get_length(PressureColor) - 1));
+			p = DisplayPresure * (PressureColor.Length - 1);
+			p = Mathf.Clamp(p, 0, (PressureColor.Length - 1));
 			float floor = Mathf.Floor(p);
 			float num = floor + 1;
-			if (!(num <= (UnityScript.Lang.Extensions.get_length(PressureColor) - 1))) {
-				num = UnityScript.Lang.Extensions.get_length(PressureColor) - 1;
+			if (!(num <= (PressureColor.Length - 1))) {
+				num = PressureColor.Length - 1;
 			}
 			colP = p % 1;
 			CurrentColor = Color32.Lerp(PressureColor[(int)floor], PressureColor[(int)num], colP);
@@ -205,15 +205,9 @@ public class WaterTrail: MonoBehaviour {
 				meshUV.Add(Vector2.zero);
 			}
 
-			object @object = sections[0];
-			if (!(@object is WaterTrailSection)) @object = Boo.Lang.Runtime.RuntimeServices.Coerce(@object, typeof(WaterTrailSection));
-			WaterTrailSection waterTrailSection = (WaterTrailSection)@object;
-			object object2 = sections[0];
-			if (!(object2 is WaterTrailSection)) object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(WaterTrailSection));
-			WaterTrailSection waterTrailSection2 = (WaterTrailSection)object2;
-			object object3 = sections[0];
-			if (!(object3 is WaterTrailSection)) object3 = Boo.Lang.Runtime.RuntimeServices.Coerce(object3, typeof(WaterTrailSection));
-			WaterTrailSection waterTrailSection3 = (WaterTrailSection)object3;
+			WaterTrailSection previousSection = (WaterTrailSection)sections[0];
+			WaterTrailSection section = (WaterTrailSection)sections[0];
+			WaterTrailSection nextSection = (WaterTrailSection)sections[0];
 			Matrix4x4 worldToLocalMatrix = transform.worldToLocalMatrix;
 
 			// NewVerts persists between calls, so only sections added since the last rebuild get
@@ -222,45 +216,35 @@ public class WaterTrail: MonoBehaviour {
 			{
 				if (NewVerts - 1 >= 0)
 				{
-					object object4 = sections[NewVerts - 1];
-					if (!(object4 is WaterTrailSection)) object4 = Boo.Lang.Runtime.RuntimeServices.Coerce(object4, typeof(WaterTrailSection));
-					waterTrailSection = (WaterTrailSection)object4;
+					previousSection = (WaterTrailSection)sections[NewVerts - 1];
 				}
-				object object5 = sections[NewVerts];
-				if (!(object5 is WaterTrailSection)) object5 = Boo.Lang.Runtime.RuntimeServices.Coerce(object5, typeof(WaterTrailSection));
-				waterTrailSection2 = (WaterTrailSection)object5;
+				section = (WaterTrailSection)sections[NewVerts];
 				if (NewVerts < sections.length - 1)
 				{
-					object object6 = sections[NewVerts + 1];
-					if (!(object6 is WaterTrailSection)) object6 = Boo.Lang.Runtime.RuntimeServices.Coerce(object6, typeof(WaterTrailSection));
-					waterTrailSection3 = (WaterTrailSection)object6;
+					nextSection = (WaterTrailSection)sections[NewVerts + 1];
 				}
 
-				Vector3 upDir = waterTrailSection2.upDir;
+				Vector3 upDir = section.upDir;
 
-				meshVertices[NewVerts * 2 + 0] = worldToLocalMatrix.MultiplyPoint(((Vector3)UnityScript.Lang.UnityRuntimeServices.GetProperty(waterTrailSection2, "point")));
-				meshVertices[NewVerts * 2 + 1] = worldToLocalMatrix.MultiplyPoint(((Vector3)UnityScript.Lang.UnityRuntimeServices.GetProperty(waterTrailSection2, "upDir")));
+				meshVertices[NewVerts * 2 + 0] = worldToLocalMatrix.MultiplyPoint(section.point);
+				meshVertices[NewVerts * 2 + 1] = worldToLocalMatrix.MultiplyPoint(section.upDir);
 				meshUV[NewVerts * 2 + 0] = new Vector2(0f, 0f);
 				meshUV[NewVerts * 2 + 1] = new Vector2(1f, 1f);
 
-				meshColors[NewVerts * 2 + 0] = waterTrailSection2.vertcolor;
-				meshColors[NewVerts * 2 + 1] = waterTrailSection2.vertcolor;
+				meshColors[NewVerts * 2 + 0] = section.vertcolor;
+				meshColors[NewVerts * 2 + 1] = section.vertcolor;
 
 				if (NewVerts < sections.length - 1)
 				{
-					object object7 = sections[NewVerts + 1];	 
-					if (!(object7 is WaterTrailSection)) object7 = Boo.Lang.Runtime.RuntimeServices.Coerce(object7, typeof(WaterTrailSection));
-					waterTrailSection3 = (WaterTrailSection)object7;
+					nextSection = (WaterTrailSection)sections[NewVerts + 1];
 				}
 				else
 				{
-					object object8 = sections[NewVerts];
-					if (!(object8 is WaterTrailSection)) object8 = Boo.Lang.Runtime.RuntimeServices.Coerce(object8, typeof(WaterTrailSection));
-					waterTrailSection3 = (WaterTrailSection)object8;
+					nextSection = (WaterTrailSection)sections[NewVerts];
 				}
 				// A break mark on this section or on a neighbour blanks this section's two colours
 				// and the previous section's, hiding the quads on both sides.
-				if (waterTrailSection2.breakTrailPoint || waterTrailSection3.breakTrailPoint || waterTrailSection.breakTrailPoint)
+				if (section.breakTrailPoint || nextSection.breakTrailPoint || previousSection.breakTrailPoint)
 				{
 					meshColors[NewVerts * 2 + 0] = new Color32(0, 0, 0, 0);
 					meshColors[NewVerts * 2 + 1] = new Color32(0, 0, 0, 0);

@@ -180,20 +180,14 @@ public class WaterTrailFan: MonoBehaviour {
 				{
 					meshVertices.Add(Vector3.zero);
 					meshColors.Add(PressureColor[0]);
-					Boo.Lang.Runtime.RuntimeServices.SetProperty(sections[i / 2], "vertcolor", PressureColor[0]);
+					((WaterTrailFanSection)sections[i / 2]).vertcolor = PressureColor[0];
 					meshUV.Add(Vector2.zero);
 
 					
 				}
-				object by = sections[0];
-				if (!(by is WaterTrailFanSection)) by = Boo.Lang.Runtime.RuntimeServices.Coerce(by, typeof(WaterTrailFanSection));
-				WaterTrailFanSection waterTrailSection = (WaterTrailFanSection)by;
-				object object2 = sections[0];
-				if (!(object2 is WaterTrailFanSection)) object2 = Boo.Lang.Runtime.RuntimeServices.Coerce(object2, typeof(WaterTrailFanSection));
-				WaterTrailFanSection waterTrailSection2 = (WaterTrailFanSection)object2;
-				object object3 = sections[0];
-				if (!(object3 is WaterTrailFanSection)) object3 = Boo.Lang.Runtime.RuntimeServices.Coerce(object3, typeof(WaterTrailFanSection));
-				WaterTrailFanSection waterTrailSection3 = (WaterTrailFanSection)object3;
+				WaterTrailFanSection previousSection = (WaterTrailFanSection)sections[0];
+				WaterTrailFanSection section = (WaterTrailFanSection)sections[0];
+				WaterTrailFanSection nextSection = (WaterTrailFanSection)sections[0];
 
 				// Example: with 100 sections and 50 picks per rebuild, colLimit reaches 250 after
 				// the fifth rebuild, which exceeds 200, so a finished trail stops updating the
@@ -225,47 +219,41 @@ public class WaterTrailFan: MonoBehaviour {
 						TestCol++;		
 					}
 
-					object @object = sections[index];
-					if (!(@object is WaterTrailFanSection)) @object = Boo.Lang.Runtime.RuntimeServices.Coerce(@object, typeof(WaterTrailFanSection));
-					waterTrailSection2 = (WaterTrailFanSection)@object;
+					section = (WaterTrailFanSection)sections[index];
 
-					meshColors[index * 2 + 0] = new Color(waterTrailSection2.vertcolor.r, 
-														  waterTrailSection2.vertcolor.g, 
-														  waterTrailSection2.vertcolor.b, 1f);
-					meshColors[index * 2 + 1] = new Color(waterTrailSection2.vertcolor.r, 
-														  waterTrailSection2.vertcolor.g, 
-														  waterTrailSection2.vertcolor.b, 1f);
+					meshColors[index * 2 + 0] = new Color(section.vertcolor.r, 
+														  section.vertcolor.g, 
+														  section.vertcolor.b, 1f);
+					meshColors[index * 2 + 1] = new Color(section.vertcolor.r, 
+														  section.vertcolor.g, 
+														  section.vertcolor.b, 1f);
 
 					// At either end the picked section stands in for the missing neighbour.
 					if (index - 1 >= 0)
 					{
-						object object4 = sections[index - 1];
-						if (!(object4 is WaterTrailFanSection)) object4 = Boo.Lang.Runtime.RuntimeServices.Coerce(object4, typeof(WaterTrailFanSection));
-						waterTrailSection = (WaterTrailFanSection)object4;
+						previousSection = (WaterTrailFanSection)sections[index - 1];
 					}
-					else waterTrailSection = waterTrailSection2;
+					else previousSection = section;
 					if (index < sections.length - 1)
 					{
-						object object5 = sections[index + 1];
-						if (!(object5 is WaterTrailFanSection)) object5 = Boo.Lang.Runtime.RuntimeServices.Coerce(object5, typeof(WaterTrailFanSection));
-						waterTrailSection3 = (WaterTrailFanSection)object5;
+						nextSection = (WaterTrailFanSection)sections[index + 1];
 					}
-					else waterTrailSection3 = waterTrailSection2;
+					else nextSection = section;
 
 					//
 					// New Mesh Color Creation
 					//
 
-					if (waterTrailSection2.breakTrailPoint || waterTrailSection.breakTrailPoint || waterTrailSection3.breakTrailPoint)
+					if (section.breakTrailPoint || previousSection.breakTrailPoint || nextSection.breakTrailPoint)
 					
 					{	
 						
-						meshColors[index * 2 + 0] = new Color(waterTrailSection2.vertcolor.r, 
-															  waterTrailSection2.vertcolor.g, 
-															  waterTrailSection2.vertcolor.b, 0f);
-						meshColors[index * 2 + 1] = new Color(waterTrailSection2.vertcolor.r, 
-															  waterTrailSection2.vertcolor.g, 
-															  waterTrailSection2.vertcolor.b, 0f);
+						meshColors[index * 2 + 0] = new Color(section.vertcolor.r, 
+															  section.vertcolor.g, 
+															  section.vertcolor.b, 0f);
+						meshColors[index * 2 + 1] = new Color(section.vertcolor.r, 
+															  section.vertcolor.g, 
+															  section.vertcolor.b, 0f);
 						
 					}
 
@@ -284,42 +272,32 @@ public class WaterTrailFan: MonoBehaviour {
 				{
 					if (NewVerts - 1 >= 0)
 					{
-						object object6 = sections[NewVerts - 1];
-						if (!(object6 is WaterTrailFanSection)) object6 = Boo.Lang.Runtime.RuntimeServices.Coerce(object6, typeof(WaterTrailFanSection));
-						waterTrailSection = (WaterTrailFanSection)object6;
+						previousSection = (WaterTrailFanSection)sections[NewVerts - 1];
 					}
 					
-					object object7 = sections[NewVerts];
-					if (!(object7 is WaterTrailFanSection)) object7 = Boo.Lang.Runtime.RuntimeServices.Coerce(object7, typeof(WaterTrailFanSection));
-					waterTrailSection2 = (WaterTrailFanSection)object7;
+					section = (WaterTrailFanSection)sections[NewVerts];
 
 					if (NewVerts < sections.length - 1)
 					{
-						object object8 = sections[NewVerts + 1];
-						if (!(object8 is WaterTrailFanSection)) object8 = Boo.Lang.Runtime.RuntimeServices.Coerce(object8, typeof(WaterTrailFanSection));
-						waterTrailSection3 = (WaterTrailFanSection)object8;
+						nextSection = (WaterTrailFanSection)sections[NewVerts + 1];
 					}
 					
 					vector = transform.TransformDirection(Vector3.up);
 
-					if (waterTrailSection2.breakTrailPoint || waterTrailSection3.breakTrailPoint || waterTrailSection.breakTrailPoint) vector = Vector3.zero;
+					if (section.breakTrailPoint || nextSection.breakTrailPoint || previousSection.breakTrailPoint) vector = Vector3.zero;
 
-					meshVertices[NewVerts * 2 + 0] = worldToLocalMatrix.MultiplyPoint(((Vector3)UnityScript.Lang.UnityRuntimeServices.GetProperty(waterTrailSection2, "point")));
-					meshVertices[NewVerts * 2 + 1] = worldToLocalMatrix.MultiplyPoint(((Vector3)UnityScript.Lang.UnityRuntimeServices.GetProperty(waterTrailSection2, "upDir")));
+					meshVertices[NewVerts * 2 + 0] = worldToLocalMatrix.MultiplyPoint(section.point);
+					meshVertices[NewVerts * 2 + 1] = worldToLocalMatrix.MultiplyPoint(section.upDir);
 					meshUV[NewVerts * 2 + 0] = new Vector2(0f, 0f);
 					meshUV[NewVerts * 2 + 1] = new Vector2(1f, 1f);
 
 					if (NewVerts < sections.length - 1)
 					{
-						object object9 = sections[NewVerts + 1];
-						if (!(object9 is WaterTrailFanSection)) object9 = Boo.Lang.Runtime.RuntimeServices.Coerce(object9, typeof(WaterTrailFanSection));
-						waterTrailSection3 = (WaterTrailFanSection)object9;
+						nextSection = (WaterTrailFanSection)sections[NewVerts + 1];
 					}
 					else
 					{
-						object object10 = sections[NewVerts];
-						if (!(object10 is WaterTrailFanSection)) object10 = Boo.Lang.Runtime.RuntimeServices.Coerce(object10, typeof(WaterTrailFanSection));
-						waterTrailSection3 = (WaterTrailFanSection)object10;
+						nextSection = (WaterTrailFanSection)sections[NewVerts];
 					}
 
 						NewVerts++;
