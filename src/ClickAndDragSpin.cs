@@ -168,12 +168,7 @@ public class ClickAndDragSpin : MonoBehaviour
     {
         // LocalDeltaScale is read by name at run time. For example, 1.05 gives (1.05 - 1) × 10 =
         // 0.5.
-        ScaleFactor = RuntimeServices.UnboxSingle(
-            RuntimeServices.InvokeBinaryOperator("op_Multiply",
-                                                 RuntimeServices.InvokeBinaryOperator("op_Subtraction",
-                                                                                      UnityRuntimeServices.GetProperty(
-                                                                                          sender, "LocalDeltaScale"),
-                                                                                      1), 10));
+        ScaleFactor = ((float)UnityRuntimeServices.GetProperty(sender, "LocalDeltaScale") - 1) * 10;
     }
 
     public virtual void OnScaleComplete(Gesture sender)

@@ -24,26 +24,26 @@ public class CrumpleMesh: MonoBehaviour {
 	public virtual void Update () {
 		  Mesh mesh = ((MeshFilter)GetComponent(typeof(MeshFilter))).mesh;
 		  
-		  if (Boo.Lang.Runtime.RuntimeServices.op_Equality(baseVertices, null)) {
+		  if (baseVertices == null) {
 				  baseVertices = mesh.vertices;
 		  }
 		  
-		  Vector3[] array = new Vector3[baseVertices.Length];
+		  Vector3[] vertices = new Vector3[baseVertices.Length];
 		  // A distinct phase per axis makes the x, y and z displacements differ; y and z sample
 		  // the already shifted x and y.
-		  float num = Time.time * speed + 0.1365143f;
-		  float num2 = Time.time * speed + 1.21688f;
-		  float num3 = Time.time * speed + 2.5564f;
+		  float phaseX = Time.time * speed + 0.1365143f;
+		  float phaseY = Time.time * speed + 1.21688f;
+		  float phaseZ = Time.time * speed + 2.5564f;
 		  
-		  for (int i = 0; i < array.Length; i++) {
-				  Vector3 vector = baseVertices[i];
-				  vector.x += noise.Noise(num + vector.x, num + vector.y, num + vector.z) * scale;
-				  vector.y += noise.Noise(num2 + vector.x, num2 + vector.y, num2 + vector.z) * scale;
-				  vector.z += noise.Noise(num3 + vector.x, num3 + vector.y, num3 + vector.z) * scale;
-				  array[i] = vector;
+		  for (int i = 0; i < vertices.Length; i++) {
+				  Vector3 vertex = baseVertices[i];
+				  vertex.x += noise.Noise(phaseX + vertex.x, phaseX + vertex.y, phaseX + vertex.z) * scale;
+				  vertex.y += noise.Noise(phaseY + vertex.x, phaseY + vertex.y, phaseY + vertex.z) * scale;
+				  vertex.z += noise.Noise(phaseZ + vertex.x, phaseZ + vertex.y, phaseZ + vertex.z) * scale;
+				  vertices[i] = vertex;
 		  }
 		  
-		  mesh.vertices = array;
+		  mesh.vertices = vertices;
 		  
 		  if (recalculateNormals) {
 			  mesh.RecalculateNormals();
