@@ -54,7 +54,7 @@ public class ExhibitionMode : UnityEngine.MonoBehaviour {
     
     public float TimeBetweenLoop;
     
-    private float Counter2;
+    private float LoopCounter;
     
     private bool AnimationFinished;
     
@@ -139,8 +139,8 @@ public class ExhibitionMode : UnityEngine.MonoBehaviour {
                 this.AnimationFinished = true;
             }
             if (this.AnimationFinished) {
-                this.Counter2 += this.NewDelta;
-                if (this.Counter2 > this.TimeBetweenLoop) {
+                this.LoopCounter += this.NewDelta;
+                if (this.LoopCounter > this.TimeBetweenLoop) {
                     // FadeLerp climbs by FadeSpeed per second while alpha goes from 0 to 0.5. With
                     // FadeSpeed 1 the fade takes one second, then the next scene is requested. A
                     // GUITexture must be on this GameObject.

@@ -35,9 +35,9 @@ public class FanRaycaster : UnityEngine.MonoBehaviour {
     
     private float counter;
     
-    private int l;
+    private int HitCount;
     
-    private int v;
+    private int VertexCount;
     
     public UserInterface UserInterface;
     
@@ -57,10 +57,10 @@ public class FanRaycaster : UnityEngine.MonoBehaviour {
     }
     
     public virtual new void FixedUpdate() {
-        // Clears the hit count l once UserInterface reports a restart count above
+        // Clears the hit count once UserInterface reports a restart count above
         // CurrentRestarted.
         if (this.UserInterface.HasRestarted > this.CurrentRestarted) {
-            this.l = 0;
+            this.HitCount = 0;
         }
         this.counter = 0.01f;
         int iterations = 0;
@@ -88,18 +88,18 @@ public class FanRaycaster : UnityEngine.MonoBehaviour {
             if (UnityEngine.Physics.Raycast(this.transform.position, this.Direction, out this.hit, float.PositiveInfinity, this.LyrMask.value)) {
                 // Each hit adds two vertices, so the line holds one fan-to-hit pair per hit, drawn
                 // as a single connected strip.
-                this.v += 2;
+                this.VertexCount += 2;
                 this.HitPoint = hit.point;
                 // Hits farther than MaxDistance*10 (100 with the default of 10) are replaced by the
                 // point that far along Direction.
                 if (!(UnityEngine.Vector3.Distance(this.transform.position, hit.point) <= this.MaxDistance * 10)) {
                     this.HitPoint = this.transform.position + this.Direction.normalized * (this.MaxDistance * 10);
                 }
-                this.l++;
+                this.HitCount++;
                 this.Marker.transform.position = this.HitPoint;
-                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetVertexCount(v);
-                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetPosition(v - 2, this.transform.position);
-                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetPosition((v - 1), HitPoint);
+                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetVertexCount(VertexCount);
+                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetPosition(VertexCount - 2, this.transform.position);
+                ((UnityEngine.LineRenderer)this.GetComponent(typeof(UnityEngine.LineRenderer))).SetPosition((VertexCount - 1), HitPoint);
                 // Only layer-8 hits keep the trail continuous; any other surface marks a break
                 // before the section is added.
                 if (hit.transform.gameObject.layer != 8) {
@@ -113,10 +113,10 @@ public class FanRaycaster : UnityEngine.MonoBehaviour {
         }
         // Leaves the trail marked as broken between steps.
         this.Trail.BreakTrail = true;
-        // Resetting lerp and v starts the next sweep at FanStart with an empty line.
+        // Resetting lerp and VertexCount starts the next sweep at FanStart with an empty line.
         this.lerp = 0;
         this.counter = 0.025f;
-        this.v = 0;
+        this.VertexCount = 0;
     }
     
     public virtual new void Main() {

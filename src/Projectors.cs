@@ -9,16 +9,16 @@ public class Projectors : MonoBehaviour
 {
     public GameObject prefab;
     public Controls Controls;
-    private float c;
+    private float Counter;
 
     public virtual void Update()
     {
-        if (c > 20)
+        if (Counter > 20)
         {
             Instantiate(prefab, transform.position, transform.rotation);
-            c = 0;
+            Counter = 0;
         }
 
-        c += 1 * Controls.SimSpeed;
+        Counter += Controls.SimSpeed;
     }
 }
