@@ -9,13 +9,13 @@ public class DontDestroyOnLoad : UnityEngine.MonoBehaviour {
     public DontDestroyOnLoad() {
     }
     
-    public virtual new void Awake() {
+    public virtual void Awake() {
         UnityEngine.Object.DontDestroyOnLoad(this.transform.gameObject);
     }
     
-    public virtual new void OnLevelWasLoaded(int level) {
+    public virtual void OnLevelWasLoaded(int level) {
     }
     
-    public virtual new void Main() {
+    public virtual void Main() {
     }
 }

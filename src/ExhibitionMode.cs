@@ -84,13 +84,13 @@ public class ExhibitionMode : UnityEngine.MonoBehaviour {
         this.FadeSpeed = 1.0f;
     }
     
-    public virtual new void Start() {
+    public virtual void Start() {
         // The first target speed is negative, so the first vertical sweep heads toward the lower
         // limit of -20.
         this.newYRotateSpeed = -this.YRotateSpeed;
     }
     
-    public virtual new void Update() {
+    public virtual void Update() {
         this.NewDelta = UnityEngine.Time.unscaledDeltaTime;
         // Once set, this flag stays true, so each later frame of this instance rewrites the
         // preference and requests the load again. With four entries in Scenes, ThisScene 0, 1 or 2
@@ -171,7 +171,7 @@ public class ExhibitionMode : UnityEngine.MonoBehaviour {
     /// positive. SmoothDamp eases the actual speed over smoothTime, so each turn is gradual and y
     /// passes slightly beyond a limit before reversing.
     /// </summary>
-    public virtual new void SlowlyRotateCamera(object OperatingCam) {
+    public virtual void SlowlyRotateCamera(object OperatingCam) {
         Boo.Lang.Runtime.RuntimeServices.SetProperty(OperatingCam, "x", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityScript.Lang.UnityRuntimeServices.GetProperty(OperatingCam, "x"), this.RotateSpeed * this.NewDelta));
         if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityScript.Lang.UnityRuntimeServices.GetProperty(OperatingCam, "y"), 30))) {
             this.newYRotateSpeed = -this.YRotateSpeed;
@@ -186,11 +186,11 @@ public class ExhibitionMode : UnityEngine.MonoBehaviour {
     /// <summary>
     /// Leaves -1 stored, the same value written when exhibition is off.
     /// </summary>
-    public virtual new void OnApplicationQuit() {
+    public virtual void OnApplicationQuit() {
         UnityEngine.PlayerPrefs.SetInt("ExbhibitionModeScene", -1);
         UnityEngine.PlayerPrefs.Save();
     }
     
-    public virtual new void Main() {
+    public virtual void Main() {
     }
 }

@@ -11,14 +11,14 @@ public class FanHitController : UnityEngine.MonoBehaviour {
     public FanHitController() {
     }
     
-    public virtual new void Start() {
+    public virtual void Start() {
     }
     
-    public virtual new void FixedUpdate() {
+    public virtual void FixedUpdate() {
         this.Trail.BreakTrail = this.BreakTrail;
         this.Trail.Pressure = 1.0f;
     }
     
-    public virtual new void Main() {
+    public virtual void Main() {
     }
 }

@@ -53,10 +53,10 @@ public class FanRaycaster : UnityEngine.MonoBehaviour {
         this.counter = 0.05f;
     }
     
-    public virtual new void Awake() {
+    public virtual void Awake() {
     }
     
-    public virtual new void FixedUpdate() {
+    public virtual void FixedUpdate() {
         // Clears the hit count once UserInterface reports a restart count above
         // CurrentRestarted.
         if (this.UserInterface.HasRestarted > this.CurrentRestarted) {
@@ -119,6 +119,6 @@ public class FanRaycaster : UnityEngine.MonoBehaviour {
         this.VertexCount = 0;
     }
     
-    public virtual new void Main() {
+    public virtual void Main() {
     }
 }
