@@ -43,7 +43,7 @@ public class InputControls : MonoBehaviour {
 	public virtual void onPanStateChanged(TouchScript.Gestures.Gesture sender)
 	{
 		// Reads LocalDeltaPosition by name at run time and unboxes the result to Vector2.
-		TouchDelta = (Vector2)((UnityScript.Lang.UnityRuntimeServices.GetProperty(sender, "LocalDeltaPosition")));		
+		TouchDelta = (Vector2)UnityScript.Lang.UnityRuntimeServices.GetProperty(sender, "LocalDeltaPosition");		
 	}
 	
 	/// <summary>

@@ -399,8 +399,8 @@ public class TopRightButtons : MonoBehaviour
 		
 		// Rebuilds the label array on every GUI event. The positions match resolutions, so the
 		// chosen grid index can be used directly on that array.
-		string[] D1Options = ScreenResolutions.ToArray (typeof(string)) as string[];
-		SelectedResolution = GUILayout.SelectionGrid(SelectedResolution, D1Options, 3, "OptionsButton");
+		string[] ResolutionLabels = ScreenResolutions.ToArray (typeof(string)) as string[];
+		SelectedResolution = GUILayout.SelectionGrid(SelectedResolution, ResolutionLabels, 3, "OptionsButton");
 
 		if (SelectedResolution != PrevSelectedResolution)
 		{
@@ -506,8 +506,8 @@ public class TopRightButtons : MonoBehaviour
 		GUILayout.Label ("Bildschirmauflösung einstellen",GUILayout.Width(170));
 		GUILayout.EndVertical();
 		
-		string[] D1Options = ScreenResolutions.ToArray (typeof(string)) as string[];
-		SelectedResolution = GUILayout.SelectionGrid(SelectedResolution, D1Options, 3, "OptionsButton");
+		string[] ResolutionLabels = ScreenResolutions.ToArray (typeof(string)) as string[];
+		SelectedResolution = GUILayout.SelectionGrid(SelectedResolution, ResolutionLabels, 3, "OptionsButton");
 
 		if (SelectedResolution != PrevSelectedResolution)
 		{
