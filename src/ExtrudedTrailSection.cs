@@ -4,7 +4,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class ExtrudedTrailSection: object {
+public class ExtrudedTrailSection {
 
 	public Vector3 point;
 

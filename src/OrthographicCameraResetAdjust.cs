@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable 219
-
 [System.Serializable]
 public class OrthographicCameraResetAdjust : MonoBehaviour {
 	

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class WaterTrailSection: object {
+public class WaterTrailSection {
 
 	public Vector3 point;
 
