@@ -19,7 +19,7 @@ public class RenderVideo : MonoBehaviour
         if (Record == true)
         {
             UnityEngine.Time.captureFramerate = 25;
-            UnityEngine.Application.CaptureScreenshot(((FilePath + "-") + FrameNumber) + ".png", SuperSizePercent);
+            UnityEngine.Application.CaptureScreenshot(FilePath + "-" + FrameNumber + ".png", SuperSizePercent);
             FrameNumber += 1;
 
             // The file numbered TotalFrames is the last one saved before the application quits.
